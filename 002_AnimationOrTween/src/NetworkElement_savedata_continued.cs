@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// セーブデータ存続確認
+/// </summary>
+public class NetworkElement_savedata_continued : NetworkElement_savedata
+{
+	/// <summary>
+	/// URLの取得
+	/// </summary>
+	/// <returns></returns>
+	public override string GetRequestURL()
+	{
+		return base.GetRequestURL() + "continued";
+	}
+
+	/// <summary>
+	/// POSTデータの取得
+	/// </summary>
+	/// <returns></returns>
+	protected override Dictionary<string, object> GetPost()
+	{
+		Dictionary<string, object> dic = new Dictionary<string, object>();
+
+		UserDataStructures.Save save = UserDataManager.GetSave();
+
+		// Only the backup ID and UUID types add a "type" field. For other types the field is left
+		// out and only the hash is sent.
+		switch (save.m_Temp.m_eSaveDataType)
+		{
+			case Constant.eSaveDataType.BACKUPID: dic.Add("type", "backupid"); break;
+			case Constant.eSaveDataType.UUID: dic.Add("type", "uuid"); break;
+		}
+		dic.Add("hash", save.m_Temp.m_strHash);
+
+		return dic;
+	}
+}
