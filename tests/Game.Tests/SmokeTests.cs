@@ -1,0 +1,10 @@
+using Xunit;
+
+public class SmokeTests
+{
+	[Fact]
+	public void EngineAssemblyLoads()
+	{
+		Assert.NotNull(new UnityEngine.Object());
+	}
+}
