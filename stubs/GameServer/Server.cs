@@ -1,0 +1,127 @@
+// Stand-in for the game's API, resource and web servers: one loopback HTTP listener.
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	/// <summary>
+	/// Listens on 127.0.0.1: "api/" answers the NetworkElement_* requests, "res/" the resource packs,
+	/// "web/" plain pages, "log" takes the request log copies.
+	/// </summary>
+	public partial class Server
+	{
+		private HttpListener m_Listener;
+		private string m_strRoot;
+		private Packs m_Packs;
+		private readonly object m_Lock = new object();
+
+		public string ApiURL { get { return m_strRoot + "api/"; } }
+		public string ResourceURL { get { return m_strRoot + "res/"; } }
+		public string WebURL { get { return m_strRoot + "web/"; } }
+		public string LogURL { get { return m_strRoot + "log"; } }
+		/// <summary>Bodies posted to LogURL, in order.</summary>
+		public List<string> m_astrLog = new List<string>();
+
+		public static Server Start(string projectRoot)
+		{
+			Server server = new Server();
+			server.m_Packs = new Packs(Path.Combine(projectRoot, "Resources_Additions", "Additions"));
+			server.LoadMaster(Path.Combine(projectRoot, "Resources_Additions", "Additions", "Text"));
+			for(int i = 0; ; i++)
+			{
+				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+				probe.Start();
+				int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+				probe.Stop();
+				server.m_strRoot = "http://127.0.0.1:" + port + "/";
+				server.m_Listener = new HttpListener();
+				server.m_Listener.Prefixes.Add(server.m_strRoot);
+				try { server.m_Listener.Start(); break; }
+				catch(HttpListenerException) { if(i >= 10) throw; }
+			}
+			Task.Run(server.Loop);
+			return server;
+		}
+
+		public void Stop()
+		{
+			try { m_Listener.Stop(); m_Listener.Close(); } catch(ObjectDisposedException) {}
+		}
+
+		private async Task Loop()
+		{
+			while(m_Listener.IsListening)
+			{
+				HttpListenerContext ctx;
+				try { ctx = await m_Listener.GetContextAsync(); }
+				catch(Exception) { return; }
+				_ = Task.Run(() => Serve(ctx));
+			}
+		}
+
+		private void Serve(HttpListenerContext ctx)
+		{
+			try
+			{
+				string path = ctx.Request.Url.AbsolutePath.TrimStart('/');
+				byte[] body;
+				using(MemoryStream ms = new MemoryStream()) { ctx.Request.InputStream.CopyTo(ms); body = ms.ToArray(); }
+				int status = 200;
+				string type = "application/json";
+				byte[] answer;
+				if(path.StartsWith("res/"))
+				{
+					answer = m_Packs.Get(path.Substring(4));
+					type = "application/octet-stream";
+					if(answer == null) { status = 404; answer = new byte[0]; }
+				}
+				else if(path.StartsWith("web/"))
+				{
+					type = "text/html; charset=utf-8";
+					answer = Encoding.UTF8.GetBytes(Page(path.Substring(4)));
+				}
+				else if(path == "log")
+				{
+					lock(m_Lock) { m_astrLog.Add(ctx.Request.Headers["URL"] + " " + Encoding.UTF8.GetString(body)); }
+					answer = Encoding.UTF8.GetBytes("{}");
+				}
+				else if(path.StartsWith("api/"))
+				{
+					JsonObject post = null;
+					if(body.Length > 0)
+					{
+						try { post = JsonNode.Parse(body) as JsonObject; } catch(Exception) {}
+					}
+					JsonObject json;
+					lock(m_Lock) { json = Api(path.Substring(4), ctx.Request.Headers["X-Uuid"] ?? "", post ?? new JsonObject()); }
+					answer = Encoding.UTF8.GetBytes(json.ToJsonString());
+				}
+				else { status = 404; answer = new byte[0]; }
+				ctx.Response.StatusCode = status;
+				ctx.Response.ContentType = type;
+				ctx.Response.ContentLength64 = answer.Length;
+				ctx.Response.OutputStream.Write(answer, 0, answer.Length);
+				ctx.Response.Close();
+			}
+			catch(Exception e)
+			{
+				Console.Error.WriteLine("GameServer: " + e);
+				try { ctx.Response.StatusCode = 500; ctx.Response.Close(); } catch(Exception) {}
+			}
+		}
+
+		/// <summary>A plain page for every name asked under web/ (agreement, help, FAQ, ...).</summary>
+		private static string Page(string name)
+		{
+			string title = name switch {
+				"agreement_android.html" or "agreement_ios.html" => "Terms of use",
+				"help.html" => "Help",
+				_ => Path.GetFileNameWithoutExtension(name),
+			};
+			return "<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>" + WebUtility.HtmlEncode(title) + "</title></head><body><h1>"
+				+ WebUtility.HtmlEncode(title) + "</h1><p>This is the local stand-in page for " + WebUtility.HtmlEncode(name) + ".</p></body></html>";
+		}
+	}
+}
