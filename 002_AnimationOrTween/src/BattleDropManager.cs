@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ParameterStructures;
+using static ParameterStructures;
 
 public class BattleDropManager : BaseMonoBehaviour
 {
@@ -130,7 +130,7 @@ public class BattleDropManager : BaseMonoBehaviour
 			bool leader = false;
 			for (int i = 0; i < aDropList.Count; i++) {
 				m_Character.m_aiCharacterIDListReserve.Add(aDropList[i]);
-				Character character = SingletonMonoBehaviour<ParameterManager>.Instance.GetCharacter(aDropList[i]);
+				ParameterStructures.Character character = SingletonMonoBehaviour<ParameterManager>.Instance.GetCharacter(aDropList[i]);
 				// The effect shows the highest rarity among the drops, and leader styling if any
 				// one is a leader.
 				if (rare < character.rare) rare = character.rare;

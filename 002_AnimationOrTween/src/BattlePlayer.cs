@@ -71,7 +71,7 @@ public class BattlePlayer : BattleCharacter
 		}
 		iHitPoint += selectedTeam.GetHitPoint();
 		// A friend joins, and adds hit points, only in normal battles.
-		if (user.m_BattleFriend != null && UserDataManager.GetTransition().m_eBattleType == UserDataStructures.Transition.eBattleType.NORMAL)
+		if (user.m_BattleFriend != null && UserDataManager.GetTransition().m_eBattleType == Constant.eBattleType.NORMAL)
 		{
 			m_FriendCharacter = new BattleFriendCharacter();
 			m_FriendCharacter.Initialize(user.m_BattleFriend);

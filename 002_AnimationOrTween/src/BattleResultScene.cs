@@ -242,7 +242,7 @@ public class BattleResultScene : SceneBase
             }
 
             // TAP進行.
-            if (BattleResultGlobalInterface.Result.GetStepState() != UIResultStep.eState.DEFAULT)
+            if (BattleResultGlobalInterface.Result.GetStepState() != BattleResultUIResult.eStep.NONE)
             {
               m_eState = eState.STEP_START;
             }

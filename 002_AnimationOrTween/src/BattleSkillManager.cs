@@ -2,8 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ParameterStructures;
-using UserDataStructures;
+using static ParameterStructures;
+using static UserDataStructures;
 
 public class BattleSkillManager : Callback
 {
@@ -36,7 +36,7 @@ public class BattleSkillManager : Callback
         /// <summary>
         /// スキル構造体
         /// </summary>
-        public CombinationSkill m_CombinationSkill;
+        public ParameterStructures.CombinationSkill m_CombinationSkill;
         /// <summary>
         /// サポート発動キャラクターリスト
         /// </summary>
@@ -485,7 +485,7 @@ public class BattleSkillManager : Callback
             for(int i = 0; i < m_aCombinationSkillList.Count; ++i)
             {
                 CombinationSkillInfo info = m_aCombinationSkillList[i];
-                CombinationSkill combinationSkill = info.m_CombinationSkill;
+                ParameterStructures.CombinationSkill combinationSkill = info.m_CombinationSkill;
                 List<BattleSupportCharacter> list = new List<BattleSupportCharacter>();
                 for(int j = 0; j < skillinfo.Length; ++j)
                 {

@@ -1,7 +1,7 @@
 using System.Collections;
 using UnityEngine;
-using UserDataStructures;
-using ParameterStructures;
+using static UserDataStructures;
+using static ParameterStructures;
 
 public class BattleSupportCharacter 
 {

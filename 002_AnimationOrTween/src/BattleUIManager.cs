@@ -81,7 +81,7 @@ public class BattleUIManager : BaseMonoBehaviour
 		yield return StartCoroutine( m_UIShutter.Initialize() );
 		// Story battles get the restart/main menu; every other battle type gets the dance-hall
 		// menu.
-		if( UserDataManager.GetTransition().m_eBattleType == eBATTLE_TYPE.STORY )	m_UIShutter.SetPauseMenuType( BattleUIShutter.ePauseMenuType.NORMAL );
+		if( UserDataManager.GetTransition().m_eBattleType == Constant.eBattleType.NORMAL )	m_UIShutter.SetPauseMenuType( BattleUIShutter.ePauseMenuType.NORMAL );
 		else																		m_UIShutter.SetPauseMenuType( BattleUIShutter.ePauseMenuType.DANCE_HALL );
 		// 初期化
 		m_UITop		= scene.gameObject.AddComponent<BattleUITop>();

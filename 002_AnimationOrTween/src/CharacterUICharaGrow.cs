@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Panel where holding the grow button spends the user's grow power as experience for one
@@ -9,7 +9,7 @@ using UserDataStructures;
 /// </summary>
 public class CharacterUICharaGrow : UIBase
 {
-	protected Character m_Character = null;
+	protected UserDataStructures.Character m_Character = null;
 	protected GameObject m_Unit_element_CL = null;
 	protected GameObject m_Unit_status_01 = null;
 
@@ -113,7 +113,7 @@ public class CharacterUICharaGrow : UIBase
 		}
 	}
 
-	public IEnumerator SetCharacter( Character character )
+	public IEnumerator SetCharacter( UserDataStructures.Character character )
 	{
 		if( character == null ) {
 			yield break;

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Panel that shows a character before it is returned for grow power (leader) or berries (support).
@@ -43,7 +43,7 @@ public class CharacterUICharaReturn : UIBase
 
 
 
-	public IEnumerator SetCharacter( Character character )
+	public IEnumerator SetCharacter( UserDataStructures.Character character )
 	{
 		GameObject window_Details;
 		// Only the window for the character's type is shown, and the other one is hidden.

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Character menu with six buttons and the roster count shown as "now/max".

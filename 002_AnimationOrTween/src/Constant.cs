@@ -601,6 +601,7 @@ public class Constant
 	/// </summary>
 	public enum eBattleType
 	{
+		NULL = -1,
 		NORMAL = 0,
 		DANCE_HALL,
 		EVENT_DANCE_HALL,

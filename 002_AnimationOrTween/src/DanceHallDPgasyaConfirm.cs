@@ -1,8 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ParameterStructures;
-using UserDataStructures;
+using static ParameterStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Dのガチャ確認

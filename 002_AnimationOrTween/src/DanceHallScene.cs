@@ -920,7 +920,7 @@ public class DanceHallScene : UISceneBase
 				break;
 			case eState.SHOP_START:
 			{
-				CoinShopProcess.InitializeInfo info = default(CoinShopProcess.InitializeInfo);
+				CoinShopProcess.InitializeInfo info = new CoinShopProcess.InitializeInfo();
 				info.m_Scene = this;
 				m_CoinShopProcess = base.gameObject.AddComponent<CoinShopProcess>();
 				m_CoinShopProcess.Initialize(info);

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// DanceHallのアクセサリー詳細
@@ -169,8 +169,8 @@ public class DanceHallUIAccessoryDetail : UIBase
         m_Grid.GetComponent<UIGrid>().Reposition();
         m_Panel_EquipCharacter.GetComponent<UIScrollView>().ResetPosition();
 
-        List<Character> characterList = UserDataManager.GetCharacterList(false);
-        List<Character> equipCharacterList = new List<Character>();
+        List<UserDataStructures.Character> characterList = UserDataManager.GetCharacterList(false);
+        List<UserDataStructures.Character> equipCharacterList = new List<UserDataStructures.Character>();
         for (int i = 0; i < characterList.Count; ++i)
         {
             if (characterList[i].m_Character.IsEquipAccessory(accessory.m_Accessory))

@@ -2,8 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UserDataStructures;
-using ParameterStructures;
+using static UserDataStructures;
+using static ParameterStructures;
 
 /// <summary>
 /// ガチャ演出

@@ -27,6 +27,13 @@ public class DanceHallUIRanking : UIListBase
 		
 		NUM,
 	}
+
+	// タブのグループ (同じグループのタブは同時に表示しない)
+	public enum eGROUP_ID
+	{
+		NONE = 0,
+		PRIZE,
+	}
 	
 	protected override IEnumerator Setup(params System.Object[] args)
 	{

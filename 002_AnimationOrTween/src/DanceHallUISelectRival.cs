@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using UnityEngine;
-using BinaryData;
 
 /// <summary>
 /// ダンスホールのライバル選択UI.

@@ -142,9 +142,9 @@ public class GalmetroCardScene : UISceneBase
 
 			if ( TutorialManager.IsTutorial() == false )
 			{
-				// The shop button is enabled only in states after TOP in the enum order, so it
+				// The card button is enabled only in states after TOP in the enum order, so it
 				// stays off before and on the top screen.
-				GlobalInterface.UIMenus.SetEnableButton( UIMenus.eButton.SHOP, (m_eState <= eState.TOP) ? false : true  );
+				GlobalInterface.UIMenus.SetEnableButton( (int)UIMenus.eButton.GALMETRO_CARD, (m_eState <= eState.TOP) ? false : true  );
 			}
 
 			////////////////////////////////////////////////////////////////////////////

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 
-using UserDataStructures;
+using static UserDataStructures;
 
 public class GalmetroCardUIGalmetroBGbase : UIBase
 {

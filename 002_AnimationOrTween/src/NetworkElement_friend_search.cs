@@ -26,7 +26,7 @@ public class NetworkElement_friend_search : NetworkElement_friend
 		// 検索タイプ
 		// 1：フレンドID
 		// ２：名前
-		post.Add("type", (UserDataManager.GetTemp().m_eFriendSearch == Constant.eFriendSearch.ID) ? 1 : 2);
+		post.Add("type", (UserDataManager.GetTemp().m_eFriendSearch == Constant.eFriendSearchType.ID) ? 1 : 2);
 		// 検索キーワード
 		post.Add("string", UserDataManager.GetTemp().m_strFriendSearch);
 		return post;

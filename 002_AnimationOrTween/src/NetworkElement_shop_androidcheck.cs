@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Pre-purchase check for Android. It keeps the server's token for the purchase that follows.

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Sends Android purchase data for verification. It stores the returned token, the dialog flag and

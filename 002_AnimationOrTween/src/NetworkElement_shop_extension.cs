@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Buys one character-slot extension. The shop list request must have run first, because the

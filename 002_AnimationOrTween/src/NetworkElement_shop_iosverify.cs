@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Sends the store receipt for server verification and takes the resulting coin balance.

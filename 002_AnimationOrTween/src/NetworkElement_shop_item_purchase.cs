@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Buys an item set using the article chosen in m_Temp.m_ItemArticle.

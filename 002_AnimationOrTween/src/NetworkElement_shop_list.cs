@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using UserDataStructures;
+using static UserDataStructures;
 
 public class NetworkElement_shop_list : NetworkElement_shop
 {

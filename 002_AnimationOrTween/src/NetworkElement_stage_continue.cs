@@ -1,4 +1,4 @@
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Pays for a continue. Only the coin balance changes locally.

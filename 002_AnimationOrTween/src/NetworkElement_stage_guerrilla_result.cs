@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Guerrilla stage result. It has the same payload as the weekly result, keyed by guerrilla_id.
@@ -76,7 +76,7 @@ public class NetworkElement_stage_guerrilla_result : NetworkElement_stage
 		{
 			JsonDic a_CharacterJson = a_Json.GetJsonDic("leader_chara");
 			
-			Character a_Character = new Character();
+			UserDataStructures.Character a_Character = new UserDataStructures.Character();
 			// An empty Character stands in when the reply has no leader.
 			if( a_CharacterJson != null )
 			{

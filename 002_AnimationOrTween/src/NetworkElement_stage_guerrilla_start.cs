@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Starts a guerrilla (limited-time) stage, identified by guerrilla ID instead of area ID.

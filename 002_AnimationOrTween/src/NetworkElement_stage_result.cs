@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Reports a finished normal stage and loads the rewards into the battle result that the result
@@ -94,7 +94,7 @@ public class NetworkElement_stage_result : NetworkElement_stage
 		{
 			JsonDic a_CharacterJson = a_Json.GetJsonDic("leader_chara");
 
-			Character a_Character = new Character();
+			UserDataStructures.Character a_Character = new UserDataStructures.Character();
 			// Without "leader_chara", an empty Character is still set so the result screen never
 			// gets null.
 			if( a_CharacterJson != null )

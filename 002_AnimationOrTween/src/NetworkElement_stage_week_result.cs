@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Weekly stage result. It has the same payload as the normal result but sends week_id instead of
@@ -78,7 +78,7 @@ public class NetworkElement_stage_week_result : NetworkElement_stage
 		{
 			JsonDic a_CharacterJson = a_Json.GetJsonDic("leader_chara");
 			
-			Character a_Character = new Character();
+			UserDataStructures.Character a_Character = new UserDataStructures.Character();
 			// An empty Character is stored when the leader is missing, so the result screen never
 			// sees null.
 			if( a_CharacterJson != null )

@@ -1,4 +1,4 @@
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Issues a code that lets this account be moved to another device.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UserDataStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Reports tutorial progress together with the tutorial battle result.

@@ -220,7 +220,7 @@ public class PlayerScene : UISceneBase
 			PlayerGlobalInterface.CommonTopLeft.SetBackButtonEnable( true );
 			PlayerGlobalInterface.CommonTopLeft.SetIn( true );
 			yield return StartCoroutine(PlayerGlobalInterface.Instance.CreatePresents( UserDataManager.GetPresentList( false ), UserDataManager.GetPresentLogList( false ), true ));
-			PlayerGlobalInterface.Presents.SwitchTab( PlayerUIPresents.eTab.SERIAL );
+			PlayerGlobalInterface.Presents.SwitchTab( PlayerUIPresents.eTab.SERIAL_NUMBER );
 			m_eState = eState.PRESENTS;
 
 			trans.m_bPlayerPresentSerial = false;
@@ -261,9 +261,9 @@ public class PlayerScene : UISceneBase
 			if (TutorialManager.IsTutorial() == false)
 			{
 				// This relies on declaration order. NONE, START, TOP_START and TOP are the only
-				// states at or below TOP, so the dance button is disabled only on the top menu and
+				// states at or below TOP, so the player button is disabled only on the top menu and
 				// enabled in every sub-screen.
-				GlobalInterface.UIMenus.SetEnableButton(UIMenus.eButton.DANCE, m_eState <= eState.TOP ? false : true);
+				GlobalInterface.UIMenus.SetEnableButton((int)UIMenus.eButton.PLAYER, m_eState <= eState.TOP ? false : true);
 			}
 
 			// Global menu and system-button transitions are ignored from

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ParameterStructures;
-using UserDataStructures;
+using static ParameterStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// One gift row in the gift box list; the same component type is used for pending gifts and for
@@ -150,10 +150,10 @@ public class PlayerUIPresentForm : UIFormBase
 		string strMessage = string.Empty;
 		// Characters and accessories use m_iValue as a record ID and show only the name; every
 		// other item uses m_iValue as a count and passes it as a second argument.
-		int iMessageID = Item.GetUnitMessageID( present.m_eItemID );
+		int iMessageID = ParameterStructures.Item.GetUnitMessageID( present.m_eItemID );
 		switch( present.m_eItemID ) {
 		case Constant.eItemID.CHARACTER:
-			Character character = ParameterManager.Instance.GetCharacter( present.m_iValue );
+			ParameterStructures.Character character = ParameterManager.Instance.GetCharacter( present.m_iValue );
 			// If the record is missing the payout label is left as an empty string rather than
 			// failing.
 			if( character != null ) {
@@ -162,14 +162,14 @@ public class PlayerUIPresentForm : UIFormBase
 			}
 			break;
 		case Constant.eItemID.ACCESSORY:
-			Accessory accessory = ParameterManager.Instance.GetAccessory( present.m_iValue );
+			ParameterStructures.Accessory accessory = ParameterManager.Instance.GetAccessory( present.m_iValue );
 			if( accessory != null ) {
 				string strItem = accessory.name_msg.GetMessage();
 				strMessage = UIManager.GetDialogMessage( iMessageID, strItem );
 			}
 			break;
 		default:
-			Item item = ParameterManager.Instance.GetItem( present.m_eItemID );
+			ParameterStructures.Item item = ParameterManager.Instance.GetItem( present.m_eItemID );
 			if( item != null ) {
 				string strItem = item.name_msg.GetMessage();
 				string strNumber = present.m_iValue.ToString();
@@ -250,24 +250,24 @@ public class PlayerUIPresentForm : UIFormBase
 
 		// メッセージ取得
 		string strMessage = string.Empty;
-		int iMessageID = Item.GetUnitMessageID( present.m_eItemID );
+		int iMessageID = ParameterStructures.Item.GetUnitMessageID( present.m_eItemID );
 		switch( present.m_eItemID ) {
 		case Constant.eItemID.CHARACTER:
-			Character character = ParameterManager.Instance.GetCharacter( present.m_iValue );
+			ParameterStructures.Character character = ParameterManager.Instance.GetCharacter( present.m_iValue );
 			if( character != null ) {
 				string strItem = character.name_msg.GetMessage();
 				strMessage = UIManager.GetDialogMessage( iMessageID, strItem );
 			}
 			break;
 		case Constant.eItemID.ACCESSORY:
-			Accessory accessory = ParameterManager.Instance.GetAccessory( present.m_iValue );
+			ParameterStructures.Accessory accessory = ParameterManager.Instance.GetAccessory( present.m_iValue );
 			if( accessory != null ) {
 				string strItem = accessory.name_msg.GetMessage();
 				strMessage = UIManager.GetDialogMessage( iMessageID, strItem );
 			}
 			break;
 		default:
-			Item item = ParameterManager.Instance.GetItem( present.m_eItemID );
+			ParameterStructures.Item item = ParameterManager.Instance.GetItem( present.m_eItemID );
 			if( item != null ) {
 				string strItem = item.name_msg.GetMessage();
 				string strNumber = present.m_iValue.ToString();

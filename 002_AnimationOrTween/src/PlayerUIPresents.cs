@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ParameterStructures;
-using UserDataStructures;
+using static ParameterStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// Gift box screen with three tabs: pending gifts, claim history and serial code entry.

@@ -1,6 +1,6 @@
 using UnityEngine;
-using ParameterStructures;
-using UserDataStructures;
+using static ParameterStructures;
+using static UserDataStructures;
 
 /// <summary>
 /// One label/value row of the profile screen.

@@ -10,6 +10,7 @@ public class SelectStageUIEventsBanner : UIBase
 	/// </summary>
 	public enum eBanner
 	{
+		NULL = -1,
 		STAGE_WEEK = 0,
 		STAGE_GUERRILLA,
 		EVENT_GALMETRO_CARD,

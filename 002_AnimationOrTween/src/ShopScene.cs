@@ -133,7 +133,7 @@ public class ShopScene : UISceneBase
 			
 			// 遷移チェック
 			if(TutorialManager.IsTutorial() == false){
-				GlobalInterface.UIMenus.SetEnableButton((int)UIMenus.eButtons.DANCE_LEADER, false);
+				GlobalInterface.UIMenus.SetEnableButton((int)UIMenus.eButton.SHOP, false);
 			}
 			SceneManager.eScene scene = GetTransitionScene();
 			// Scene changes are held back while an in-app purchase is in progress, so the purchase

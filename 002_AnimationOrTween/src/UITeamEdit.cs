@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using UserDataStructures;
+using static UserDataStructures;
 
 public class UITeamEdit : UIBase
 {
@@ -172,7 +172,7 @@ public class UITeamEdit : UIBase
 		
 		List<ParameterStructures.Character>	list	= new List<ParameterStructures.Character>();
 		
-		Character	leader	= UserDataManager.GetCharacter( team.m_iLeaderCharacterID );
+		UserDataStructures.Character	leader	= UserDataManager.GetCharacter( team.m_iLeaderCharacterID );
 		if( leader != null )
 		{
 			list.Add( leader.m_Character );
@@ -180,7 +180,7 @@ public class UITeamEdit : UIBase
 		
 		for( int i = 0 ; i < team.m_aiSupportCharacterID.Length ; i++ )
 		{
-			Character	character	= UserDataManager.GetCharacter( team.m_aiSupportCharacterID[i] );
+			UserDataStructures.Character	character	= UserDataManager.GetCharacter( team.m_aiSupportCharacterID[i] );
 			if( character != null )
 			{
 				list.Add( character.m_Character );

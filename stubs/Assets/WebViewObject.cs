@@ -1,0 +1,25 @@
+// Stand-in for the unity-webview plugin's WebViewObject: keeps the page it was asked to show, draws nothing.
+using System;
+using UnityEngine;
+
+public class WebViewObject : MonoBehaviour
+{
+	/// <summary>The URL the last web view was asked to load, for whoever checks what was shown.</summary>
+	public static string m_strLastURL = string.Empty;
+
+	public string m_strURL = string.Empty;
+	public bool m_bVisible = false;
+	/// <summary>Left, top, right, bottom.</summary>
+	public int[] m_aMargins = new int[4];
+	/// <summary>No page runs here, so the callback is never called.</summary>
+	public void Init(Action<string> cb) { }
+
+	public void LoadURL(string url) { m_strURL = url; m_strLastURL = url; }
+
+	public void SetVisibility(bool visible) { m_bVisible = visible; }
+
+	public void SetMargins(int left, int top, int right, int bottom) { m_aMargins = new int[] { left, top, right, bottom }; }
+
+	/// <summary>No page runs here, so the script has no effect.</summary>
+	public void EvaluateJS(string js) { }
+}

@@ -1,0 +1,56 @@
+// Stand-in for UnityEngine.Input: keys, mouse and touches that the host feeds in.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Input
+	{
+		static readonly HashSet<KeyCode> s_aKeysNext = new HashSet<KeyCode>(), s_aKeys = new HashSet<KeyCode>();
+		static readonly HashSet<int> s_aDownNext = new HashSet<int>(), s_aUpNext = new HashSet<int>(), s_aDown = new HashSet<int>(), s_aUp = new HashSet<int>(), s_aTapNext = new HashSet<int>();
+		static Touch[] s_aTouches = new Touch[0];
+
+		/// Host: the key is pressed during the next frame only.
+		public static void SimulateKeyDown(KeyCode key) { s_aKeysNext.Add(key); }
+		/// Host: the mouse button goes down (true) or up (false) at the next frame, at that screen position.
+		public static void SimulateMouseButton(int button, bool down, Vector3 position) { mousePosition = position; (down ? s_aDownNext : s_aUpNext).Add(button); }
+		/// Host: a tap of the mouse button: down at the next frame, up at the one after.
+		public static void SimulateMouseDown(int button = 0) { s_aDownNext.Add(button); s_aTapNext.Add(button); }
+		/// Host: the touches the game sees from the next frame on (null for none).
+		public static void SimulateTouches(Touch[] touches) { s_aTouches = touches ?? new Touch[0]; }
+
+		internal static void BeginFrame()
+		{
+			s_aKeys.Clear(); s_aKeys.UnionWith(s_aKeysNext); s_aKeysNext.Clear();
+			s_aDown.Clear(); s_aDown.UnionWith(s_aDownNext); s_aDownNext.Clear();
+			s_aUp.Clear(); s_aUp.UnionWith(s_aUpNext); s_aUpNext.Clear();
+			foreach (int b in s_aDown) if (s_aTapNext.Remove(b)) s_aUpNext.Add(b);
+		}
+		internal static void Reset() { s_aKeysNext.Clear(); s_aKeys.Clear(); s_aDownNext.Clear(); s_aUpNext.Clear(); s_aDown.Clear(); s_aUp.Clear(); s_aTapNext.Clear(); s_aTouches = new Touch[0]; }
+
+		public static bool GetKeyDown(KeyCode key) { return s_aKeys.Contains(key); }
+		public static bool GetKey(KeyCode key) { return s_aKeys.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return false; }
+		public static bool GetMouseButtonDown(int button) { return s_aDown.Contains(button); }
+		public static bool GetMouseButtonUp(int button) { return s_aUp.Contains(button); }
+		public static Vector3 mousePosition { get; private set; }
+		public static bool multiTouchEnabled { get; set; }
+		public static Touch[] touches { get { return (Touch[])s_aTouches.Clone(); } }
+		public static int touchCount { get { return s_aTouches.Length; } }
+	}
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public enum KeyCode
+	{
+		None = 0, Escape = 27, C = 99, L = 108, P = 112, R = 114,
+		Keypad4 = 260, Keypad5 = 261, Keypad6 = 262, Keypad7 = 263, Keypad9 = 265,
+		RightArrow = 275, LeftArrow = 276, LeftControl = 306, LeftAlt = 308
+	}
+}

@@ -1,0 +1,24 @@
+// Stand-in for UnityEngine.Random: a seeded generator (fixed seed) so runs repeat.
+namespace UnityEngine
+{
+	public static class Random
+	{
+		static System.Random s_Rand = new System.Random(12345);
+		/// <summary>Int range excludes max (returns min when max &lt;= min).</summary>
+		public static int Range(int min, int max) { return max <= min ? min : s_Rand.Next(min, max); }
+		/// <summary>Float range includes both ends.</summary>
+		public static float Range(float min, float max) { return min + (max - min) * value; }
+		public static float value { get { return (float)s_Rand.NextDouble(); } }
+		public static Vector3 insideUnitSphere
+		{
+			get
+			{
+				while (true)
+				{
+					Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+					if (v.sqrMagnitude <= 1f) return v;
+				}
+			}
+		}
+	}
+}
