@@ -822,7 +822,7 @@ public class BattleCharacter : Character
 					string bcFilename = null;
 					switch ( GetCharacterParameter().motion_type )
 					{
-					case Constant.eMotionType.A:
+					case Constant.eMotionType.M:
 						bcFilename = string.Format( "{0}_{1:00}_{2:00}", GetCharacterParameter().model, 23, k );
 						break;
 					case Constant.eMotionType.W:
@@ -878,7 +878,7 @@ public class BattleCharacter : Character
 
 		// Recovery and assist both fill the same effect slot; when both bits are set, the assist
 		// effect is loaded last and kept.
-		if( ( m_SpecialSkillParameter.sort & Constant.eSpecialSkillSort.RECOVER ) > 0 )
+		if( ( m_SpecialSkillParameter.sort & Constant.eSkillSort.RECOVER ) > 0 )
 		{
 			yield return StartCoroutine( SingletonMonoBehaviour<ResourceManager>.Instance.LoadEffect( "eff_Spmheal_00", GlobalInterface.UIRootCenter.transform, ( ret ) =>
 			{
@@ -886,7 +886,7 @@ public class BattleCharacter : Character
 			}, false ) );
 		}
 
-		if( ( m_SpecialSkillParameter.sort & Constant.eSpecialSkillSort.ASSIST ) > 0 )
+		if( ( m_SpecialSkillParameter.sort & Constant.eSkillSort.SUPPORT ) > 0 )
 		{
 			yield return StartCoroutine( SingletonMonoBehaviour<ResourceManager>.Instance.LoadEffect( "eff_Spmassist_00", GlobalInterface.UIRootCenter.transform, ( ret ) =>
 			{
@@ -1164,7 +1164,7 @@ public class BattleCharacter : Character
 			Utility.SetParent( m_SpecialSkillData.m_Eff_SpmBG, posSpmBG.transform, false );
 		}
 
-		if( IsEnemy() && ( m_SpecialSkillParameter.sort & Constant.eSpecialSkillSort.ATTACK ) > 0 )
+		if( IsEnemy() && ( m_SpecialSkillParameter.sort & Constant.eSkillSort.ATTACK ) > 0 )
 		{
 			BattleGlobalInterface.UICenter.SetEnemyAttackIn();
 		}
@@ -1309,7 +1309,7 @@ public class BattleCharacter : Character
 			LevelManager.eCallback callback = (LevelManager.eCallback)args[ 0 ];
 			switch( callback )
 			{
-			case LevelManager.eCallback.ROLL:
+			case LevelManager.eCallback.TAP:
 				{
 					Phrase phrase = (Phrase)args[ 1 ];
 					Phrase.TapCheck tapcheck = (Phrase.TapCheck)args[ 2 ];
@@ -1323,18 +1323,18 @@ public class BattleCharacter : Character
 						m_bIsRepeatDance = true;//リピートダンス動作中
 					}
 
-					if( checkButtonType == Phrase.CheckButtonType.Press || checkButtonType == Phrase.CheckButtonType.RepeatPress )
+					if( checkButtonType == Phrase.CheckButtonType.Tap || checkButtonType == Phrase.CheckButtonType.RepeatPress )
 					{
 						RequestButtonAction( buttonType );
 					}
 
-					if( checkButtonType == Phrase.CheckButtonType.Press )
+					if( checkButtonType == Phrase.CheckButtonType.Tap )
 					{
 						// 離すまでの時間を指定する
 						yield return new WaitForSeconds( phrase.interval / 3 );
 					}
 
-					if( checkButtonType == Phrase.CheckButtonType.Press || checkButtonType == Phrase.CheckButtonType.RepeatRelease )
+					if( checkButtonType == Phrase.CheckButtonType.Tap || checkButtonType == Phrase.CheckButtonType.RepeatRelease )
 					{
 						RequestButtonAction( buttonType );
 					}

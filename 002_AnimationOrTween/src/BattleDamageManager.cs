@@ -109,8 +109,6 @@ public class BattleDamageManager : DamageManager
 			m_aiTerm[(int)Constant.eConditionIndex.DAMAGE_UP] = -1;
 			m_aiTerm[(int)Constant.eConditionIndex.DAMAGE_DOWN] = -1;
 			m_aiTerm[(int)Constant.eConditionIndex.ELEMENT_UP] = -1;
-			m_aiTerm[(int)Constant.eConditionIndex.DRAIN] = -1;
-			m_aiTerm[(int)Constant.eConditionIndex.CONSTANT] = -1;
 		}
 	}
 
@@ -254,7 +252,7 @@ public class BattleDamageManager : DamageManager
 		draw.m_iValue = damage.m_iValue;
 		draw.m_eElement = info.m_Owner.GetElement();
 		draw.m_eWeakPoint = CalcWeakPoint(info.m_Owner, info.m_Target);
-		draw.m_eEffect = info.m_Owner.IsEnemy() ? BattleUICenter.eEffect.SPECIAL_SKILL_ENEMY : BattleUICenter.eEffect.SPECIAL_SKILL;
+		draw.m_eEffect = info.m_Owner.IsEnemy() ? BattleUICenter.eEffect.ENEMY_SPECIAL_SKILL : BattleUICenter.eEffect.NORMAL;
 		draw.m_bEnemy = info.m_Owner.IsEnemy();
 		
 		BattleGlobalInterface.UICenter.DrawDamage(draw);

@@ -155,7 +155,7 @@ public class BattleParameter
 
     public void AddScore(LevelManager.eJudge judge)
     {
-        if (judge == LevelManager.eJudge.JUDGE_NONE)
+        if (judge == LevelManager.eJudge.NONE)
         {
             return;
         }
@@ -194,7 +194,7 @@ public class BattleParameter
     public void AddCombo(LevelManager.eJudge judge)
     {
         // A miss or no-judge resets the combo to 0.
-        if (judge == LevelManager.eJudge.BAD || judge == LevelManager.eJudge.JUDGE_NONE)
+        if (judge == LevelManager.eJudge.BAD || judge == LevelManager.eJudge.NONE)
         {
             m_iCombo = 0;
         }
@@ -213,8 +213,8 @@ public class BattleParameter
     public int GetComboMax() { return m_iComboMax; }
 
     // ビート毎のジャッジ表示回数
-    int[] m_aiJudgeCount = new int[(int)LevelManager.eJudge.JUDGE_MAX];
-    int[] m_aiJudgeCountTotal = new int[(int)LevelManager.eJudge.JUDGE_MAX];
+    int[] m_aiJudgeCount = new int[(int)LevelManager.eJudge.NUM];
+    int[] m_aiJudgeCountTotal = new int[(int)LevelManager.eJudge.NUM];
     public void SetJudgeCount(LevelManager.eJudge judge, int count) { m_aiJudgeCount[(int)judge] = count; }
     public int[] GetJudgeCount() { return m_aiJudgeCount; }
     public int[] GetJudgeCountTotal() { return m_aiJudgeCountTotal; }
@@ -226,7 +226,7 @@ public class BattleParameter
     public void AddJudgeCount(LevelManager.eJudge judge) { m_aiJudgeCount[(int)judge]++; m_aiJudgeCountTotal[(int)judge]++; }
     public void ResetJudgeCount()
     {
-        for (int i = 0; i < (int)LevelManager.eJudge.JUDGE_MAX; i++)
+        for (int i = 0; i < (int)LevelManager.eJudge.NUM; i++)
         {
             m_aiJudgeCount[i] = 0;
         }
@@ -238,7 +238,7 @@ public class BattleParameter
     {
         for (int i = 0; i < m_aiJudgeCount.Length; i++)
         {
-            if (i == (int)LevelManager.eJudge.JUDGE_NONE)
+            if (i == (int)LevelManager.eJudge.NONE)
             {
                 continue;
             }

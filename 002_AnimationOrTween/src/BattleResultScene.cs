@@ -1138,7 +1138,7 @@ public class BattleResultScene : SceneBase
             }
 
             // バトル終了カウンタ増加
-            if (Constant.eBattleType.ADVENTURE == UserDataManager.GetTransition().m_eBattleType)
+            if (Constant.eBattleType.NORMAL == UserDataManager.GetTransition().m_eBattleType)
             {
               UserDataManager.GetUser().m_iBattleCount++;
             }
@@ -1148,7 +1148,7 @@ public class BattleResultScene : SceneBase
             }
 
             //クエストの戦闘終了チェック
-            if (Constant.eBattleResult.Win == UserDataManager.GetBattleResult().m_eResult)
+            if (Constant.eResult.WIN == UserDataManager.GetBattleResult().m_eResult)
             {
               // The last log entry is treated as the stage just cleared; with an empty log, no
               // mission check is made for a win.

@@ -47,7 +47,7 @@ public class BattleResultUIResult : UIBase {
 
 	protected bool m_bSkip = false;
 
-	protected SoundElement m_se = null;
+	protected SoundElement m_se = new SoundElement();
 
 	/// <summary>
 	/// ログ削除
@@ -263,7 +263,7 @@ public class BattleResultUIResult : UIBase {
 		UserDataStructures.User user = UserDataManager.GetUser();
 		m_eBattleType = UserDataManager.GetTransition().m_eBattleType;
 
-		if( m_eBattleType == Constant.eBattleType.QUEST )
+		if( m_eBattleType == Constant.eBattleType.NORMAL )
 		{
 			m_window_Details_Result = m_prefab.transform.FindChild("Details/window_Details_Result").gameObject;
 			NGUITools.SetActive( m_prefab.transform.FindChild("Details/window_Details_hallResult").gameObject , false );
@@ -292,7 +292,7 @@ public class BattleResultUIResult : UIBase {
 		m_GrowPower.m_GrowPower = m_window_Details_Result.transform.FindChild( "11_GrowPower" ).gameObject;
 		m_Reward.m_Reward = m_window_Details_Result.transform.FindChild( "12_Reward" ).gameObject;
 
-		if( m_eBattleType == Constant.eBattleType.QUEST )
+		if( m_eBattleType == Constant.eBattleType.NORMAL )
 		{
 			m_Ticket.m_Ticket = m_window_Details_Result.transform.FindChild("14_Ticket").gameObject;
 			m_GetChara.m_GetChara = m_window_Details_Result.transform.FindChild( "13_GetChara" ).gameObject;
@@ -418,7 +418,7 @@ public class BattleResultUIResult : UIBase {
 		}
 
 		//Ticket
-		if( m_eBattleType == Constant.eBattleType.QUEST )
+		if( m_eBattleType == Constant.eBattleType.NORMAL )
 		{
 			// Tickets, points and rates are shown as gains: result value minus the current user
 			// value. Negative gains count down.
@@ -541,7 +541,7 @@ public class BattleResultUIResult : UIBase {
 		// List order must match eButton: BG_FADE, NEXT, GRID_NEXT, GRID_PREVIOUS.
 		buttons.Add( m_prefab.transform.FindChild("BG_fade").gameObject );
 		buttons.Add( Buttons.transform.FindChild("Button_Next").gameObject );
-		if( m_eBattleType == Constant.eBattleType.QUEST )
+		if( m_eBattleType == Constant.eBattleType.NORMAL )
 		{
 			buttons.Add( m_GetChara.m_GetChara.transform.FindChild( "Button_next" ).gameObject );
 			buttons.Add( m_GetChara.m_GetChara.transform.FindChild( "Button_previous" ).gameObject );
@@ -737,7 +737,7 @@ public class BattleResultUIResult : UIBase {
 				{
 					m_se.playback.Stop();
 					// Quest battles go on to TROPHY. Other battles skip straight to grow power.
-					if( m_eBattleType == Constant.eBattleType.QUEST )
+					if( m_eBattleType == Constant.eBattleType.NORMAL )
 					{
 						++m_eState;
 					}
@@ -780,7 +780,7 @@ public class BattleResultUIResult : UIBase {
 					UserDataManager.GetUser().m_iBerry = UserDataManager.GetBattleResult().m_User.m_iBerry;
 
 					m_se.playback.Stop();
-					if( m_eBattleType == Constant.eBattleType.QUEST )
+					if( m_eBattleType == Constant.eBattleType.NORMAL )
 					{
 						m_se = m_Ticket.PlayCountUpSE();
 						m_eState = eState.TICKET;
@@ -935,7 +935,7 @@ public class BattleResultUIResult : UIBase {
 			break;
 		case eState.END:
 			//Gridボタンのアクティブ切り替え
-			if( m_eBattleType == Constant.eBattleType.QUEST )
+			if( m_eBattleType == Constant.eBattleType.NORMAL )
 			{
 				m_GetChara.CheckButton();
 
@@ -1200,7 +1200,7 @@ public class BattleResultUIResult : UIBase {
 			UserDataManager.GetUser().m_iGrowPower = UserDataManager.GetBattleResult().m_User.m_iGrowPower;
 			UserDataManager.GetUser().m_iBerry = UserDataManager.GetBattleResult().m_User.m_iBerry;
 
-			if( m_eBattleType == Constant.eBattleType.QUEST )
+			if( m_eBattleType == Constant.eBattleType.NORMAL )
 			{
 				m_Ticket.End();
 				UserDataManager.GetUser().m_iDanceHallTicket = UserDataManager.GetBattleResult().m_User.m_iDanceHallTicket;
@@ -1944,7 +1944,7 @@ public class BattleResultUIResult : UIBase {
 				return;
 			}
 
-			if( UserDataManager.GetTransition().m_eBattleType != Constant.eBattleType.QUEST )
+			if( UserDataManager.GetTransition().m_eBattleType != Constant.eBattleType.NORMAL )
 			{
 				return;
 			}

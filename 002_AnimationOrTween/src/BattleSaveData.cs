@@ -452,9 +452,9 @@ public class BattleSaveData {
 		case	Constant.eBattleType.EVENT_DANCE_HALL:
 			danceHall.m_SelectDanceHall	= new ParameterStructures.DanceHall();
 
-			// The rival table passed in depends on the battle type: the normal hall uses the dance
-			// hall rival table, and the event hall uses the event rival table.
-			danceHall.m_SelectDanceHall.InitializeFromHallID( m_JsonDic.GetInt( "UserDataStructures.DanceHall.m_SelectDanceHall" ), ( ( transition.m_eBattleType == Constant.eBattleType.DANCE_HALL ) ? ParameterManager.eTable.PARAM_DANCE_HALL_RIVAL : ParameterManager.eTable.PARAM_EVENT_DANCE_HALL_RIVAL ) );
+			// The hall table passed in depends on the battle type: the normal hall uses the first dance
+			// hall table, and the event hall the first event hall table.
+			danceHall.m_SelectDanceHall.InitializeFromHallID( m_JsonDic.GetInt( "UserDataStructures.DanceHall.m_SelectDanceHall" ), ( ( transition.m_eBattleType == Constant.eBattleType.DANCE_HALL ) ? ParameterManager.eTable.DANCE_HALL_MIN : ParameterManager.eTable.EVENT_HALL_MIN ) );
 
 			UserDataStructures.DanceHall.Rival	selectDanceHallRival	= new UserDataStructures.DanceHall.Rival();
 

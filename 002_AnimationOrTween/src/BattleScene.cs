@@ -1172,10 +1172,10 @@ public class BattleScene : SceneBase
 			// When no notes were judged, the rate stays 0 and the division is skipped.
 			if( iTotalButton > 0 )
 			{
-				// The share of JUST and PERFECT among all judgements. For example, 30 JUST, 10
+				// The share of GOOD and PERFECT among all judgements. For example, 30 GOOD, 10
 				// PERFECT and 80 in total give a rate of 0.5. With bonus_power 100, that adds 50
 				// to win_power.
-				fRate = (float)( judge[(int)BattleParameter.eJudge.JUST] + judge[(int)BattleParameter.eJudge.PERFECT] ) / (float)iTotalButton;
+				fRate = (float)( judge[(int)LevelManager.eJudge.GOOD] + judge[(int)LevelManager.eJudge.PERFECT] ) / (float)iTotalButton;
 			}
 
 			result.m_iGrowPower = stage.win_power + (int)( stage.bonus_power * fRate );

@@ -309,7 +309,7 @@ public class BattleSkillManager : Callback
                 Utility.WaitForTime(2.0f);
             }
 
-            if( ((int)BattleGlobalInterface.Player.GetSpecialSkillParameter().sort & (int)Constant.eSkillSort.CONDITION) > 0)
+            if( ((int)BattleGlobalInterface.Player.GetSpecialSkillParameter().sort & (int)Constant.eSkillSort.SUPPORT) > 0)
             {
                 BattleDamageManager.Condition(new BattleDamageManager.SpecialSkillConditionInfo()
                 {
@@ -414,7 +414,7 @@ public class BattleSkillManager : Callback
                 Utility.WaitForTime(2.0f);
             }
 
-            if( ((int)BattleGlobalInterface.Enemy.GetSpecialSkillParameter().sort & (int)Constant.eSkillSort.CONDITION) > 0)
+            if( ((int)BattleGlobalInterface.Enemy.GetSpecialSkillParameter().sort & (int)Constant.eSkillSort.SUPPORT) > 0)
             {
                 BattleDamageManager.Condition(new BattleDamageManager.SpecialSkillConditionInfo()
                 {
@@ -576,7 +576,7 @@ public class BattleSkillManager : Callback
             {
                 m_aCombinationSkillListCache[Constant.Battle.COMBINATION_SKILL_SORT_RECOVER].Add(m_aCombinationSkillList[i]);
             }
-            if( ((int)sort & (int)Constant.eSkillSort.CONDITION) > 0)
+            if( ((int)sort & (int)Constant.eSkillSort.SUPPORT) > 0)
             {
                 m_aCombinationSkillListCache[Constant.Battle.COMBINATION_SKILL_SORT_CONDITION].Add(m_aCombinationSkillList[i]);
             }
@@ -648,7 +648,7 @@ public class BattleSkillManager : Callback
     /// </summary>
     public IEnumerator UseSupportSkill()
     {
-        for(Phrase.ButtonType i = Phrase.ButtonType.Button1; i < Phrase.ButtonType.ButtonMAX; ++i)
+        for(Phrase.ButtonType i = Phrase.ButtonType.Button1; i < Phrase.ButtonType.Max; ++i)
         {
             BattleGlobalInterface.UIBottom.SetSupportSkillPushEffectOut(i);
         }

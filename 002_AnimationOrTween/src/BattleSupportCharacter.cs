@@ -31,7 +31,7 @@ public class BattleSupportCharacter
     /// <summary>
     /// セリフのポイント計算用配列
     /// </summary>
-    protected int[] m_aiJudgeCount = new int[(int)LevelManager.eJudge.RANK_MAX];
+    protected int[] m_aiJudgeCount = new int[(int)LevelManager.eJudge.NUM];
 	/// <summary>
 	/// 攻撃力（付加有）
 	/// </summary>
@@ -102,7 +102,7 @@ public class BattleSupportCharacter
     }
     public void ResetJudgeCount()
     {
-        for(int i = 0; i < (int)LevelManager.eJudge.RANK_MAX; ++i)
+        for(int i = 0; i < (int)LevelManager.eJudge.NUM; ++i)
         {
             m_aiJudgeCount[i] = 0;
         }

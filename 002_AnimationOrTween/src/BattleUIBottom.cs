@@ -210,12 +210,12 @@ public class BattleUIBottom : UIBase {
 	private LeaderInfo m_Leader = new LeaderInfo();
 	private ConditionInfo m_Condition = new ConditionInfo();
 	private SpecialSkillInfo m_SpecialSkill = new SpecialSkillInfo();
-	private DanceButtonInfo[] m_aButtonInfo_Player = new DanceButtonInfo[Phrase.BUTTON_NUM];
-	private DanceButtonInfo[] m_aButtonInfo_Enemy = new DanceButtonInfo[Phrase.BUTTON_NUM];
-	private ButtonJudgeInfo[] m_aButtonJudgeInfo = new ButtonJudgeInfo[Phrase.BUTTON_NUM];
-	private SkillInfo[] m_aSkillInfo = new SkillInfo[Phrase.BUTTON_NUM];
+	private DanceButtonInfo[] m_aButtonInfo_Player = new DanceButtonInfo[(int)Phrase.ButtonType.Max];
+	private DanceButtonInfo[] m_aButtonInfo_Enemy = new DanceButtonInfo[(int)Phrase.ButtonType.Max];
+	private ButtonJudgeInfo[] m_aButtonJudgeInfo = new ButtonJudgeInfo[(int)Phrase.ButtonType.Max];
+	private SkillInfo[] m_aSkillInfo = new SkillInfo[(int)Phrase.ButtonType.Max];
 	private HitPointInfo m_HitPoint = new HitPointInfo();
-	private SliderInfo[] m_aSlider = new SliderInfo[Phrase.BUTTON_NUM];
+	private SliderInfo[] m_aSlider = new SliderInfo[(int)Phrase.ButtonType.Max];
 	private GetUnitsInfo m_GetUnits = new GetUnitsInfo();
 	private List<AttackEffectInfo> m_aAttackEffect = new List<AttackEffectInfo>();
 
@@ -293,10 +293,10 @@ public class BattleUIBottom : UIBase {
 			GameObject pos_support = this.m_Units_position_Player.transform.Find( "pos_support" ).gameObject;
 			// The child count is only logged; fewer children than BUTTON_NUM would fail in
 			// GetChild.
-			if( pos_support.transform.childCount != Phrase.BUTTON_NUM ) {
+			if( pos_support.transform.childCount != (int)Phrase.ButtonType.Max ) {
 				Debug.LogError( "pos_support child count = " + pos_support.transform.childCount + "." );
 			}
-			for( int i = 0; i < Phrase.BUTTON_NUM; i++ ) {
+			for( int i = 0; i < (int)Phrase.ButtonType.Max; i++ ) {
 				DanceButtonInfo buttonInfo = new DanceButtonInfo();
 
 				buttonInfo.m_pos = pos_support.transform.GetChild( i ).gameObject;
@@ -435,10 +435,10 @@ public class BattleUIBottom : UIBase {
 		// Enemy.
 		{
 			GameObject pos_support = this.m_Units_position_Enemy.transform.Find( "pos_support" ).gameObject;
-			if( pos_support.transform.childCount != Phrase.BUTTON_NUM ) {
+			if( pos_support.transform.childCount != (int)Phrase.ButtonType.Max ) {
 				Debug.LogError( "pos_support child count = " + pos_support.transform.childCount + "." );
 			}
-			for( int i = 0; i < Phrase.BUTTON_NUM; i++ ) {
+			for( int i = 0; i < (int)Phrase.ButtonType.Max; i++ ) {
 				DanceButtonInfo buttonInfo = new DanceButtonInfo();
 
 				buttonInfo.m_pos = pos_support.transform.GetChild( i ).gameObject;
@@ -514,7 +514,7 @@ public class BattleUIBottom : UIBase {
 		}
 
 		// もう一人キャラクター.
-		for( int i = 0; i < Phrase.BUTTON_NUM; i++ ) {
+		for( int i = 0; i < (int)Phrase.ButtonType.Max; i++ ) {
 			BattleSupportCharacter supportCharacter = BattleGlobalInterface.Player.GetSupportCharacter( i );
 			if( supportCharacter == null ) {
 				continue;
@@ -745,7 +745,7 @@ public class BattleUIBottom : UIBase {
 		this.m_HitPoint.m_Label_value.GetComponent<UILabel>().text = sValDivText;
 	}
 	public void UpdateSkillCharge() {
-		for( int i = 0; i < Phrase.BUTTON_NUM; i++ ) {
+		for( int i = 0; i < (int)Phrase.ButtonType.Max; i++ ) {
 			BattleSupportCharacter supportCharacter = BattleGlobalInterface.Player.GetSupportCharacter( i );
 			if( supportCharacter == null ) {
 				continue;
@@ -768,7 +768,7 @@ public class BattleUIBottom : UIBase {
 		bool[] bArray = new bool[5];
 		BattleGlobalInterface.SkillManager.IsCombinationSkillJoin( bArray );
 
-		for( int i = 0; i < Phrase.BUTTON_NUM; i++ ) {
+		for( int i = 0; i < (int)Phrase.ButtonType.Max; i++ ) {
 			BattleSupportCharacter supportCharacter = BattleGlobalInterface.Player.GetSupportCharacter( i );
 			if( supportCharacter == null ) {
 				continue;
@@ -782,7 +782,7 @@ public class BattleUIBottom : UIBase {
 	}
 	public void SetSkillChargeOut() {
 		// スキル発動不可能.
-		for( int i = 0; i < Phrase.BUTTON_NUM; i++ ) {
+		for( int i = 0; i < (int)Phrase.ButtonType.Max; i++ ) {
 			BattleSupportCharacter supportCharacter = BattleGlobalInterface.Player.GetSupportCharacter( i );
 			if( supportCharacter == null ) {
 				continue;
@@ -1339,7 +1339,7 @@ public class BattleUIBottom : UIBase {
 	/// </summary>
 	public float DrawAttackEffect() {
 		float fTime = 0.0f;
-		for( int i = 0; i < Phrase.BUTTON_NUM; i++ ) {
+		for( int i = 0; i < (int)Phrase.ButtonType.Max; i++ ) {
 			BattleSupportCharacter supportCharacter = BattleGlobalInterface.Player.GetSupportCharacter( i );
 			if( ( supportCharacter == null ) ||
 				( 0.0f >= supportCharacter.GetAttackPowerTotal() ) ) {

@@ -354,7 +354,7 @@ public class BattleUICenter : UIBase
 		// player_turn is looked up only in the tutorial or while area 2 is in the CANCEL state;
 		// otherwise m_player_turn stays null.
 		if ( TutorialManager.IsTutorial() ||
-			( firstArea != null && firstArea.m_eState == Constant.eAreaState.CANCEL ) )
+			( firstArea != null && firstArea.m_eState == Constant.eAreaState.CLOSE ) )
 		{
 			// チュートリアル&初回バトル専用、プレイヤーのターン開始直後のみメッセージ表示.
 			m_player_turn = prefab.transform.FindChild( "player_turn" ).gameObject;

@@ -20,7 +20,7 @@ public class BattleUIJudgement : UIBase
 
     private eType           m_eType     = eType.WIN;
     private long            m_lOffsetTime   = 0;
-    private SoundElement	m_SoundElement	= null;
+    private SoundElement	m_SoundElement	= new SoundElement();
     
     //! 初期化
     protected override IEnumerator Setup( object[] args = null )

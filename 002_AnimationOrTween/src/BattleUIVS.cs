@@ -51,7 +51,7 @@ public class BattleUIVS : UIBase
 		BattleParameter.Stage stageParam = BattleGlobalInterface.Parameter.GetStageParameter();
 		Constant.eBattleType battleType = UserDataManager.GetTransition().m_eBattleType;
 		// The subtitle only appears in quests; other battle types hide it.
-		if (battleType == Constant.eBattleType.QUEST)
+		if (battleType == Constant.eBattleType.NORMAL)
 		{
 			ParameterStructures.Stage.eType stageType = stageParam.type;
 			if (stageType == ParameterStructures.Stage.eType.NORMAL)

@@ -19,7 +19,7 @@ public class CharacterUICharaGrow : UIBase
 	protected GameObject m_Label_levelup = null;
 
 	protected bool m_bRelease = false;
-	protected SoundElement m_SoundElement = null;
+	protected SoundElement m_SoundElement = new SoundElement();
 
 	public enum eButton
 	{

@@ -65,6 +65,17 @@ public class Constant
 
 
     /// <summary>
+    /// 判定 (BattleResult.m_aiJudge の添字).
+    /// </summary>
+    public enum eJudge
+    {
+        MISS                        = 0,
+        BAD,
+        GOOD,
+        PERFECT,
+    }
+
+    /// <summary>
     /// 列挙型
     /// </summary>
     /// <remarks>
@@ -79,6 +90,29 @@ public class Constant
         DAMAGE_DOWN                 = 4,    //被ダメDOWN
         ELEMENT_UP                  = 5,    //属性UP
         ELEMENT_INVALID             = 6,    //属性無効
+    }
+
+    /// <summary>
+    /// バトル.
+    /// </summary>
+    public class Battle
+    {
+        public const int COMBINATION_SKILL_SORT_ATTACK     = 0;    // 攻撃のコンビスキル
+        public const int COMBINATION_SKILL_SORT_RECOVER    = 1;    // 回復のコンビスキル
+        public const int COMBINATION_SKILL_SORT_CONDITION  = 2;    // 補助のコンビスキル
+        public const int COMBINATION_SKILL_SORT_MAX        = 3;
+    }
+
+    /// <summary>
+    /// 名前で鳴らす効果音.
+    /// </summary>
+    public enum AllSound
+    {
+        se003,
+        se050,
+        se074,
+        se075,
+        se076,
     }
 
     public enum eSkillSort

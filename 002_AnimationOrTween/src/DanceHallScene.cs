@@ -673,7 +673,7 @@ public class DanceHallScene : UISceneBase
 							m_iOverlapCheckIndex = i + 1;
 							break;
 						}
-						if (m_aResult[i].m_eAddAccessoryResult == UserDataManager.eAddAccessoryResult.OK)
+						if (m_aResult[i].m_eAddAccessoryResult == UserDataManager.eAddAccessoryResult.SUCCESS)
 						{
 							AddPostAccessory(m_aResult[i].m_lPresentID, UserDataStructures.Present.PostAccessoryInfo.eGetType.NEW);
 						}

@@ -55,11 +55,11 @@ public class DanceHallUIRanking : UIListBase
 						// Each row is a separate component on the panel object, and its prefab is
 						// created under the grid.
 						DanceHallUIRankForm rankform = m_Panel_Ranking.AddComponent<DanceHallUIRankForm>();
-						object[] args = {
+						object[] aArgs = {
 							DanceHallUIRankForm.eType.TYPE_01,
 							Grid.transform,
 						};
-						rankform.InitializeImmediately(args);
+						rankform.InitializeImmediately(aArgs);
 						
 						rankform.SetDanceHallRanking(rankingHigher[i], danceInfo.m_aStepList);
 						rankform.SetSubType(DanceHallUIRankForm.eSubType.NORMAL);
@@ -84,11 +84,11 @@ public class DanceHallUIRanking : UIListBase
 						for(int i=0; i<rankingList.Count; i++)
 						{
 							DanceHallUIRankForm rankform = m_Panel_Ranking.AddComponent<DanceHallUIRankForm>();
-							object[] args = {
+							object[] aArgs = {
 								DanceHallUIRankForm.eType.TYPE_01,
 								Grid.transform,
 							};
-							rankform.InitializeImmediately(args);
+							rankform.InitializeImmediately(aArgs);
 							
 							rankform.SetDanceHallRanking(rankingList[i], danceInfo.m_aStepList);
 							rankform.SetSubType(DanceHallUIRankForm.eSubType.NORMAL);

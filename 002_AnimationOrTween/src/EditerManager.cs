@@ -289,7 +289,7 @@ public class EditerManager : MonoBehaviour
 			isRepeatDance = true;
 		}
 		
-		if (checkButtonType == Phrase.CheckButtonType.Normal ||
+		if (checkButtonType == Phrase.CheckButtonType.Tap ||
 			checkButtonType == Phrase.CheckButtonType.RepeatPress)
 		{
 			switch (buttonType)
@@ -337,7 +337,7 @@ public class EditerManager : MonoBehaviour
 			}
 		}
 
-		if (checkButtonType == Phrase.CheckButtonType.Normal)
+		if (checkButtonType == Phrase.CheckButtonType.Tap)
 		{
 			// A normal tap is held for a third of the step interval before release; with an
 			// interval of 0.6 s that is 0.2 s.
@@ -351,7 +351,7 @@ public class EditerManager : MonoBehaviour
 			yield break;
 		}
 
-		if (checkButtonType == Phrase.CheckButtonType.Normal ||
+		if (checkButtonType == Phrase.CheckButtonType.Tap ||
 			checkButtonType == Phrase.CheckButtonType.RepeatRelease)
 		{
 			switch (buttonType)
@@ -444,7 +444,7 @@ public class EditerManager : MonoBehaviour
 
 					if (editPhrase.ButtonRepeatContains(buttonType, Phrase.CheckButtonType.RepeatPress, retCtrl.stepNum) == null)
 					{
-						editPhrase.AddButtonRepeat(buttonType, retCtrl.stepNum);
+						editPhrase.AddButtonRepeat(buttonType, retCtrl.stepNum, retCtrl.stepNum + 1);
 						retCtrl.SetRepeat(false);
 					}
 				}

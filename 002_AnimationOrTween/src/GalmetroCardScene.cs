@@ -500,24 +500,24 @@ public class GalmetroCardScene : UISceneBase
 						case Constant.eGalmetroCardLeaves.BERRY_FREE:
 						case Constant.eGalmetroCardLeaves.BERRY_ONCE:
 						{
-							type = m_bRare ? GalmetroCardUIGalmetroBGbase.eType.ONCE_RARE : GalmetroCardUIGalmetroBGbase.eType.ONCE;
+							type = m_bRare ? GalmetroCardUIGalmetroBGbase.eType.RARE : GalmetroCardUIGalmetroBGbase.eType.NORMAL;
 							break;
 						}
 						case Constant.eGalmetroCardLeaves.COIN_ONCE:
 						case Constant.eGalmetroCardLeaves.EVENT_ONCE:
 						{
-							type = m_bRare ? GalmetroCardUIGalmetroBGbase.eType.ONCE_PIRATE_RARE : GalmetroCardUIGalmetroBGbase.eType.ONCE_PIRATE;
+							type = m_bRare ? GalmetroCardUIGalmetroBGbase.eType.COIN_RARE : GalmetroCardUIGalmetroBGbase.eType.COIN_NORMAL;
 							break;
 						}
 						case Constant.eGalmetroCardLeaves.BERRY_SEVERAL:
 						{
-							type = m_bRare ? GalmetroCardUIGalmetroBGbase.eType.SEVERAL_RARE : GalmetroCardUIGalmetroBGbase.eType.SEVERAL;
+							type = m_bRare ? GalmetroCardUIGalmetroBGbase.eType.RARE_SEVERAL : GalmetroCardUIGalmetroBGbase.eType.NORMAL_SEVERAL;
 							break;
 						}
 						case Constant.eGalmetroCardLeaves.COIN_SEVERAL:
 						case Constant.eGalmetroCardLeaves.EVENT_SEVERAL:
 						{
-							type = m_bRare ? GalmetroCardUIGalmetroBGbase.eType.SEVERAL_PIRATE_RARE : GalmetroCardUIGalmetroBGbase.eType.SEVERAL_PIRATE;
+							type = m_bRare ? GalmetroCardUIGalmetroBGbase.eType.COIN_RARE_SEVERAL : GalmetroCardUIGalmetroBGbase.eType.COIN_NORMAL_SEVERAL;
 							break;
 						}
 					}
@@ -643,10 +643,10 @@ public class GalmetroCardScene : UISceneBase
 							int num = 0;//指定確率の数
 							for (int i = 0; i < row; i++)
 							{
-								// BAD, NORMAL and SKIP judges keep only the rows whose third
+								// BAD, GOOD and SKIP judges keep only the rows whose third
 								// column holds the first marker; PERFECT keeps only rows with the
 								// second marker; any other judge keeps every row.
-								if (judge == Constant.eGalmetroCardJudge.BAD || judge == Constant.eGalmetroCardJudge.NORMAL
+								if (judge == Constant.eGalmetroCardJudge.BAD || judge == Constant.eGalmetroCardJudge.GOOD
 									|| judge == Constant.eGalmetroCardJudge.SKIP)//スキップの場合も含まれない
 								{
 									string change = csv.GetString(2,i);
@@ -718,13 +718,13 @@ public class GalmetroCardScene : UISceneBase
 							switch (m_eGalmetroCard)
 							{
 								case Constant.eGalmetroCard.BERRY:
-									csv = ParameterManager.Instance.GetCSV( m_bRare ? ParameterManager.eTable.GALMETRO_CARD_BERRY_R : ParameterManager.eTable.GALMETRO_CARD_BERRY_N );
+									csv = ParameterManager.Instance.GetCSV( m_bRare ? ParameterManager.eTable.BERRY_RARE : ParameterManager.eTable.BERRY_NORMAL );
 									break;
 								case Constant.eGalmetroCard.COIN:
-									csv = ParameterManager.Instance.GetCSV( m_bRare ? ParameterManager.eTable.GALMETRO_CARD_COIN_R : ParameterManager.eTable.GALMETRO_CARD_COIN_N );
+									csv = ParameterManager.Instance.GetCSV( m_bRare ? ParameterManager.eTable.COIN_RARE : ParameterManager.eTable.COIN_NORMAL );
 									break;
 								case Constant.eGalmetroCard.EVENT_COIN:
-									csv = ParameterManager.Instance.GetCSV( m_bRare ? ParameterManager.eTable.GALMETRO_CARD_EVENT_COIN_R : ParameterManager.eTable.GALMETRO_CARD_EVENT_COIN_N );
+									csv = ParameterManager.Instance.GetCSV( m_bRare ? ParameterManager.eTable.EVENT_RARE : ParameterManager.eTable.EVENT_NORMAL );
 									break;
 							}
 

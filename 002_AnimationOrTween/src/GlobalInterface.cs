@@ -227,11 +227,11 @@ public class GlobalInterface : SingletonMonoBehaviour<GlobalInterface>
 
 			if(UserDataManager.GetManagement ().m_GalmetroCard.m_bCoinEnable == false)
 			{
-				m_UIMenus.SetForceEnableButton(UIMenus.Page.Picture, false );
+				m_UIMenus.SetForceEnableButton((int)UIMenus.eButton.GALMETRO_CARD, false );
 			}
 			if(UserDataManager.GetManagement ().m_DanceHall.m_bEnable == false)
 			{
-				m_UIMenus.SetForceEnableButton(UIMenus.Page.DanceHall , false );
+				m_UIMenus.SetForceEnableButton((int)UIMenus.eButton.DANCE_HALL, false );
 			}
 			
 			if(TutorialManager.IsTutorial() == true)

@@ -19,7 +19,7 @@ public class MarkerDragEvent : MonoBehaviour
 
 	public void OnDrag( Vector2 delta )
 	{
-		if( EditerManager.Instance.editType != EditerManager.EditType.Phrase ) {
+		if( EditerManager.Instance.editType != EditerManager.EditType.Edit ) {
 			return;
 		}
 		// After a Ctrl or keypad press the drag is ignored until release clears this flag, so the
@@ -49,7 +49,7 @@ public class MarkerDragEvent : MonoBehaviour
 
 	public void OnPress( bool press )
 	{
-		if( EditerManager.Instance.editType != EditerManager.EditType.Phrase ) {
+		if( EditerManager.Instance.editType != EditerManager.EditType.Edit ) {
 			return;
 		}
 

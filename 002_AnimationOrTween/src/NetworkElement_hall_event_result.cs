@@ -25,8 +25,8 @@ public class NetworkElement_hall_event_result : NetworkElement_hall
 	
 		post.Add("id", danceHall.m_EventDanceHall.m_lUniqueID);
 		post.Add("event_hall_id", danceHall.m_SelectDanceHall.Hall_ID);
-		// Only a WINE result sends 1; every other result sends 0.
-		post.Add("win_flag", (Constant.eBattleResult.WINE==battleResult.m_eResult?1:0));
+		// Only a WIN result sends 1; every other result sends 0.
+		post.Add("win_flag", (Constant.eResult.WIN==battleResult.m_eResult?1:0));
 		post.Add("combo", battleResult.m_iCombo);
 		post.Add("score", battleResult.m_lScore);
 		

@@ -25,9 +25,9 @@ public class NetworkElement_hall_result : NetworkElement_hall
 	
 		post.Add("id", danceHall.m_NormalDanceHall.m_lUniqueID);
 		post.Add("hall_id", danceHall.m_SelectDanceHall.Hall_ID);
-		// The server takes the win as an integer flag, 1 only for a WINE result, so a draw or loss
+		// The server takes the win as an integer flag, 1 only for a WIN result, so a draw or loss
 		// both send 0.
-		post.Add("win_flag", (Constant.eBattleResult.WINE==battleResult.m_eResult?1:0));
+		post.Add("win_flag", (Constant.eResult.WIN==battleResult.m_eResult?1:0));
 		post.Add("combo", battleResult.m_iCombo);
 		post.Add("score", battleResult.m_lScore);
 	

@@ -23,7 +23,7 @@ public class NetworkElement_stage_guerrilla_result : NetworkElement_stage
 		data.Add( "give_up_flag", a_BattleResult.m_bGiveUp ? 1 : 0);
 		data.Add( "guerrilla_id", a_User.m_StageGuerrilla.m_lUniqueID );
 		data.Add( "stage_id", a_User.m_Stage.m_Stage.StageID );
-		data.Add( "win_flag", (a_BattleResult.m_eResult == BattleResult.Result.CLEAR) ? 1 : 0 );
+		data.Add( "win_flag", (a_BattleResult.m_eResult == Constant.eResult.WIN) ? 1 : 0 );
 		data.Add( "combo", a_BattleResult.m_iCombo );
 		data.Add( "score", a_BattleResult.m_lScore );
 		

@@ -21,12 +21,12 @@ public class NetworkElement_stage_result : NetworkElement_stage
 		User a_User = UserDataManager.GetUser();
 		BattleResult a_BattleResult = UserDataManager.GetBattleResult();
 
-		// Flags are sent as 1 or 0. win_flag is 1 only for CLEAR, so a give-up or failure both
+		// Flags are sent as 1 or 0. win_flag is 1 only for WIN, so a give-up or failure both
 		// send 0.
 		data.Add( "give_up_flag"	, a_BattleResult.m_bGiveUp ? 1 : 0);
 		data.Add( "area_id"			, a_User.m_Area.m_Area.AreaID );
 		data.Add( "stage_id"		, a_User.m_Stage.m_Stage.StageID );
-		data.Add( "win_flag"		, (a_BattleResult.m_eResult == BattleResult.Result.CLEAR) ? 1 : 0 );
+		data.Add( "win_flag"		, (a_BattleResult.m_eResult == Constant.eResult.WIN) ? 1 : 0 );
 		data.Add( "combo"			, a_BattleResult.m_iCombo );
 		data.Add( "score"			, a_BattleResult.m_lScore );
 

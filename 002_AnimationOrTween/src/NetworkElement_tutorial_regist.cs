@@ -47,7 +47,7 @@ public class NetworkElement_tutorial_regist : NetworkElement_tutorial
 		data.Add( "stage_id"	, a_User.m_Stage.m_Stage.StageID );
 
 		BattleResult a_BattleResult = UserDataManager.GetBattleResult();
-		data.Add( "win_flag"			, (a_BattleResult.m_eResult == BattleResult.Result.CLEAR) ? 1 : 0 );
+		data.Add( "win_flag"			, (a_BattleResult.m_eResult == Constant.eResult.WIN) ? 1 : 0 );
 		// Negative values are clamped to 0 before sending. The stage result requests do not clamp.
 		data.Add( "combo"				, Mathf.Max( a_BattleResult.m_iCombo, 0) );
 		data.Add( "score"				, Mathf.Max( a_BattleResult.m_lScore, 0 ) );

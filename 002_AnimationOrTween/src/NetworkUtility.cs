@@ -359,8 +359,8 @@ public class NetworkUtility
 			friend.m_iRank			= dic.GetInt( "rank" );
 
 			if( dic.IsExist( "status" ) ) {
-				// A status of 1 means leader. Any other present value means friend.
-				friend.m_eFriendState	= dic.GetInt( "status" ) == 1 ? Constant.eFriendState.STATUS_LEADER : Constant.eFriendState.STATUS_FRIEND;
+				// A status of 1 means a registered friend. Any other present value means none.
+				friend.m_eFriendState	= dic.GetInt( "status" ) == 1 ? Constant.eFriendState.REGIST : Constant.eFriendState.NONE;
 			}
 			else {
 				friend.m_eFriendState   = state;

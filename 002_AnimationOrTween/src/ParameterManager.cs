@@ -30,11 +30,13 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager>
         DANCE_HALL_01= DANCE_HALL_MIN,     // ダンスホールテーブル.
         DANCE_HALL_02,    // ダンスホールテーブル.
         DANCE_HALL_03,    // ダンスホールテーブル.
+        DANCE_HALL_MAX = DANCE_HALL_03, // 最後のダンスホールテーブル.
         DANCE_HALL_GHOST, // ダンスホールテーブル(ゴーストタイム).
         EVENT_HALL_MIN,
         EVENT_HALL_01= EVENT_HALL_MIN,     // ダンスホールテーブル.
         EVENT_HALL_02,    // ダンスホールテーブル.
         EVENT_HALL_03,    // ダンスホールテーブル.
+        EVENT_HALL_MAX = EVENT_HALL_03, // 最後のダンスホールテーブル.
         EVENT_HALL_GHOST, // ダンスホールテーブル(ゴーストタイム).
         ITEM,             // アイテムテーブル.
         MISSION,          // ミッションテーブル.

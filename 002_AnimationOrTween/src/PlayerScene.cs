@@ -220,7 +220,7 @@ public class PlayerScene : UISceneBase
 			PlayerGlobalInterface.CommonTopLeft.SetBackButtonEnable( true );
 			PlayerGlobalInterface.CommonTopLeft.SetIn( true );
 			yield return StartCoroutine(PlayerGlobalInterface.Instance.CreatePresents( UserDataManager.GetPresentList( false ), UserDataManager.GetPresentLogList( false ), true ));
-			PlayerGlobalInterface.Presents.SwitchTab( PlayerUIPresents.eTab.SERIAL_NUMBER );
+			PlayerGlobalInterface.Presents.SwitchTab( (int)PlayerUIPresents.eTab.SERIAL_NUMBER );
 			m_eState = eState.PRESENTS;
 
 			trans.m_bPlayerPresentSerial = false;

@@ -670,6 +670,6 @@ public class PlayerUIPresents : UIListBase
 		// 受け取ったキャラクターを
 
 		// どのように処理したか
-		public UserDataManager.eAddCharacterResult m_eAddCharacterResult = UserDataManager.eAddCharacterResult.NONE;
+		public UserDataManager.eAddCharacterResult m_eAddCharacterResult = UserDataManager.eAddCharacterResult.SUCCESS;
 	}
 }

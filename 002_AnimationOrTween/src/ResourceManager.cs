@@ -12,7 +12,7 @@ using Ionic.Zip;
 
 public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
 {
-	protected	ResourcePackList[]	m_aPackList = new ResourcePackList[(int)ResourcePackList.eType.MAX];
+	protected	ResourcePackList[]	m_aPackList = new ResourcePackList[(int)ResourcePackList.eType.NUM];
 
 			static	string	RESOURCE_PATH;
 
@@ -24,7 +24,7 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
 
 	protected	Dictionary<string, string>	m_MD5List = new Dictionary<string, string>();
 
-	protected	string[] m_astrSavePath = new string[(int)ResourcePackList.eType.MAX];
+	protected	string[] m_astrSavePath = new string[(int)ResourcePackList.eType.NUM];
 
 	static string FILENAME = "Asset_";
 	static string FILENAME_AREA = FILENAME + "AR00";
@@ -69,7 +69,7 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
 #endif
 		CreateResourceDirectory();
 
-		for(int i=0; i<(int)ResourcePackList.eType.MAX; ++i)
+		for(int i=0; i<(int)ResourcePackList.eType.NUM; ++i)
 		{
 			m_aPackList[i] = new ResourcePackList();
 		}
@@ -140,7 +140,7 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
 		
 		List<ResourcePackList.PackInfo> infoList = new List<ResourcePackList.PackInfo>();
 		
-		for(int i=0; i<(int)ResourcePackList.eType.MAX; ++i)
+		for(int i=0; i<(int)ResourcePackList.eType.NUM; ++i)
 		{
 			infoList.AddRange( m_aPackList[i].GetPackList() );
 		}
@@ -262,7 +262,7 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
 	
 	public void DeletePackList()
 	{
-		for(int i=0; i<(int)ResourcePackList.eType.MAX; ++i)
+		for(int i=0; i<(int)ResourcePackList.eType.NUM; ++i)
 		{
 			m_aPackList[i].Detach();
 		}

@@ -956,7 +956,7 @@ public class SelectStageScene : UISceneBase
 				case eState.STAGE_RELEASE_START:
 
 					m_ReleaseStage = SelectStageGlobalInterface.WorldMap.GetStageRelease();
-					if( m_ReleaseStage == null || m_ReleaseStage.m_Area.m_eState == SelectStageUIWorldMap.eAreaState.LOCK )
+					if( m_ReleaseStage == null || m_ReleaseStage.m_Area.m_eState == Constant.eAreaState.CLOSE )
 					{
 						m_eState = eState.STAGE_RELEASE_END;
 					}

@@ -196,7 +196,7 @@ public class SelectStageUIStart : UIBase
 		GameObject Title = m_Panel_Start.transform.FindChild("Start/subtitle/logo").gameObject;
 		switch (stage.m_Stage.m_Stage.type)
 		{
-		case ParameterStructures.Stage.eType.MAIN:
+		case ParameterStructures.Stage.eType.NORMAL:
 			{
 				// Main stages build the title by inserting the stage ID into message 123.
 				object[] Args = new object[]{ stage.m_Stage.m_Stage.StageID.ToString() };

@@ -180,7 +180,7 @@ public class SelectStageUIWorldMap : UIBase
 			areainfo.m_pos_WorldMap = pos_WorldMap;
 			areainfo.m_Label = areaprefab.transform.FindChild("BG/stage_board/Label").gameObject;
 			areainfo.m_Label.GetComponent<UILabel>().text = area.name_msg.GetMessage();
-			if (areainfo.m_Area.m_eState == Constant.eAreaState.LOCK) {
+			if (areainfo.m_Area.m_eState == Constant.eAreaState.CLOSE) {
 				prefab = Add(Utility.CreateGameObject("Prefabs/Units/Clouds", pos_WorldMap.transform, false));
 				areainfo.m_Clouds = prefab;
 				NGUITools.SetActive(areainfo.m_Label, false);
@@ -239,7 +239,7 @@ public class SelectStageUIWorldMap : UIBase
 				//解放演出
 				if (!bForceOpen && !stageinfo.m_Stage.m_bClear) {
 					UnityEngine.GameObject Eff_selected = Utility.CreateGameObject("Prefabs/Effects/Eff_selected", stageprefab.transform, false);
-					if (stage.m_eState == Constant.eStageState.LOCK) {
+					if (stage.m_eState == Constant.eStageState.CLOSE) {
 						StageReleaseInfo releaseinfo = new StageReleaseInfo();
 						releaseinfo.m_Area = areainfo.m_Area;
 						releaseinfo.m_Stage = stageinfo;
@@ -286,7 +286,7 @@ public class SelectStageUIWorldMap : UIBase
 						}
 
 						//! エリアがロック中のときは、入手チャンスは非表示
-						if (areainfo.m_Area.m_eState == Constant.eAreaState.LOCK) {
+						if (areainfo.m_Area.m_eState == Constant.eAreaState.CLOSE) {
 							NGUITools.SetActive(stageinfo.m_GetChance, false);
 						}
 					}
@@ -300,7 +300,7 @@ public class SelectStageUIWorldMap : UIBase
 				// A StageLock is shown only on the last built area, or on one whose next area is
 				// still locked. Its unlock flag is set only when that area's final stage is
 				// cleared.
-				if (areaIndex == areaList.Count - 1 || areaList[areaIndex + 1].m_eState == Constant.eAreaState.LOCK) {
+				if (areaIndex == areaList.Count - 1 || areaList[areaIndex + 1].m_eState == Constant.eAreaState.CLOSE) {
 					UnityEngine.GameObject pos_StageLock = areaprefab.transform.FindChild("pos_StageLock").gameObject;
 					UnityEngine.GameObject StageLock = Add(Utility.CreateGameObject("Prefabs/Units/StageLock", pos_StageLock.transform, false));
 					UnityEngine.GameObject Label_value = StageLock.transform.FindChild("Label_value").gameObject;

@@ -40,7 +40,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
     protected SoundInfo m_ForceSE = new SoundInfo();        // SE(強制)再生用
 
     protected Dictionary<string, System.Object> m_CueSheetList = new Dictionary<string, System.Object>();
-    protected SoundElement m_PlayBGM = null;        //再生中のBGM
+    protected SoundElement m_PlayBGM = new SoundElement();        //再生中のBGM
     protected bool m_bPause = false;
 
     //=============================================================================

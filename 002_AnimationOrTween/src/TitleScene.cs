@@ -234,7 +234,7 @@ public class TitleScene : SceneBase
 
 			case eState.TRANSFER_CONFIRM_AGREEMENT_CONFIRM_START:
 
-				yield return StartCoroutine( TitleGlobalInterface.Instance.CreateBNGAgreementConfirm() );
+				yield return StartCoroutine( TitleGlobalInterface.Instance.CreateGARRIREXAgreementConfirm() );
 
 				m_eState = eState.TRANSFER_CONFIRM_AGREEMENT_CONFIRM;
 
@@ -242,9 +242,9 @@ public class TitleScene : SceneBase
 				
 			case eState.TRANSFER_CONFIRM_AGREEMENT_CONFIRM:
 				
-				if( TitleGlobalInterface.BNGAgreementConfirm.IsClickOKButton() == true )
+				if( TitleGlobalInterface.GARRIREXAgreementConfirm.IsClickOKButton() == true )
 				{
-					TitleGlobalInterface.BNGAgreementConfirm.SetOut( false );
+					TitleGlobalInterface.GARRIREXAgreementConfirm.SetOut( false );
 					
 					m_eState = eState.TRANSFER_CONFIRM_AGREEMENT_CONFIRM_END;
 					
@@ -252,7 +252,7 @@ public class TitleScene : SceneBase
 					// opens; the END state polls this timer.
 					Utility.WaitForTime( 0.5f );
 				}
-				else if( TitleGlobalInterface.BNGAgreementConfirm.IsClickAgreementButton() == true )
+				else if( TitleGlobalInterface.GARRIREXAgreementConfirm.IsClickAgreementButton() == true )
 				{
 					GlobalInterface.UIWebView.SetIn( SingletonMonoBehaviour<NetworkManager>.Instance.GetAgreementURL() );
 

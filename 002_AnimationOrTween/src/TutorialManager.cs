@@ -79,7 +79,7 @@ public class TutorialManager : BaseMonoBehaviour
 			m_ScriptParser.Initialize(info);
 			m_UITutorials = m_Parent.AddComponent<UITutorials>();
 			yield return StartCoroutine(m_UITutorials.Initialize(null));
-			UITutorials.SetIn(bIn: false);
+			UITutorials.SetIn(false);
 			// Throws if "UI Root(3D)" or its "Camera3D" child is missing from the scene.
 			GameObject UIRoot3D = GameObject.Find("UI Root(3D)");
 			GameObject Camera3D = UIRoot3D.transform.Find("Camera3D").gameObject;

@@ -188,10 +188,10 @@ public class TutorialSaveData
 			battleResult.m_iCombo = m_JsonDic.GetInt("UserDataStructures.BattleResult.m_iCombo");
 			battleResult.m_lScore = m_JsonDic.GetLong("UserDataStructures.BattleResult.m_lScore");
 
-			// The saved valid count goes into MISS and the rest into NONE; e.g. total 10 and valid
-			// 7 give MISS 7 and NONE 3.
-			battleResult.m_aiJudge[(int)Constant.eJudge.MISS] = m_JsonDic.GetInt("UserDataStructures.BattleResult.m_iValidButtonCount");
-			battleResult.m_aiJudge[(int)Constant.eJudge.NONE] = m_JsonDic.GetInt("UserDataStructures.BattleResult.m_iTotalButtonCount") - battleResult.m_aiJudge[(int)Constant.eJudge.MISS];
+			// The saved valid count goes into PERFECT and the rest into MISS; e.g. total 10 and valid
+			// 7 give PERFECT 7 and MISS 3.
+			battleResult.m_aiJudge[(int)Constant.eJudge.PERFECT] = m_JsonDic.GetInt("UserDataStructures.BattleResult.m_iValidButtonCount");
+			battleResult.m_aiJudge[(int)Constant.eJudge.MISS] = m_JsonDic.GetInt("UserDataStructures.BattleResult.m_iTotalButtonCount") - battleResult.m_aiJudge[(int)Constant.eJudge.PERFECT];
 		}
 
         return true;

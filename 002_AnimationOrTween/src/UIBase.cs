@@ -66,7 +66,7 @@ public abstract class UIBase : Callback
         return false;
     }
 
-	public IEnumerator Initialize(object[] args = null)
+	public IEnumerator Initialize(params object[] args)
 	{
 		// Setup may take several frames. Visibility and the setup flag are only applied after it
 		// finishes.
@@ -92,7 +92,7 @@ public abstract class UIBase : Callback
 		yield break;
 	}
 
-	public void InitializeImmediately(object[] args = null)
+	public void InitializeImmediately(params object[] args)
 	{
 		// This is the synchronous version of Initialize, with the same failure and visibility
 		// rules.

@@ -271,7 +271,7 @@ public class UICharacterList : UIListBase
 			{
 				object[] param = new object[]
 				{
-				  i == 0 ? UICharacterForm.eType.LIST_CHARACTERMENU_PC_RIGHT : UICharacterForm.eType.LIST_CHARACTERMENU_SP_RIGHT,
+				  i == 0 ? UICharacterForm.eType.TYPE_00 : UICharacterForm.eType.TYPE_02,
 					null, 
 					m_aLayout[i].m_aFilter[(int)eFilter.SUPPORT].m_aListForm[iListIndex].m_Parent.transform,
 				};
@@ -289,7 +289,7 @@ public class UICharacterList : UIListBase
 				UICharacterForm form = m_aLayout[i].m_aFilter[(int)eFilter.ALL].m_aListForm[iListIndex].gameObject.AddComponent<UICharacterForm>();
 				object[] param = new object[]
 				{
-					i == 0 ? UICharacterForm.eType.LIST_CHARACTERMENU_PC_TYPE_02 : UICharacterForm.eType.LIST_CHARACTERMENU_SP_02,
+					i == 0 ? UICharacterForm.eType.TYPE_01 : UICharacterForm.eType.TYPE_03,
 					m_aLeaderCharacter[j], 
 					m_aLayout[i].m_aFilter[(int)eFilter.LEADER].m_aListForm[iListIndex].m_Parent.transform,
 				};
@@ -306,7 +306,7 @@ public class UICharacterList : UIListBase
 				UICharacterForm form = prefab.AddComponent<UICharacterForm>();
 				object[] param = new object[]
 				{
-					i == 0 ? UICharacterForm.eType.LIST_CHARACTERMENU_PC_TYPE_02 : UICharacterForm.eType.LIST_CHARACTERMENU_SP_02,
+					i == 0 ? UICharacterForm.eType.TYPE_01 : UICharacterForm.eType.TYPE_03,
 					m_aSupportCharacter[j], 
 					m_aLayout[i].m_aFilter[(int)eFilter.SUPPORT].m_aListForm[iListIndex].m_Parent.transform,
 				};

@@ -362,9 +362,9 @@ public class UICommonTop : UIBase
 		{
 			m_iDancePoint					= iDancePoint;
 			GameObject DP					= m_prefab.transform.FindChild("DP"						).gameObject;
-			GameObject label_value			= DP.transform.FindChild("Label_value"					).gameObject;
+			label_value			= DP.transform.FindChild("Label_value"					).gameObject;
 
-			UILabel uilabel_value			= label_value.GetComponent<UILabel>();
+			uilabel_value			= label_value.GetComponent<UILabel>();
 			uilabel_value.text				= m_iDancePoint.ToString();
 		}
 

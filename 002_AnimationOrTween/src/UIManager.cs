@@ -408,7 +408,7 @@ public class UIManager : SingletonMonoBehaviour<UIManager>
 	/// Fills placeholders for the "contain" message set. Only id 51 takes arguments, and it needs
 	/// at least three in args; every other id is returned unchanged.
 	/// </summary>
-	public static string GetDialogContainMessage(int id, object[] args = null)
+	public static string GetDialogContainMessage(int id, params object[] args)
 	{
 		string message = ParameterStructures.Message.GetDialogContainMessage(id);
 
@@ -426,12 +426,17 @@ public class UIManager : SingletonMonoBehaviour<UIManager>
 		return message;
 	}
 
+	public static string GetDialogMessage(eDialogCommonMessage id, params object[] args)
+	{
+		return GetDialogMessage((int)id, args);
+	}
+
 	/// <summary>
 	/// Replaces placeholders in dialog message id with either args or current user data. Ids that
 	/// read args[0] or args[1] throw if args is null or too short, except 1102 and 1103, which show
 	/// "-" when args is null. Ids with no case are returned as stored.
 	/// </summary>
-	public static string GetDialogMessage(int id, object[] args = null)
+	public static string GetDialogMessage(int id, params object[] args)
 	{
 		string message = ParameterStructures.Message.GetDialogMessage(id);
 

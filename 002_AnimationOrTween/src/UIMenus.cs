@@ -78,7 +78,7 @@ public class UIMenus : UIBase
 
 		// A missing area 2 is treated the same as a closed one, so the lock overlay is shown.
 		UserDataStructures.Area area = UserDataManager.GetAreaFromAreaID(2);
-		if( area == null || area.m_eState == Constant.eState.CLOSE )
+		if( area == null || area.m_eState == Constant.eAreaState.CLOSE )
 		{
 			GameObject close = m_Button_DanceHall.transform.FindChild("close").gameObject;
 			NGUITools.SetActive(close, true);
