@@ -13,6 +13,9 @@ public class GameHost : IDisposable
 	private GameServer.Server m_Server;
 	private int m_iOpenedURLs;
 	private string m_strScene = string.Empty;
+	private readonly HashSet<UIBase> m_aShownScreens = new HashSet<UIBase>();
+	private static readonly FieldInfo s_In = typeof(UIBase).GetField("m_bIn", BindingFlags.Instance | BindingFlags.NonPublic);
+	private static readonly FieldInfo s_Prefabs = typeof(UIBase).GetField("m_aPrefabs", BindingFlags.Instance | BindingFlags.NonPublic);
 
 	public GameHost(string dataPath, TextWriter output)
 	{
@@ -66,9 +69,12 @@ public class GameHost : IDisposable
 			case "type":
 				string text = words.Length > 2 ? words[2] : string.Empty;
 				if (words[1] == "keyboard") { TouchScreenKeyboard.SimulateInput(text); break; }
-				GameObject field = FindByPath(words[1]);
+				GameObject field = Unshown(words[1]) ?? FindByPath(words[1]);
 				if (field == null) break;
-				UIInput[] inputs = field.GetComponentsInChildren<UIInput>(true);
+				UIInput[] inputs = Held<UIInput>(field);
+				UISlider[] sliders = Held<UISlider>(field);
+				// A slider takes TEXT as the value from 0 to 1 that a drag would leave it at.
+				if (inputs.Length == 0 && sliders.Length > 0) { sliders[0].value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture); break; }
 				if (inputs.Length == 0) { m_Out.WriteLine("no input at " + words[1]); break; }
 				inputs[0].value = text;
 				inputs[0].Submit();
@@ -118,6 +124,7 @@ public class GameHost : IDisposable
 
 	private void Report()
 	{
+		NoteShownScreens();
 		while (m_iOpenedURLs < EngineLoop.OpenedURLs.Count)
 		{
 			m_Out.WriteLine("open url: " + EngineLoop.OpenedURLs[m_iOpenedURLs++]);
@@ -173,17 +180,28 @@ public class GameHost : IDisposable
 			}
 			Build("StaticUI", uiRoot);
 			GameObject viewUI = Build("View UI", uiRoot);
-			Build("CameraMap", viewUI, typeof(Camera));
+			Build("CameraMap", viewUI, typeof(Camera), typeof(UIDraggableCamera), typeof(UIViewport));
 			Build("Anchor_worldMap", viewUI);
+			Build("Camera_CharacterInfo", viewUI, typeof(Camera));
+			Build("Anchor_characterInfo", viewUI);
+			Build("Camera_accessory", viewUI, typeof(Camera), typeof(UIViewport));
+			Build("Anchor_accessory", viewUI, typeof(UIAnchor));
 			GameObject root2D = Build("UI Root(2D)", null, typeof(UIRoot));
-			Build("Camera2D", root2D, typeof(Camera), typeof(UICamera));
+			Build("Camera2D", uiRoot, typeof(Camera), typeof(UICamera));
 			GameObject root3D = Build("UI Root(3D)", null, typeof(UIRoot));
 			Build("Camera3D", root3D, typeof(Camera), typeof(UICamera));
 			GameObject debug = Build("Debug", null);
 			GameObject net = NetworkManagerObject();
 			GameObject game = Build("GameManager", null, typeof(GameManager));
 			GameObject scenes = Build("SceneManager", null, typeof(SceneManager));
-			Activate(uiRoot, root2D, root3D, debug, net, game, scenes);
+			// The battle's light and the character positions, which the battle and the tutorial look up by name.
+			GameObject battle = Build("Battle", null);
+			Build("Light_Character", battle);
+			foreach (string position in new[] { "Position_Ending", "Position_enemy", "Position_enemy_Prelude", "Position_player", "Position_player_Prelude", "Position_SPM" })
+			{
+				Build(position, battle);
+			}
+			Activate(uiRoot, root2D, root3D, debug, net, game, scenes, battle);
 			break;
 		}
 	}
@@ -227,18 +245,36 @@ public class GameHost : IDisposable
 
 	// ---- the display ----------------------------------------------------------------------------
 
-	private static IEnumerable<Transform> Walk(Transform transform)
+	private static IEnumerable<Transform> Walk(Transform transform, HashSet<GameObject> hidden)
 	{
 		yield return transform;
 		for (int i = 0; i < transform.childCount; i++)
 		{
-			foreach (Transform child in Walk(transform.GetChild(i))) yield return child;
+			Transform child = transform.GetChild(i);
+			if (hidden.Contains(child.gameObject)) continue;
+			foreach (Transform t in Walk(child, hidden)) yield return t;
 		}
 	}
 
-	private static IEnumerable<Transform> ActiveObjects()
+	/// <summary>
+	/// The objects on screen. A screen that has been set out has played its out tween, which the missing
+	/// art would have faded away: its objects stay active but show nothing.
+	/// </summary>
+	private IEnumerable<Transform> ActiveObjects()
 	{
-		return EngineLoop.RootObjects().SelectMany(o => Walk(o.transform)).Where(t => t.gameObject.activeInHierarchy);
+		HashSet<GameObject> hidden = new HashSet<GameObject>(m_aShownScreens.Where(ui => ui != null && !(bool)s_In.GetValue(ui))
+			.SelectMany(ui => (List<GameObject>)s_Prefabs.GetValue(ui)));
+		return EngineLoop.RootObjects().Where(o => !hidden.Contains(o)).SelectMany(o => Walk(o.transform, hidden)).Where(t => t.gameObject.activeInHierarchy);
+	}
+
+	/// <summary>Notes the screens that have been set in, so that setting them out hides them.</summary>
+	private void NoteShownScreens()
+	{
+		foreach (UIBase ui in UnityEngine.Object.FindObjectsOfType(typeof(UIBase)))
+		{
+			if ((bool)s_In.GetValue(ui)) m_aShownScreens.Add(ui);
+		}
+		m_aShownScreens.RemoveWhere(ui => ui == null);
 	}
 
 	private static string PathOf(Transform transform)
@@ -261,6 +297,27 @@ public class GameHost : IDisposable
 		return found[index - 1].gameObject;
 	}
 
+	/// <summary>An input field the code reads only later: found under the deepest shown object on PATH, as the placeholder prefab would hold it.</summary>
+	private GameObject Unshown(string spec)
+	{
+		string[] parts = spec.Split('/');
+		if (spec.Contains('@') || ActiveObjects().Any(t => { string p = PathOf(t); return p == spec || p.EndsWith("/" + spec); })) return null;
+		for (int i = parts.Length - 1; i > 0; i--)
+		{
+			string head = string.Join("/", parts, 0, i);
+			Transform t = ActiveObjects().FirstOrDefault(o => { string p = PathOf(o); return p == head || p.EndsWith("/" + head); });
+			Transform field = t?.Find(string.Join("/", parts, i, parts.Length - i));
+			if (field != null) { field.GetComponent<UIInput>(); return field.gameObject; }
+		}
+		return null;
+	}
+
+	/// <summary>The components the object and its children hold; unlike GetComponentsInChildren, never adds one to a placeholder.</summary>
+	private static T[] Held<T>(GameObject obj) where T : Component
+	{
+		return obj.GetComponentsInChildren<Transform>(true).SelectMany(t => t.GetComponents<T>()).ToArray();
+	}
+
 	/// <summary>The component if the object holds one; unlike GetComponent, never adds one to a placeholder.</summary>
 	private static T Shown<T>(Transform t) where T : Component
 	{
@@ -277,11 +334,15 @@ public class GameHost : IDisposable
 			UISprite sprite = Shown<UISprite>(t);
 			UIButton button = Shown<UIButton>(t);
 			UIInput input = Shown<UIInput>(t);
-			if (label == null && sprite == null && button == null && input == null) continue;
+			WebViewObject web = Shown<WebViewObject>(t);
+			UISlider slider = Shown<UISlider>(t);
+			if (label == null && sprite == null && button == null && input == null && web == null && slider == null) continue;
 			sb.Append(PathOf(t));
 			if (label != null && !string.IsNullOrEmpty(label.text)) sb.Append(" \"").Append(label.text.Replace("\n", "\\n")).Append('"');
 			if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName)) sb.Append(" [").Append(sprite.spriteName).Append(']');
 			if (input != null) sb.Append(" <input \"").Append(input.value).Append("\">");
+			if (web != null && web.m_bVisible) sb.Append(" <web \"").Append(web.m_strURL).Append("\">");
+			if (slider != null) sb.Append(" <slider ").Append(slider.value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture)).Append('>');
 			if (button != null) sb.Append(button.isEnabled ? " (button)" : " (button, disabled)");
 			sb.AppendLine();
 		}

@@ -661,7 +661,7 @@ public class BattleCharacter : Character
 				}
 				else
 				{
-					Debug.LogWarning( ParameterStructures.Motion.CalcAnimationType( i ).ToString() + " filename = " + normalMotionParameter.motion_name[ i ] );
+					Debug.LogWarning( ParameterStructures.Motion.CalcAnimationType( i ).ToString() + " filename = " + normalMotionParameter.motion_name[ i < 16 ? i : 6 ] );
 				}
 				#endregion
 			}

@@ -300,9 +300,8 @@ public class DanceHallScene : UISceneBase
 					m_eState = eState.NORMAL_TEAM_EDIT_START;
 					break;
 				}
-				if (DanceHallGlobalInterface.SelectRival.GetSelected() != null)
+				if ((m_RivalSelected = DanceHallGlobalInterface.SelectRival.GetSelected()) != null)
 				{
-					m_RivalSelected = DanceHallGlobalInterface.SelectRival.GetSelected();
 					m_eState = eState.NORMAL_SELECT_RIVAL_END;
 					break;
 				}
@@ -467,9 +466,8 @@ public class DanceHallScene : UISceneBase
 					m_eState = eState.EVENT_TEAM_EDIT_START;
 					break;
 				}
-				if (DanceHallGlobalInterface.SelectRival.GetSelected() != null)
+				if ((m_RivalSelected = DanceHallGlobalInterface.SelectRival.GetSelected()) != null)
 				{
-					m_RivalSelected = DanceHallGlobalInterface.SelectRival.GetSelected();
 					m_eState = eState.EVENT_SELECT_RIVAL_END;
 					break;
 				}

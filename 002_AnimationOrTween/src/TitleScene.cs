@@ -219,14 +219,14 @@ public class TitleScene : SceneBase
 					GlobalInterface.UINowLoading.NowLoadingEnd();
 
 					// With no tutorial save and no recorded steps, the player is treated as new
-					// and shown the agreement; any progress leads to the tutorial resume instead.
+					// and shown the agreement; any progress asks whether to resume the tutorial instead.
 					if( TutorialSaveData.IsExist() == false && UserDataManager.GetTutorial().m_aStepList.Count <= 0 )
 					{
 						m_eState = eState.TRANSFER_CONFIRM_AGREEMENT_CONFIRM_START;
 					}
 					else
 					{
-						m_eState = eState.TRANSFER_CONFIRM_TUTORIAL_CONTINUE_START;
+						m_eState = eState.TRANSFER_CONFIRM_TUTORIAL_START;
 					}
 				}
 

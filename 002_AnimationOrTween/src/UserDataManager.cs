@@ -1878,7 +1878,8 @@ public class UserDataManager : SingletonMonoBehaviour<UserDataManager>
 
 		// エリアインデックスからエリア括り
 		int infom_stage_col_row = SingletonMonoBehaviour<ParameterManager>.Instance.GetRowNumber( ParameterManager.eTable.AREA );
-		for( int j = 0; j < infom_stage_col_row; ++j )
+		// Row 0 is the heading row, not an area.
+		for( int j = 1; j < infom_stage_col_row; ++j )
 		{
 			int ckeck_type = SingletonMonoBehaviour<ParameterManager>.Instance.GetInteger( ParameterManager.eTable.AREA, 0, j );
 			UserDataStructures.Area area = new UserDataStructures.Area();

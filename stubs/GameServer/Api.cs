@@ -86,8 +86,23 @@ namespace GameServer
 			}
 			Gift gift = new Gift { m_lID = p.m_lNextID++, m_iItemID = 100, m_iNum = 5, m_strMessage = "3", m_strDate = Now() };
 			p.m_aPresent.Add(gift);
+			foreach(string name in STAFF) if(m_aPlayer.TryGetValue("staff-" + name, out Player s)) p.m_aReceive.Add(s.m_lPublicID);
 			m_aPlayer[uuid] = p;
 			return p;
+		}
+
+		/// <summary>The server's own registered players, there from its start: each new player finds their friend requests waiting.</summary>
+		private static readonly string[] STAFF = { "Mika", "Rui" };
+
+		private void AddStaff()
+		{
+			foreach(string name in STAFF)
+			{
+				Player s = GetPlayer("staff-" + name);
+				s.m_bRegist = true;
+				s.m_strName = name;
+				StarterTeam(s, 0);
+			}
 		}
 
 		private Player FindPublic(long id)
@@ -134,7 +149,9 @@ namespace GameServer
 			Player p = GetPlayer(uuid);
 			switch(path)
 			{
-			case "master/applisdk": return Reply();
+			case "master/applisdk":
+				// The SDK switches: both SDKs on.
+				return Set(Reply(), "appli_sdk_list", new JsonObject { ["1"] = new JsonObject { ["sdk_name"] = "Growth Push", ["enable_flag"] = 1 }, ["2"] = new JsonObject { ["sdk_name"] = "F.O.X", ["enable_flag"] = 1 } });
 			case "master/management": return Management(p);
 			case "player/info": p.m_iLoginCount = Math.Max(1, p.m_iLoginCount); return Info(p, Reply());
 			case "player/regist":
@@ -243,8 +260,8 @@ namespace GameServer
 			r["nickname"] = p.m_strName;
 			r["X-Resource-Date"] = "2015-01-01 00:00:00";
 			r["shop_open"] = new JsonObject { ["enable_flag"] = 1 };
-			r["hall_open"] = new JsonObject { ["hall_enable_flag"] = 1, ["hall_event_enable_flag"] = 0 };
-			r["galmetro_open"] = new JsonObject { ["berry_enable_flag"] = 1, ["coin_enable_flag"] = 1, ["event_enable_flag"] = 0 };
+			r["hall_open"] = new JsonObject { ["hall_enable_flag"] = 1, ["hall_event_enable_flag"] = 1 };
+			r["galmetro_open"] = new JsonObject { ["berry_enable_flag"] = 1, ["coin_enable_flag"] = 1, ["event_enable_flag"] = 1 };
 			r["tutorial_flag"] = p.m_bTutorialClear ? 1 : 0;
 			JsonArray steps = new JsonArray();
 			foreach(var s in p.m_aTutorialStep) steps.Add(new JsonObject { ["step"] = s.Key, ["get_chara_id"] = s.Value, ["clear_flag"] = 1 });

@@ -18,8 +18,8 @@ namespace GameServer
 				foreach(string[] g in Rows(ev ? "EventHallGhostTable" : "DanceHallGhostTable"))
 				{
 					JsonObject sup = new JsonObject();
-					for(int i = 0; i < 5; i++) if(Int(g, 9 + i * 2) > 0) sup[(i + 1).ToString()] = new JsonObject { ["chara_id"] = Int(g, 9 + i * 2), ["skill_level"] = 1, ["skill_attack"] = Int(g, 10 + i * 2) };
-					if(sup.Count == 0) sup["1"] = new JsonObject { ["chara_id"] = 0, ["skill_level"] = 0, ["skill_attack"] = 0 };
+					// All five slots, an empty one with chara_id 0: the battle reads every slot.
+					for(int i = 0; i < 5; i++) sup[(i + 1).ToString()] = new JsonObject { ["chara_id"] = Int(g, 9 + i * 2), ["skill_level"] = Int(g, 9 + i * 2) > 0 ? 1 : 0, ["skill_attack"] = Int(g, 10 + i * 2) };
 					rivals.Add(new JsonObject {
 						["type"] = 2, ["id"] = Int(g, 0), ["nickname"] = g.ElementAtOrDefault(2) ?? "", ["rank"] = Int(g, 3), ["rate"] = Int(g, 1), ["step"] = rivals.Count + 1, ["hp"] = Int(g, 5),
 						["chara"] = new JsonObject { ["chara_id"] = Int(g, 6), ["level"] = Int(g, 7), ["attack"] = Int(g, 8), ["accessory_id"] = 0, ["accessory_level"] = 0 },

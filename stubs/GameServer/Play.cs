@@ -36,7 +36,13 @@ namespace GameServer
 				["ranking_list"] = new JsonObject { ["1"] = new JsonObject { ["start_rank"] = 1, ["end_rank"] = 10, ["item_type_1"] = 100, ["num_1"] = 5 } },
 				["list"] = rows, ["step_list"] = steps,
 			} };
-			r["event_hall_list"] = new JsonObject();
+			// The event hall runs the same songs with the "bgm" limit, which every leader meets.
+			JsonObject eventRows = (JsonObject)rows.DeepClone();
+			foreach(var row in eventRows) row.Value["c1"] = "bgm";
+			r["event_hall_list"] = new JsonObject { ["1"] = new JsonObject {
+				["name_text_id"] = "2", ["detail_text_id"] = "2", ["op_date"] = op, ["ed_date"] = ed,
+				["ranking_list"] = r["hall_list"]["1"]["ranking_list"].DeepClone(), ["list"] = eventRows, ["step_list"] = steps.DeepClone(),
+			} };
 			r["stage_week_list"] = Row("StageTable", 7) == null ? new JsonObject() : new JsonObject { ["1"] = new JsonObject {
 				["week_no"] = ((int)DateTime.Now.DayOfWeek + 6) % 7 + 1, ["event_name"] = "Day stage", ["description"] = "Open today", ["banner_url"] = "",
 				["stage_id_easy"] = 7, ["stage_id_normal"] = 7, ["stage_id_hard"] = 7, ["op_date"] = op, ["ed_date"] = ed,
@@ -48,14 +54,32 @@ namespace GameServer
 			r["coin_galmetro_list"] = new JsonObject { ["1"] = new JsonObject {
 				["once_coin"] = 5, ["tentimes_coin"] = 50, ["leader_introduction"] = "", ["support_introduction"] = "",
 				["normal_list"] = Keys("CoinNormalTable"), ["rare_list"] = Keys("CoinRareTable"),
-				["standout_leader_list"] = new JsonArray(), ["standout_support_list"] = new JsonArray(), ["op_date"] = op, ["ed_date"] = ed,
+				["standout_leader_list"] = Standout("CoinRareTable", true), ["standout_support_list"] = Standout("CoinRareTable", false), ["op_date"] = op, ["ed_date"] = ed,
 			} };
-			r["event_galmetro_list"] = new JsonObject();
+			r["event_galmetro_list"] = new JsonObject { ["1"] = new JsonObject {
+				["once_coin"] = 5, ["tentimes_coin"] = 50, ["event_name"] = "Event draw", ["banner_url"] = "", ["prefab"] = "", ["leader_introduction"] = "", ["support_introduction"] = "",
+				["normal_list"] = Keys("EventNormalTable"), ["rare_list"] = Keys("EventRareTable"),
+				["standout_leader_list"] = Standout("EventRareTable", true), ["standout_support_list"] = Standout("EventRareTable", false), ["op_date"] = op, ["ed_date"] = ed,
+			} };
 			r["dpgasha_list"] = new JsonObject { ["1"] = new JsonObject { ["once_dp"] = 100, ["op_date"] = op, ["ed_date"] = ed } };
 			r["invite_list"] = new JsonObject { ["limit_count"] = 10, ["item_id"] = 100, ["item_num"] = 5, ["op_date"] = op, ["ed_date"] = ed };
 			r["invite_input_list"] = new JsonObject { ["item_id"] = 100, ["item_num"] = 5, ["op_date"] = op, ["ed_date"] = ed };
 			r["serial_list"] = new JsonObject { ["1"] = new JsonObject { ["banner_url"] = "", ["item_id"] = 100, ["num"] = 5, ["op_date"] = op, ["ed_date"] = ed } };
-			r["ad_list"] = new JsonObject();
+			r["ad_list"] = new JsonObject { ["1"] = new JsonObject { ["link_url"] = WebURL + "ad.html", ["banner_url"] = WebURL + "banner.png", ["op_date"] = op, ["ed_date"] = ed } };
+		}
+
+		/// <summary>The featured characters of a draw table: leaders with their stats at the top level, or supports.</summary>
+		private JsonArray Standout(string table, bool leader)
+		{
+			JsonArray a = new JsonArray();
+			foreach(string[] row in Rows(table))
+			{
+				string[] c = Row("CharacterTable", Int(row, 0));
+				if(c == null || IsLeader(Int(row, 0)) != leader) continue;
+				int lv = Int(c, 8);
+				a.Add(new JsonObject { ["chara_id"] = Int(c, 0), ["max_level"] = lv, ["max_hp"] = Int(c, 9) + Int(c, 10) * (lv - 1), ["max_attack"] = Int(c, 11) + Int(c, 12) * (lv - 1) });
+			}
+			return a;
 		}
 
 		private JsonObject Keys(string table)
@@ -194,7 +218,7 @@ namespace GameServer
 				if(Row("MissionTable", id) != null && !p.m_aMission.ContainsKey(id))
 				{
 					p.m_aMission[id] = Now();
-					p.m_aPresent.Add(new Gift { m_lID = p.m_lNextID++, m_iItemID = 100, m_iNum = 1, m_strMessage = "2", m_strDate = Now() });
+					p.m_aPresent.Add(new Gift { m_lID = p.m_lNextID++, m_iItemID = Int(Row("MissionTable", id), 66), m_iNum = Int(Row("MissionTable", id), 67), m_strMessage = "2", m_strDate = Now() });
 				}
 				JsonObject r = Reply();
 				foreach(var m in p.m_aMission) r[m.Key.ToString()] = new JsonObject { ["mission_id"] = m.Key, ["in_date"] = m.Value };
@@ -335,7 +359,7 @@ namespace GameServer
 					["nickname"] = o.m_strName, ["rank"] = 1 + o.m_iExp / 100,
 					["chara"] = new JsonObject { ["chara_id"] = c.m_iID, ["level"] = 1 + c.m_iExp / 100, ["attack"] = c.m_iAttack, ["hp"] = c.m_iHp, ["accessory_id"] = c.m_iAccessoryID, ["accessory_level"] = 1 },
 				};
-				if(me.m_aFriend.Contains(id)) list[id.ToString()]["status"] = 2;
+				if(me.m_aFriend.Contains(id)) list[id.ToString()]["status"] = 1;
 			}
 			return list;
 		}

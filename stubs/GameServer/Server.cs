@@ -29,6 +29,7 @@ namespace GameServer
 			Server server = new Server();
 			server.m_Packs = new Packs(Path.Combine(projectRoot, "Resources_Additions", "Additions"));
 			server.LoadMaster(Path.Combine(projectRoot, "Resources_Additions", "Additions", "Text"));
+			server.AddStaff();
 			for(int i = 0; ; i++)
 			{
 				TcpListener probe = new TcpListener(IPAddress.Loopback, 0);

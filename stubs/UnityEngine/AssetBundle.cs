@@ -84,7 +84,8 @@ namespace UnityEngine
 			}
 			if (IsArt(t)) return Resources.Placeholder(t, e.ValueKind == JsonValueKind.String ? e.GetString() : "");
 			if (e.ValueKind != JsonValueKind.Object) return null;
-			object o = typeof(ScriptableObject).IsAssignableFrom(t) ? ScriptableObject.CreateInstance(t) : Activator.CreateInstance(t, true);
+			object o = typeof(ScriptableObject).IsAssignableFrom(t) ? ScriptableObject.CreateInstance(t) : t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes) == null && !t.IsValueType
+				? System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t) : Activator.CreateInstance(t, true);	// Unity's serializer runs no constructor with parameters
 			foreach (JsonProperty p in e.EnumerateObject())
 			{
 				FieldInfo f = t.GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);

@@ -22,7 +22,7 @@ namespace UnityEngine
 			{
 				var m = f.GetMethod();
 				Type t = m?.DeclaringType;
-				if (t == null || t.Assembly == typeof(Debug).Assembly || (t.Namespace ?? "").StartsWith("System")) continue;
+				if (t == null || t.Assembly == typeof(Debug).Assembly || (t.Namespace ?? "").StartsWith("System") || (t.Namespace ?? "").StartsWith("Internal")) continue;
 				string at = t.Name.StartsWith("<") && t.DeclaringType != null ? t.DeclaringType.FullName + "." + t.Name.Substring(1, t.Name.IndexOf('>') - 1) : t.FullName + "." + m.Name;
 				where = " at " + at + (f.GetFileName() != null ? " (" + System.IO.Path.GetFileName(f.GetFileName()) + ":" + f.GetFileLineNumber() + ")" : "");
 				break;

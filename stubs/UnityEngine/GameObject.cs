@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.GameObject: a named node of the scene holding components.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -57,6 +58,8 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			foreach (Component c in m_aComponents) if (type.IsInstanceOfType(c) && !IsNull(c)) return c;
+			// An abstract kind (a UITweener) materializes as its first concrete kind by name.
+			if (m_bPlaceholder && type.IsAbstract) type = type.Assembly.GetTypes().Where(t => !t.IsAbstract && type.IsAssignableFrom(t)).OrderBy(t => t.Name).FirstOrDefault() ?? type;
 			if (m_bPlaceholder && !type.IsAbstract && !type.IsInterface && typeof(Component).IsAssignableFrom(type)) return AddComponent(type);
 			return null;
 		}
@@ -66,8 +69,14 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
 		/// On a placeholder a miss adds the component to this object, as GetComponent does.
 		public Component GetComponentInChildren(Type type) { object[] a = Collect<object>(true, false, true, type); return a.Length > 0 ? (Component)a[0] : m_bPlaceholder && activeInHierarchy ? GetComponent(type) : null; }
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Collect<T>(true, includeInactive, false); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return Array.ConvertAll(Collect<object>(true, includeInactive, false, type), o => (Component)o); }
+		/// On a placeholder a search that finds none materializes one on this object, as GetComponent does.
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)(object)c); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+		{
+			Component[] a = Array.ConvertAll(Collect<object>(true, includeInactive, false, type), o => (Component)o);
+			Component made = a.Length == 0 && m_bPlaceholder && activeInHierarchy ? GetComponent(type) : null;
+			return made != null ? new[] { made } : a;
+		}
 
 		T[] Collect<T>(bool children, bool includeInactive, bool first, Type type = null)
 		{

@@ -2,12 +2,22 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace UnityEngine
 {
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> s_aCache = new Dictionary<string, Object>();
+		/// What the missing art holds that the code counts or takes by index: (prefab path/inner path, count,
+		/// null for numbered children or the component kind with its field values).
+		static readonly (string, int, string)[] s_aSlots = {
+			("Prefabs/GUI/Panel_main_Bottom/Units_position_Player/pos_support", 5, null), ("Prefabs/GUI/Panel_main_Bottom/Units_position_Enemy/pos_support", 5, null),
+			("Prefabs/GUI/Panel_main_Bottom_damages/pos_support", 5, null), ("Prefabs/GUI/Panel_main_Center/cooperation", 2, "TweenAlpha"),
+			("Prefabs/GUI/Panel_main_Center/attack_turn/trans_num/num/count001", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_main_Center/attack_turn/trans_num/num/count010", 1, "UISprite spriteName=d_num0"),
+			("Prefabs/GUI/Panel_main_Center/attack_turn/trans_num/num/count100", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_main_Center/dance_turn/trans_num/num/count001", 1, "UISprite spriteName=d_num0"),
+			("Prefabs/GUI/Panel_main_Center/dance_turn/trans_num/num/count010", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_main_Center/dance_turn/trans_num/num/count100", 1, "UISprite spriteName=d_num0"),
+			("Prefabs/GUI/Panel_main_Center/cooperation/num/count01", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_main_Center/cooperation/num/count10", 1, "UISprite spriteName=d_num0") };
 		internal static void Reset() { s_aCache.Clear(); }
 
 		public static Object Load(string path) { return Load(path, null); }
@@ -56,7 +66,20 @@ namespace UnityEngine
 			string key = type.FullName + "|" + path;
 			if (s_aCache.TryGetValue(key, out Object o) && o) return o;
 			string name = Path.GetFileNameWithoutExtension(path);
-			if (type == typeof(GameObject) || type == typeof(Object)) o = new GameObject(name, false) { m_bPlaceholder = true };
+			if (type == typeof(GameObject) || type == typeof(Object))
+			{
+				GameObject go = new GameObject(name, false) { m_bPlaceholder = true };
+				foreach (var (at, count, kind) in s_aSlots)
+					for (int i = 0; at.StartsWith(path + "/") && i < count; i++)
+						if (kind == null) go.transform.Find(at.Substring(path.Length + 1) + "/" + (i + 1));
+						else
+						{
+							string[] k = kind.Split(' ');	// the kind, then field=value pairs
+							Component c = go.transform.Find(at.Substring(path.Length + 1)).gameObject.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(k[0])).First(t => t != null));
+							foreach (string[] kv in k.Skip(1).Select(f => f.Split('='))) c.GetType().GetField(kv[0]).SetValue(c, kv[1]);
+						}
+				o = go;
+			}
 			else if (typeof(Component).IsAssignableFrom(type)) o = ((GameObject)Placeholder(typeof(GameObject), path)).GetComponent(type);
 			else if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
 			else { o = (Object)Activator.CreateInstance(type, true); o.name = name; }

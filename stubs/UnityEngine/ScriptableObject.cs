@@ -1,5 +1,7 @@
 // Stand-in for UnityEngine.ScriptableObject: a data asset class.
 using System;
+using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -7,7 +9,9 @@ namespace UnityEngine
 	{
 		public static ScriptableObject CreateInstance(Type type)
 		{
-			var o = (ScriptableObject)Activator.CreateInstance(type, true);
+			// A constructor whose parameters are all optional serves as the parameterless one, as `new T()` would.
+			ConstructorInfo ctor = type.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).OrderBy(c => c.GetParameters().Length).First(c => c.GetParameters().All(p => p.IsOptional));
+			var o = (ScriptableObject)ctor.Invoke(ctor.GetParameters().Select(p => p.DefaultValue).ToArray());
 			EngineLoop.Call(o, "Awake"); EngineLoop.Call(o, "OnEnable");
 			return o;
 		}

@@ -10,6 +10,15 @@ public sealed class Player : IDisposable
 {
 	public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 
+	/// <summary>Takes a fresh player from the start through the tutorial to the SelectStage TOP screen.</summary>
+	public static readonly string[] ThroughTutorial = {
+		"wait 15", "tap Agreement/Button_OK", "tap Button_Newgame", "wait 5", "tap BG_fade", "tap BG_fade", "tap BG_fade", "wait 3",
+		"tap BG/BG_fade", "wait 2", "tap CardResult/Button_OK", "wait 3", "tap Panel_Tutorials(Clone)/BG_fade", "wait 2",
+		"type username/username/Input Player", "tap username/Button_OK", "wait 2", "tap confirm/Button01/Button_OK", "wait 3",
+		"tap Panel_Tutorials(Clone)/BG_fade", "wait 3", "tap Start/Button_Start", "wait 5", "tap", "wait 3", "tap Panel_Tutorials(Clone)/BG_fade", "wait 8", "tap Panel_Tutorials(Clone)/BG_fade",
+		"wait 450", "tap Buttons/Button_Berry", "wait 3",
+	};
+
 	public string Run(params string[] commands)
 	{
 		string host = Path.Combine(AppContext.BaseDirectory, "Host.dll");
@@ -18,6 +27,8 @@ public sealed class Player : IDisposable
 			RedirectStandardInput = true,
 			RedirectStandardOutput = true,
 			RedirectStandardError = true,
+			// The checkout, where the host finds Resources/ when its build output lies outside it.
+			WorkingDirectory = Path.GetFullPath(Path.Combine(SourceDir(), "..", "..")),
 		};
 		using (Process process = Process.Start(info))
 		{
@@ -29,6 +40,11 @@ public sealed class Player : IDisposable
 			process.WaitForExit();
 			return output;
 		}
+	}
+
+	private static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string file = "")
+	{
+		return Path.GetDirectoryName(file);
 	}
 
 	public void Dispose()

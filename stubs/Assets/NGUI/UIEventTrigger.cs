@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIEventTrigger: runs its onPress, onRelease and onClick lists on those touches while enabled.
+// Stand-in for NGUI's UIEventTrigger: runs its onPress, onRelease and onClick lists on those touches; presses and clicks only while enabled (a disabled button takes no new touch), releases always.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -16,7 +16,7 @@ public class UIEventTrigger : MonoBehaviour
 
 	void Run(List<EventDelegate> list)
 	{
-		if (current != null || !enabled) return;
+		if (current != null || (!enabled && list != onRelease)) return;
 		current = this;
 		try { EventDelegate.Execute(list); }
 		finally { current = null; }

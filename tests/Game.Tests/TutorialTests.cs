@@ -1,0 +1,51 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>Tutorial jobs (Tu1-Tu5), played from the start command.</summary>
+public class TutorialTests
+{
+	static readonly string[] NewGame = { "wait 15", "tap Agreement/Button_OK", "tap Button_Newgame", "wait 5" };
+
+	/// <summary>From the first message through the starter draw to the name dialog.</summary>
+	static readonly string[] ToName = NewGame.Concat(new[] { "tap BG_fade", "tap BG_fade", "tap BG_fade", "wait 3", "tap BG/BG_fade", "wait 2",
+		"tap CardResult/Button_OK", "wait 3", "tap Panel_Tutorials(Clone)/BG_fade", "wait 2" }).ToArray();
+
+	[Fact]
+	public void SkipPassesTheSkippableMessages()
+	{
+		using (Player player = new Player())
+		{
+			string output = player.Run(NewGame.Concat(new[] { "screen", "tap Anchor_Bottom/Button_skip", "wait 2", "screen" }).ToArray());
+			Assert.Contains("Tutorial/Label \"Welcome to the dance battle world!\"", output);
+			Assert.Contains("Tutorial/Label \"Let us find you a partner. Draw a support dancer!\"", output);
+			Assert.DoesNotContain("stamina drinks", output);
+		}
+	}
+
+	[Fact]
+	public void StarterDrawShowsTheCardAndItsDetails()
+	{
+		using (Player player = new Player())
+		{
+			string output = player.Run(NewGame.Concat(new[] { "tap BG_fade", "tap BG_fade", "tap BG_fade", "wait 3", "screen", "tap BG/BG_fade", "wait 2", "screen" }).ToArray());
+			string[] screens = output.Split("scene: Tutorial")[1].Split("CardResult/Button_OK");
+			Assert.StartsWith(" (button, disabled)", screens[1]);
+			Assert.Matches("Chara_Name \"(Bolt|Stella|Shade|Rocky)\"", screens[1]);
+			Assert.StartsWith(" (button)", screens[2]);
+		}
+	}
+
+	[Fact]
+	public void NameAndInviteCodeAreRegistered()
+	{
+		using (Player player = new Player())
+		{
+			string output = player.Run(ToName.Concat(new[] { "type username/username/Input Alice", "type username/invitesID/Input ABC123", "tap username/Button_OK", "wait 2",
+				"screen", "tap confirm/Button01/Button_OK", "wait 2", "screen", "tap confirm/Button01/Button_OK", "wait 3", "screen" }).ToArray());
+			Assert.Contains("Label_contents \"Your name is registered.\"", output);
+			Assert.Contains("Label_contents \"The invite code was accepted.\"", output);
+			Assert.Contains("scene: SelectStage", output);
+			Assert.Contains("Label_Username \"Alice\"", output);
+		}
+	}
+}
