@@ -10,12 +10,12 @@ public class UIInput : MonoBehaviour
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	UILabel m_Label;
 
-	/// <summary>The label that shows the text: the first one at or under the input, else its child "Label" as NGUI's prefabs hold it, else one added to it.</summary>
+	/// <summary>The label that shows the text: its child "Label" as NGUI's prefabs hold it, else the first one at or under the input, else one added to it.</summary>
 	public UILabel label
 	{
 		get {
-			if (m_Label == null) { UILabel[] a = GetComponentsInChildren<UILabel>(true); if (a.Length > 0) m_Label = a[0]; }
 			if (m_Label == null) { Transform t = transform.Find("Label"); if (t != null) m_Label = t.GetComponent<UILabel>(); }
+			if (m_Label == null) { UILabel[] a = GetComponentsInChildren<UILabel>(true); if (a.Length > 0) m_Label = a[0]; }
 			if (m_Label == null) m_Label = gameObject.AddComponent<UILabel>();
 			return m_Label;
 		}
