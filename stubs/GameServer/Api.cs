@@ -84,7 +84,7 @@ namespace GameServer
 				int stage = Int(Row("AreaTable", area), 4);
 				if(stage > 0) p.m_aOpenStage.Add(stage);
 			}
-			Gift gift = new Gift { m_lID = p.m_lNextID++, m_iItemID = 100, m_iNum = 5, m_strMessage = "3", m_strDate = Now() };
+			Gift gift = new Gift { m_lID = p.m_lNextID++, m_iItemID = 100, m_iNum = 5, m_strMessage = "3", m_strDetail = "Welcome! Here are some coins to start with.", m_strDate = Now() };
 			p.m_aPresent.Add(gift);
 			foreach(string name in STAFF) if(m_aPlayer.TryGetValue("staff-" + name, out Player s)) p.m_aReceive.Add(s.m_lPublicID);
 			m_aPlayer[uuid] = p;

@@ -340,7 +340,7 @@ namespace GameServer
 			foreach(Gift g in gifts)
 			{
 				int.TryParse(g.m_strMessage, out int msg);
-				list[g.m_lID.ToString()] = new JsonObject { ["message"] = "", ["message_id"] = msg, ["id"] = g.m_iItemID, ["num"] = g.m_iNum, ["detail"] = "", ["detail_flag"] = 0, ["in_date"] = g.m_strDate };
+				list[g.m_lID.ToString()] = new JsonObject { ["message"] = "", ["message_id"] = msg, ["id"] = g.m_iItemID, ["num"] = g.m_iNum, ["detail"] = g.m_strDetail, ["detail_flag"] = g.m_strDetail.Length > 0 ? 1 : 0, ["in_date"] = g.m_strDate };
 			}
 			return list;
 		}

@@ -15,7 +15,7 @@ namespace GameServer
 	{
 		public long m_lID;
 		public int m_iItemID, m_iNum;
-		public string m_strMessage = "", m_strDate;
+		public string m_strMessage = "", m_strDetail = "", m_strDate;
 		public bool m_bTaken;
 	}
 

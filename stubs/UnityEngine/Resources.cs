@@ -17,7 +17,10 @@ namespace UnityEngine
 			("Prefabs/GUI/Panel_main_Center/attack_turn/trans_num/num/count001", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_main_Center/attack_turn/trans_num/num/count010", 1, "UISprite spriteName=d_num0"),
 			("Prefabs/GUI/Panel_main_Center/attack_turn/trans_num/num/count100", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_main_Center/dance_turn/trans_num/num/count001", 1, "UISprite spriteName=d_num0"),
 			("Prefabs/GUI/Panel_main_Center/dance_turn/trans_num/num/count010", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_main_Center/dance_turn/trans_num/num/count100", 1, "UISprite spriteName=d_num0"),
-			("Prefabs/GUI/Panel_main_Center/cooperation/num/count01", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_main_Center/cooperation/num/count10", 1, "UISprite spriteName=d_num0") };
+			("Prefabs/GUI/Panel_main_Center/cooperation/num/count01", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_main_Center/cooperation/num/count10", 1, "UISprite spriteName=d_num0"),
+			("Prefabs/GUI/Trans_Damage_00/Damages", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_main_Center/Combo/num", 1, "UISprite spriteName=d_num0"),
+			("Prefabs/GUI/Panel_main_top/scores/scores", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_Cutin_Center/skillCombo/num", 1, "UISprite spriteName=d_num0"),
+			("Prefabs/GUI/Panel_LoginBonus/loginbonus/Sheet/bonus_sheet", 7, null) };
 		internal static void Reset() { s_aCache.Clear(); }
 
 		public static Object Load(string path) { return Load(path, null); }

@@ -16,7 +16,12 @@ public sealed class Player : IDisposable
 		"tap BG/BG_fade", "wait 2", "tap CardResult/Button_OK", "wait 3", "tap Panel_Tutorials(Clone)/BG_fade", "wait 2",
 		"type username/username/Input Player", "tap username/Button_OK", "wait 2", "tap confirm/Button01/Button_OK", "wait 3",
 		"tap Panel_Tutorials(Clone)/BG_fade", "wait 3", "tap Start/Button_Start", "wait 5", "tap", "wait 3", "tap Panel_Tutorials(Clone)/BG_fade", "wait 8", "tap Panel_Tutorials(Clone)/BG_fade",
-		"wait 450", "tap Buttons/Button_Berry", "wait 3",
+		// The battle drops eight owned supporters (each returned for berry), then the rival leader (closed).
+		"wait 450", "tap Buttons/Button_Berry", "wait 1", "tap Buttons/Button_Berry", "wait 1", "tap Buttons/Button_Berry", "wait 1", "tap Buttons/Button_Berry", "wait 1",
+		"tap Buttons/Button_Berry", "wait 1", "tap Buttons/Button_Berry", "wait 1", "tap Buttons/Button_Berry", "wait 1", "tap Buttons/Button_Berry", "wait 1",
+		"tap Panel_CharacterInformation_new(Clone)/BG/BG_fade", "wait 2", "tap Panel_Tutorials(Clone)/BG_fade", "wait 2", "tap Buttons/Button_Next", "wait 5",
+		"tap Panel_Tutorials(Clone)/BG_fade", "wait 3", "tap Panel_Tutorials(Clone)/BG_fade", "wait 5", "tap", "wait 5",
+		"tap loginbonus/Button_OK", "wait 3", "tap notice/Button_OK", "wait 3", "tap deal/Button_OK", "wait 3", "tap buddy/Button_OK", "wait 3",
 	};
 
 	public string Run(params string[] commands)

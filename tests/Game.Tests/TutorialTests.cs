@@ -48,4 +48,21 @@ public class TutorialTests
 			Assert.Contains("Label_Username \"Alice\"", output);
 		}
 	}
+
+	[Fact]
+	public void TheEndLeadsToTheTitleAndATapStartsPlaying()
+	{
+		using (Player player = new Player())
+		{
+			// The tutorial path up to the tap on the title that follows its last message.
+			string[] toTitle = Player.ThroughTutorial.Take(System.Array.LastIndexOf(Player.ThroughTutorial, "tap")).ToArray();
+			string output = player.Run(toTitle.Concat(new[] { "screen", "tap", "wait 5", "screen" }).ToArray());
+			string[] scenes = output.Split('\n').Where(l => l.StartsWith("scene: ")).ToArray();
+			Assert.Equal(new[] { "scene: Tutorial", "scene: Title", "scene: SelectStage" }, scenes.Skip(scenes.Length - 3));
+			Assert.Contains("Panel_Title(Clone)/Button_transfer (button)", output.Split("scene: Title").Last());
+			// Out of the tutorial: the login bonus opens and the menu is enabled.
+			Assert.Contains("Panel_LoginBonus(Clone)/loginbonus/Button_OK (button)", output);
+			Assert.Contains("menus/Buttons/03_Button (button)", output);
+		}
+	}
 }
