@@ -272,7 +272,8 @@ public class GameHost : IDisposable
 	{
 		foreach (UIBase ui in UnityEngine.Object.FindObjectsOfType(typeof(UIBase)))
 		{
-			if ((bool)s_In.GetValue(ui)) m_aShownScreens.Add(ui);
+			// The menu bar slides out but leaves its arrow (Button_menu) on screen.
+			if ((bool)s_In.GetValue(ui) && !(ui is UIMenus)) m_aShownScreens.Add(ui);
 		}
 		m_aShownScreens.RemoveWhere(ui => ui == null);
 	}

@@ -9,7 +9,7 @@ namespace UnityEngine
 	public static class Resources
 	{
 		static readonly Dictionary<string, Object> s_aCache = new Dictionary<string, Object>();
-		/// What the missing art holds that the code counts or takes by index: (prefab path/inner path, count,
+		/// What the missing art holds that the code counts, takes by index or is wired to: (prefab path/inner path, count,
 		/// null for numbered children or the component kind with its field values).
 		static readonly (string, int, string)[] s_aSlots = {
 			("Prefabs/GUI/Panel_main_Bottom/Units_position_Player/pos_support", 5, null), ("Prefabs/GUI/Panel_main_Bottom/Units_position_Enemy/pos_support", 5, null),
@@ -20,7 +20,8 @@ namespace UnityEngine
 			("Prefabs/GUI/Panel_main_Center/cooperation/num/count01", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_main_Center/cooperation/num/count10", 1, "UISprite spriteName=d_num0"),
 			("Prefabs/GUI/Trans_Damage_00/Damages", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_main_Center/Combo/num", 1, "UISprite spriteName=d_num0"),
 			("Prefabs/GUI/Panel_main_top/scores/scores", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_Cutin_Center/skillCombo/num", 1, "UISprite spriteName=d_num0"),
-			("Prefabs/GUI/Panel_LoginBonus/loginbonus/Sheet/bonus_sheet", 7, null) };
+			("Prefabs/GUI/Panel_LoginBonus/loginbonus/Sheet/bonus_sheet", 7, null),
+			("Prefabs/GUI/Panel_menus/menus/Button_menu", 1, "UIButtonMessage target=menus functionName=Toggle") };
 		internal static void Reset() { s_aCache.Clear(); }
 
 		public static Object Load(string path) { return Load(path, null); }
@@ -79,7 +80,11 @@ namespace UnityEngine
 						{
 							string[] k = kind.Split(' ');	// the kind, then field=value pairs
 							Component c = go.transform.Find(at.Substring(path.Length + 1)).gameObject.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(k[0])).First(t => t != null));
-							foreach (string[] kv in k.Skip(1).Select(f => f.Split('='))) c.GetType().GetField(kv[0]).SetValue(c, kv[1]);
+							foreach (string[] kv in k.Skip(1).Select(f => f.Split('=')))	// a GameObject field names a path in the prefab
+							{
+								System.Reflection.FieldInfo f = c.GetType().GetField(kv[0]);
+								f.SetValue(c, f.FieldType == typeof(GameObject) ? go.transform.Find(kv[1]).gameObject : kv[1]);
+							}
 						}
 				o = go;
 			}

@@ -1,0 +1,59 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>The stage battle (B1-B6) and its result (R1-R3), played from SelectStage after the tutorial.</summary>
+public class BattleTests
+{
+	private const string Button = "/Unit_element_BTS(Clone)/Unit/Button_Unit";
+
+	/// <summary>Starts stage 1 from SelectStage and taps the VS intro away; the rival's first phrase follows at once.</summary>
+	private static string Battle(Player player, params string[] commands)
+	{
+		return player.Run(Player.ThroughTutorial.Concat(new[] { "tap piece@1", "wait 3", "tap Start/Button_Start", "wait 8", "tap" }).Concat(commands).ToArray());
+	}
+
+	[Fact]
+	public void DancedBattleIsJudgedWonSubmittedAndLeft()
+	{
+		using (Player player = new Player())
+		{
+			// The player's phrases (bgm001_01) start 9.4 s and 37.9 s after the VS tap, steps half a second apart:
+			// buttons 1, 2, 1 (4 is an empty slot), then 1, 2, 3, 2. Then nothing: the turns go on until the rival falls.
+			string output = Battle(player, "wait 8.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button,
+				"wait 23.53", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button, "wait 100",
+				"tap Panel_Result(Clone)/BG_fade", "wait 3", "screen", "tap Buttons/Button_Berry", "wait 3", "tap Buttons/Button_Berry", "wait 3",
+				"tap Buttons/Button_Berry", "wait 3", "tap Button_Next", "wait 5", "screen");
+			string result = output.Split("scene: BattleResult").Last();
+			Assert.Contains("06_Perfect/Label_Parfect_value \"7\"", result);
+			Assert.Contains("10_Score/Label_Score_value \"3080\"", result);
+			Assert.Contains("02_Chara/Chara_Name \"Pip\"", result);
+			// The server took the win: stage 2 is open on the map.
+			Assert.Contains("pos_Stage02/BossStage(Clone)/piece/stage_num \"Stage 2\"", result.Split("scene: SelectStage").Last());
+		}
+	}
+
+	[Fact]
+	public void PauseResumesOrGivesUpToSelectStage()
+	{
+		using (Player player = new Player())
+		{
+			string output = Battle(player, "wait 3", "tap Button_pause", "wait 2", "screen", "tap Button_restart", "wait 5",
+				"tap Button_pause", "wait 2", "tap Button_main", "wait 2", "screen", "tap Button_Yes", "wait 5");
+			Assert.Contains("pause_menu/Button_restart (button)", output);
+			Assert.Contains("Label_contents \"Give up the battle?\"", output);
+			Assert.Contains("scene: SelectStage", output.Split("scene: Battle").Last());
+		}
+	}
+
+	[Fact]
+	public void LostBattleContinuesForACoin()
+	{
+		using (Player player = new Player())
+		{
+			// Doing nothing, the player falls first.
+			string output = Battle(player, "wait 440", "screen", "tap Button_Yes", "wait 8", "screen");
+			Assert.Contains("Label_contents \"Continue for 1 coins? (You have 5)\"", output);
+			Assert.Contains("Leader_gauge/Label_value \"[1cdaf1]２９００[-]/[1cdaf1]２９００[-]\"", output.Split("Continue for 1 coins?").Last());
+		}
+	}
+}
