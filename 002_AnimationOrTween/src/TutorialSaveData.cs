@@ -123,9 +123,10 @@ public class TutorialSaveData
 			{
 				int i = 0;
 				while (true) {
-					int iFlag = m_JsonDic.GetInt("TutorialScriptParser.Log.m_aiTutorialFlag[" + i.ToString() + "]");
-					// A missing key is expected to read as a negative number, which ends the loop;
-					// a stored negative flag would end it too.
+					string strKey = "TutorialScriptParser.Log.m_aiTutorialFlag[" + i.ToString() + "]";
+					int iFlag = m_JsonDic.IsExist(strKey) ? m_JsonDic.GetInt(strKey) : -1;
+					// A missing key reads as -1, which ends the loop; a stored negative flag would end
+					// it too.
 					if (iFlag < 0) {
 						break;
 					}
@@ -160,7 +161,8 @@ public class TutorialSaveData
 				// 選択したキャラ.
 				int i = 0;
 				while (true) {
-					int iFlag = m_JsonDic.GetInt("TutorialManager.DrawingCharacter.m_aiTutorialFlag[" + i.ToString() + "]");
+					string strKey = "TutorialManager.DrawingCharacter.m_aiTutorialFlag[" + i.ToString() + "]";
+					int iFlag = m_JsonDic.IsExist(strKey) ? m_JsonDic.GetInt(strKey) : -1;
 					if (iFlag < 0) {
 						break;
 					}

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 /// <summary>Start-up and title jobs (L1-L4, T1-T13), played from the start command.</summary>
@@ -24,6 +25,38 @@ public class StartTests
 			string output = player.Run("wait 15", "pause", "resume", "tap Agreement/Button_OK", "screen", "tap Button_Newgame", "wait 3");
 			Assert.Contains("confirm/Button02/Button_Transfer (button)", output);
 			Assert.Contains("scene: Tutorial", output);
+		}
+	}
+
+	/// <summary>T5: a later start on the same device offers to resume the tutorial, which goes on after the starter draw.</summary>
+	[Fact]
+	public void UnfinishedTutorialResumes()
+	{
+		using (Player player = new Player())
+		{
+			player.Run("wait 15", "tap Agreement/Button_OK", "tap Button_Newgame", "wait 5", "tap BG_fade", "tap BG_fade", "tap BG_fade", "wait 3",
+				"tap BG/BG_fade", "wait 2", "tap CardResult/Button_OK", "wait 3");
+			string output = player.Run("wait 15", "tap Button_Continuation", "wait 10", "screen");
+			Assert.Contains("scene: Tutorial", output);
+			Assert.Contains("Chara_Name \"", output);
+			Assert.DoesNotContain("Welcome to the dance battle world!", output);
+		}
+	}
+
+	/// <summary>T7, T11, T12, T13: back at the title the player sees version and ID, opens the banner, declines to quit, and taps to play.</summary>
+	[Fact]
+	public void ReturningPlayerStartsFromTheTitle()
+	{
+		using (Player player = new Player())
+		{
+			string output = player.Run(Player.ThroughTutorial.Concat(new[] { "key Escape", "wait 5", "screen", "tap Trans/Button_banner",
+				"key Escape", "screen", "tap Button_No", "tap", "wait 5" }).ToArray());
+			output = output.Substring(output.LastIndexOf("scene: Title"));
+			Assert.Contains("ApplicationVersion \"Version:1.0.0\"", output);
+			Assert.Matches("identification \"ID:1\\d{8}\"", output);
+			Assert.Matches("open url: http://127.0.0.1:\\d+/web/ad.html", output);
+			Assert.Contains("\"Quit the game?\"", output);
+			Assert.EndsWith("scene: SelectStage\n", output);
 		}
 	}
 
