@@ -29,7 +29,8 @@ public class GameHost : IDisposable
 	/// <summary>Starts the game server stand-in and loads the first scene, "logo".</summary>
 	public void Start()
 	{
-		m_Server = GameServer.Server.Start(EngineLoop.ProjectRoot);
+		// The server keeps its players beside the data folder, so they outlive the app and its data.
+		m_Server = GameServer.Server.Start(EngineLoop.ProjectRoot, Path.TrimEndingDirectorySeparator(EngineLoop.PersistentDataPath) + ".server.json");
 		EngineLoop.SceneBuilder = BuildScene;
 		BuildScene("logo");
 		Advance(1f);

@@ -144,7 +144,7 @@ namespace GameServer
 			}
 		}
 
-		private JsonObject Api(string path, string uuid, JsonObject post)
+		private JsonObject Api(string path, string uuid, string backup, JsonObject post)
 		{
 			Player p = GetPlayer(uuid);
 			switch(path)
@@ -152,12 +152,13 @@ namespace GameServer
 			case "master/applisdk":
 				// The SDK switches: both SDKs on.
 				return Set(Reply(), "appli_sdk_list", new JsonObject { ["1"] = new JsonObject { ["sdk_name"] = "Growth Push", ["enable_flag"] = 1 }, ["2"] = new JsonObject { ["sdk_name"] = "F.O.X", ["enable_flag"] = 1 } });
-			case "master/management": return Management(p);
+			case "master/management": return Conflict(p, backup) ?? Management(p);
 			case "player/info": p.m_iLoginCount = Math.Max(1, p.m_iLoginCount); return Info(p, Reply());
 			case "player/regist":
 				p.m_bRegist = true;
 				p.m_strName = Str(post, "nickname");
 				p.m_strInvited = Str(post, "invite_code");
+				p.m_strBackupID = backup;
 				StarterTeam(p, Int(post, "get_chara_id"));
 				return Set(Reply(), "nickname", p.m_strName);
 			case "player/edit":
@@ -173,12 +174,12 @@ namespace GameServer
 			case "savedata/continued":
 			case "savedata/select":
 			case "savedata/change":
-				return Reply();
+				return SaveData(p, uuid, backup, Str(post, "type"), Str(post, "hash"));
 			case "transfer/issue":
 				p.m_strTransferCode = (p.m_lPublicID * 7919 % 100000000).ToString("D8");
 				return Set(Reply(), "transfer_code", p.m_strTransferCode);
 			case "transfer/input": return TransferInput(p, post);
-			case "transfer/execute": return TransferExecute(p, post, uuid);
+			case "transfer/execute": return TransferExecute(p, post, uuid, backup);
 			case "shop/androidverify":
 			case "shop/iosverify":
 				// Purchases are never paid here, so every receipt is refused.
@@ -307,7 +308,7 @@ namespace GameServer
 			r["present_count"] = p.m_aPresent.Count(g => !g.m_bTaken);
 			r["sale_flag_coin"] = 0;
 			r["sale_flag_item"] = 0;
-			r["cooperator"] = new JsonObject { ["count_friend"] = p.m_aFriend.Count, ["count_other"] = 3, ["item_list"] = new JsonObject() };
+			r["cooperator"] = new JsonObject { ["count_friend"] = p.m_iHelpedFriend, ["count_other"] = p.m_iHelpedOther, ["item_list"] = new JsonObject { ["101"] = new JsonObject { ["friend_num"] = HELP_FRIEND, ["other_num"] = HELP_OTHER } } };
 			r["chara_list"] = CharaList(p, p.m_aChara.Keys);
 			JsonObject teams = new JsonObject();
 			foreach(var t in p.m_aTeam)
@@ -388,7 +389,7 @@ namespace GameServer
 		}
 
 		/// <summary>Moves the account with that id and token to the requesting UUID; the old device's UUID starts afresh.</summary>
-		private JsonObject TransferExecute(Player p, JsonObject post, string uuid)
+		private JsonObject TransferExecute(Player p, JsonObject post, string uuid, string backup)
 		{
 			Player from = FindPublic(Long(post, "public_id"));
 			if(from == null || from == p || from.m_strTransferToken == null || from.m_strTransferToken != Str(post, "token"))
@@ -399,6 +400,7 @@ namespace GameServer
 			m_aPlayer.Remove(uuid);
 			from.m_strUuid = uuid;
 			from.m_strTransferCode = from.m_strTransferToken = null;
+			from.m_strBackupID = backup;
 			m_aPlayer[uuid] = from;
 			return Reply();
 		}
@@ -474,6 +476,9 @@ namespace GameServer
 
 		private static readonly int[,] LOGIN_BONUS = { { 101, 1000 }, { 102, 100 }, { 103, 1 }, { 101, 2000 }, { 102, 200 }, { 103, 2 }, { 100, 1 } };
 
+		/// <summary>Berry for each use of a player's leader as helper, by a friend or by another player; paid at the daily login.</summary>
+		private const int HELP_FRIEND = 20, HELP_OTHER = 10;
+
 		/// <summary>Today's bonus, once a day: days of the week are Monday 1 .. Sunday 7.</summary>
 		private static JsonObject LoginBonus(Player p)
 		{
@@ -481,6 +486,8 @@ namespace GameServer
 			string today = DateTime.Now.ToString("yyyy-MM-dd");
 			if(p.m_strLoginDate != today)
 			{
+				Give(p, 101, p.m_iHelpedFriend * HELP_FRIEND + p.m_iHelpedOther * HELP_OTHER);
+				p.m_iHelpedFriend = p.m_iHelpedOther = 0;
 				p.m_strLoginDate = today;
 				p.m_iLoginCount++;
 				p.m_abLoginDay[day] = true;

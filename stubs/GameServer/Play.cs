@@ -111,7 +111,6 @@ namespace GameServer
 			case "area/open":
 				int area = Int(post, "area_id");
 				p.m_aOpenArea.Add(area);
-				if(Int(Row("AreaTable", area), 4) > 0) p.m_aOpenStage.Add(Int(Row("AreaTable", area), 4));
 				return Set(Reply(), "area_list", IdList("area_id", p.m_aOpenArea));
 			case "world/open": p.m_aOpenWorld.Add(Int(post, "world_id")); return Set(Reply(), "world_list", IdList("world_id", p.m_aOpenWorld));
 			case "chara/team":
@@ -259,6 +258,9 @@ namespace GameServer
 			if(p.m_iStamina < cost) return Reply(459);
 			p.m_iStamina -= cost;
 			p.m_lTeamNo = Long(post, "team_no");
+			Player helper = FindPublic(Long(post, "cooperator_public_id"));
+			if(helper != null && helper.m_aFriend.Contains(p.m_lPublicID)) helper.m_iHelpedFriend++;
+			else if(helper != null && helper != p) helper.m_iHelpedOther++;
 			JsonObject r = Reply();
 			r["strength"] = p.m_iStamina; r["strength_max"] = p.m_iStaminaMax; r["next_recovery_time"] = 0;
 			return r;
@@ -273,22 +275,21 @@ namespace GameServer
 			if(!p.m_aStage.TryGetValue(id, out JsonObject st)) p.m_aStage[id] = st = new JsonObject { ["get_trophy"] = 0, ["max_score"] = 0, ["count_play"] = 0, ["clear_flag"] = 0, ["enemy_get_flag"] = 0 };
 			st["count_play"] = Int(st, "count_play") + 1;
 			st["max_score"] = Math.Max(Long(st, "max_score"), score);
-			int trophy = 0;
-			if(win && Int(st, "clear_flag") == 0) { st["clear_flag"] = 1; st["get_trophy"] = trophy = 1; }
+			// Trophies by score against the stage's three thresholds (StageTable Trophy1-3), counted until the first one missed.
+			int trophy = win ? Enumerable.Range(46, 3).TakeWhile(c => score >= Int(Row("StageTable", id), c)).Count() : 0;
+			if(win) { st["clear_flag"] = 1; st["get_trophy"] = Math.Max(Int(st, "get_trophy"), trophy); }
 			p.m_iBattleCount++;
 			p.m_lMaxScore = Math.Max(p.m_lMaxScore, score);
 			p.m_iMaxCombo = Math.Max(p.m_iMaxCombo, Int(post, "combo"));
-			p.m_iExp += win ? 20 : 5;
-			p.m_iBerry += win ? 200 : 50;
-			p.m_iGrowPower += win ? 20 : 5;
-			if(win)
-			{
-				foreach(string[] area in Rows("AreaTable"))
-				{
-					int at = Array.IndexOf(Enumerable.Range(0, 10).Select(i => Int(area, 4 + i * 2)).ToArray(), id);
-					if(at >= 0 && at < 9 && Int(area, 6 + at * 2) > 0) p.m_aOpenStage.Add(Int(area, 6 + at * 2));
-				}
-			}
+			// The stage's rewards (StageTable WinExp.. or LoseExp..), the bonus scaled by the share of Good and Perfect as the client counts it.
+			string[] row = Row("StageTable", id); int total = Int(post, "total_button_count");
+			float rate = win && total > 0 ? (float)Int(post, "valid_button_count") / total : 0f;
+			int rank = Rows("RankTable").Count(k => Int(k, 3) <= p.m_iExp);
+			p.m_iExp += Int(row, win ? 36 : 40);
+			// A rank-up refills stamina (the result screen refills it locally to match).
+			if(Rows("RankTable").Count(k => Int(k, 3) <= p.m_iExp) > rank) p.m_iStamina = Math.Max(p.m_iStamina, p.m_iStaminaMax);
+			p.m_iGrowPower += Int(row, win ? 37 : 41) + (int)(Int(row, 44) * rate);
+			p.m_iBerry += Int(row, win ? 38 : 42) + (int)(Int(row, 45) * rate);
 			JsonArray got = new JsonArray();
 			if(post["get_chara_list"] is JsonArray list) foreach(JsonNode n in list)
 			{
@@ -305,7 +306,7 @@ namespace GameServer
 			r["get_chara_list"] = got;
 			r["combination_skill_list"] = post["get_combination_skill_list"]?.DeepClone() ?? new JsonArray();
 			int leader = p.m_aTeam.GetValueOrDefault((int)p.m_lTeamNo)?[0] ?? 0;
-			if(p.m_aChara.TryGetValue(leader, out Chara c)) { c.m_iExp += win ? 10 : 2; c.m_iUseCount++; Chara(p, c, r["leader_chara"] = new JsonObject()); }
+			if(p.m_aChara.TryGetValue(leader, out Chara c)) { c.m_iExp += Int(row, win ? 36 : 40); c.m_iUseCount++; Chara(p, c, r["leader_chara"] = new JsonObject()); }
 			return r;
 		}
 

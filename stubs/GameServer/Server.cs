@@ -2,6 +2,7 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 
 namespace GameServer
@@ -24,11 +25,14 @@ namespace GameServer
 		/// <summary>Bodies posted to LogURL, in order.</summary>
 		public List<string> m_astrLog = new List<string>();
 
-		public static Server Start(string projectRoot)
+		/// <summary>Starts the server; with a state file, the players it saved are back and every change is written to it.</summary>
+		public static Server Start(string projectRoot, string stateFile = null)
 		{
 			Server server = new Server();
 			server.m_Packs = new Packs(Path.Combine(projectRoot, "Resources_Additions", "Additions"));
 			server.LoadMaster(Path.Combine(projectRoot, "Resources_Additions", "Additions", "Text"));
+			server.m_strStateFile = stateFile;
+			server.Load();
 			server.AddStaff();
 			for(int i = 0; ; i++)
 			{
@@ -96,7 +100,7 @@ namespace GameServer
 						try { post = JsonNode.Parse(body) as JsonObject; } catch(Exception) {}
 					}
 					JsonObject json;
-					lock(m_Lock) { json = Api(path.Substring(4), ctx.Request.Headers["X-Uuid"] ?? "", post ?? new JsonObject()); }
+					lock(m_Lock) { json = Api(path.Substring(4), ctx.Request.Headers["X-Uuid"] ?? "", ctx.Request.Headers["X-Backup-id"] ?? "", post ?? new JsonObject()); Save(); }
 					answer = Encoding.UTF8.GetBytes(json.ToJsonString());
 				}
 				else { status = 404; answer = new byte[0]; }
@@ -111,6 +115,34 @@ namespace GameServer
 				Console.Error.WriteLine("GameServer: " + e);
 				try { ctx.Response.StatusCode = 500; ctx.Response.Close(); } catch(Exception) {}
 			}
+		}
+
+		private string m_strStateFile, m_strState;
+		private static readonly JsonSerializerOptions STATE = new JsonSerializerOptions { IncludeFields = true };
+
+		/// <summary>What the state file keeps: the players by UUID and the next public id.</summary>
+		private class State
+		{
+			public long m_lNextPublicID;
+			public Dictionary<string, Player> m_aPlayer;
+		}
+
+		private void Load()
+		{
+			if(m_strStateFile == null || !File.Exists(m_strStateFile)) return;
+			State state = JsonSerializer.Deserialize<State>(File.ReadAllText(m_strStateFile), STATE);
+			foreach(var p in state.m_aPlayer) m_aPlayer[p.Key] = p.Value;
+			m_lNextPublicID = state.m_lNextPublicID;
+		}
+
+		/// <summary>Writes the state file when a request has changed something.</summary>
+		private void Save()
+		{
+			if(m_strStateFile == null) return;
+			string json = JsonSerializer.Serialize(new State { m_lNextPublicID = m_lNextPublicID, m_aPlayer = m_aPlayer }, STATE);
+			if(json == m_strState) return;
+			m_strState = json;
+			File.WriteAllText(m_strStateFile, json);
 		}
 
 		/// <summary>A plain page for every name asked under web/ (agreement, help, FAQ, ...).</summary>

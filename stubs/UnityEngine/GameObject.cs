@@ -9,7 +9,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> m_aComponents = new List<Component>();
-		internal bool m_bActiveSelf = true, m_bInScene, m_bPlaceholder, m_bDontDestroy;
+		internal bool m_bActiveSelf = true, m_bInScene, m_bPlaceholder, m_bDontDestroy, m_bWasLive;
 		readonly Transform m_Transform;
 
 		public GameObject() : this("New Game Object") { }
@@ -38,6 +38,7 @@ namespace UnityEngine
 			foreach (Transform t in m_Transform.Walk(true))
 			{
 				if (t.m_GameObject.m_bDestroyed) continue;
+				t.m_GameObject.m_bWasLive |= t.m_GameObject.m_bInScene && t.m_GameObject.activeInHierarchy;
 				foreach (Component c in t.m_GameObject.m_aComponents.ToArray()) if (c is Behaviour b) b.Refresh();
 			}
 		}
@@ -48,8 +49,14 @@ namespace UnityEngine
 			if (componentType == typeof(Transform)) return m_Transform;
 			var c = (Component)Activator.CreateInstance(componentType, true);
 			c.m_GameObject = this;
+			// Unity's serializer leaves no serialized array or list null.
+			foreach (var f in componentType.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
+				if (f.GetValue(c) == null && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+					f.SetValue(c, f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType));
 			m_aComponents.Add(c);
 			if (c is Behaviour b) b.Refresh();
+			// A placeholder instance that has been live held this component since Instantiate, where Unity ran its Awake.
+			if (c is Behaviour pb && m_bPlaceholder && m_bWasLive && !pb.m_bAwoken) { pb.m_bAwoken = true; EngineLoop.Call(pb, "Awake"); }
 			return c;
 		}
 		public Component AddComponent(string className) { Type t = EngineLoop.FindType(className); return t == null ? null : AddComponent(t); }

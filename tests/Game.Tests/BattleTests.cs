@@ -22,7 +22,7 @@ public class BattleTests
 			string output = Battle(player, "wait 8.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button,
 				"wait 23.53", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button, "wait 100",
 				"tap Panel_Result(Clone)/BG_fade", "wait 3", "screen", "tap Buttons/Button_Berry", "wait 3", "tap Buttons/Button_Berry", "wait 3",
-				"tap Buttons/Button_Berry", "wait 3", "tap Button_Next", "wait 5", "screen");
+				"tap Buttons/Button_Berry", "wait 3", "tap Button_Next", "wait 5", "tap buddy/Button_OK", "wait 5", "screen");
 			string result = output.Split("scene: BattleResult").Last();
 			Assert.Contains("06_Perfect/Label_Parfect_value \"7\"", result);
 			Assert.Contains("10_Score/Label_Score_value \"3080\"", result);
@@ -54,6 +54,20 @@ public class BattleTests
 			string output = Battle(player, "wait 440", "screen", "tap Button_Yes", "wait 8", "screen");
 			Assert.Contains("Label_contents \"Continue for 1 coins? (You have 5)\"", output);
 			Assert.Contains("Leader_gauge/Label_value \"[1cdaf1]２９００[-]/[1cdaf1]２９００[-]\"", output.Split("Continue for 1 coins?").Last());
+		}
+	}
+
+	/// <summary>B2: the tenth Perfect (the third player phrase: 1, 2, 1 again) fills the gauge; the leader's move then ends the rival.</summary>
+	[Fact]
+	public void FullGaugeFiresTheLeadersSpecialMove()
+	{
+		using (Player player = new Player())
+		{
+			string output = Battle(player, "wait 8.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button,
+				"wait 23.53", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button,
+				"wait 22.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button, "tap pos_leader/Unit_element_BTL(Clone)/Unit/Button_Unit", "screen", "wait 8");
+			Assert.Contains("Label_01_SPM_name \"Flame Spin\"", output);
+			Assert.Contains("scene: BattleResult", output.Split("Flame Spin").Last());
 		}
 	}
 }

@@ -1,23 +1,96 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-/// <summary>Card draw jobs (G1-G6) and dance hall jobs (D1-D7), played from the start command.</summary>
+/// <summary>Dance hall jobs (D1-D7), played from the start command once stages 1-3 are won and area 2 opens.</summary>
 public class DanceHallTests
 {
-	/// <summary>G1: the daily free berry draw, its tap mini-game, the drawn card, and the free draw used up afterwards.</summary>
-	[Fact]
-	public void FreeBerryDrawGivesACardOncePerDay()
+	private const string B = "/Unit_element_BTS(Clone)/Unit/Button_Unit";
+	private const string LEADER = "table/0001/01_leader/pos_leader/Unit_element_CLL(Clone)/Unit/Button_Unit";
+
+	/// <summary>The player's phrase of bgm001_01: buttons 1, 2, 1, then after the rival's turn 1, 2, 3, 2.</summary>
+	private static string[] Phrase(string wait)
+	{
+		return new[] { "tap 1" + B, "wait 1", "tap 2" + B, "wait 1", "tap 1" + B, "wait " + wait, "tap 1" + B, "tap 2" + B, "wait 1", "tap 3" + B, "wait 1", "tap 2" + B };
+	}
+
+	/// <summary>Stage N won from the map (stage 3 lasts a second round), its drops returned for berry.</summary>
+	private static IEnumerable<string> Win(int stage)
+	{
+		IEnumerable<string> dance = stage < 3 ? Phrase("23.53") : Phrase("23.53").Concat(new[] { "wait 22.37" }).Concat(Phrase("23.5"));
+		return new[] { "tap pos_Stage0" + stage + "/BossStage(Clone)/piece", "wait 3", "tap Start/Button_Start", "wait 8", "tap", "wait 8.5" }.Concat(dance)
+			.Concat(new[] { "wait 100", "tap Button_OK", "wait 2", "tap Button_OK", "wait 2", "tap Panel_Result(Clone)/BG_fade", "wait 3" })
+			.Concat(Enumerable.Repeat(new[] { "tap Buttons/Button_Berry", "wait 3" }, 6).SelectMany(c => c)).Concat(new[] { "tap Button_Next", "wait 8", "tap buddy/Button_OK", "wait 8" });
+	}
+
+	/// <summary>A new player through the tutorial and stages 1-3 (area 2 and the hall open: msg 122/124, msg 126), into the hall past its guide.</summary>
+	private static string Hall(params string[] commands)
 	{
 		using (Player player = new Player())
 		{
-			string output = player.Run(Player.ThroughTutorial.Concat(new[] { "tap 04_Button", "wait 5", "tap confirm_first/Button_OK",
-				"tap Button_normal_01", "wait 2", "tap window_Berry/Buttons/Button_Free", "wait 4",
-				"tap TimingButton/pos_1st/Unit_element_00/Unit/Button_Unit", "tap TimingButton/pos_1st/Unit_element_00/Unit/Button_Unit", "wait 20",
-				"screen", "tap CardResult/Button_OK", "wait 3", "tap Button_normal_01", "wait 2", "screen" }).ToArray());
-			Assert.Contains("scene: GalmetroCard", output);
-			string after = output.Substring(output.IndexOf("Panel_GalmetroCardResult(Clone)/CardResult/Button_OK (button)"));
-			Assert.Contains("GetChara_one/pos/pos_GetChara01", after);
-			Assert.DoesNotMatch(@"Button_Free \(button\)", after);
+			return player.Run(Player.ThroughTutorial.Concat(Win(1)).Concat(Win(2)).Concat(Win(3))
+				.Concat(new[] { "tap Panel_Dialog_Notice(Clone)/BG_fade", "wait 5", "tap Panel_Dialog_Notice(Clone)/BG_fade", "wait 5", "tap 06_Button", "wait 5", "tap confirm_first/Button_OK" })
+				.Concat(commands).ToArray());
 		}
+	}
+
+	/// <summary>D1: a normal hall battle: rival, song, start; the ticket is spent and the battle begins.</summary>
+	[Fact]
+	public void NormalHallBattleStarts()
+	{
+		string output = Hall("tap Size/Button_Enter", "wait 3", "screen", "tap Rival_form_01(Clone)/Button_battle", "wait 2", "tap BGM_form_01(Clone)", "tap Trans/Button_Start", "wait 5");
+		Assert.Contains("Rival_form_01(Clone)/00_Username \"Ghost Ann\"", output);
+		Assert.EndsWith("scene: Battle", output.Split("scene: DanceHall").Last().Trim());
+	}
+
+	/// <summary>D2: the event hall: its dialog, then a rival (the leader meets the song's limit, so no terms notice) and a song; the battle begins.</summary>
+	[Fact]
+	public void EventHallBattleStarts()
+	{
+		string output = Hall("tap EventDancehall_0001(Clone)/Size/Button_Enter", "wait 3", "screen", "tap Panel_EventDancehall_Dialog(Clone)/BG_fade", "wait 2", "screen",
+			"tap Rival_form_01(Clone)/Button_battle", "wait 2", "tap BGM_form_01(Clone)", "tap Trans/Button_Start", "wait 5");
+		Assert.Contains("Panel_EventDancehall_Dialog(Clone)/setTerm/Label02 \"Ranking is being counted.\"", output);
+		Assert.DoesNotContain("Panel_arrow/Term", output);
+		Assert.EndsWith("scene: Battle", output.Split("scene: DanceHall").Last().Trim());
+	}
+
+	/// <summary>D3: the team editor opened from rival selection puts the leader into team 2; the rival screen shows that team.</summary>
+	[Fact]
+	public void TeamEditFromRivalSelection()
+	{
+		string output = Hall("tap NormalDancehall_0001(Clone)/Size/Button_Enter", "wait 3", "tap Button_editTeam", "wait 3", "tap Grid/2/03_leader/pos_leader/BG1", "wait 3",
+			"tap " + LEADER, "wait 3", "tap Button_decision", "wait 3", "screen");
+		Assert.Contains("Panel_SelectRival(Clone)/Panel_team/Grid/2/01_HP/Label_HP_value \"1400\"", output);
+	}
+
+	/// <summary>D4 and D5: the normal ranking lists the players; the event reward table lists its prize.</summary>
+	[Fact]
+	public void RankingAndRewardTableOpen()
+	{
+		string output = Hall("tap Buttons/01/Buttons/02/Button", "wait 3", "screen", "tap Button_back", "wait 3", "tap Buttons/02/Buttons/03/Button", "wait 3", "screen");
+		Assert.Contains("Panel_Ranking(Clone)/BG_Info/Content2/Panel_RankList/Grid/Rank_form_01(Clone)/00_Username \"Mika\"", output);
+		Assert.Contains("Panel_RankingPay_Event(Clone)/RankingPay/Panel_RankingPayList/Grid/Pay_form_00(Clone)/Label_rankingpay \"Ranks 1 to 10\"", output);
+	}
+
+	/// <summary>D7: Coins+ in the hall opens the coin shop.</summary>
+	[Fact]
+	public void CoinsPlusOpensTheCoinShop()
+	{
+		Assert.Contains("Panel_CoinShop(Clone)/shop/Panel_CoinShopList/Grid/Shop_form_01(Clone)/Label_Coin_value \"10 coins\"", Hall("tap Coins/Button_plus", "wait 3", "screen"));
+	}
+
+	/// <summary>D6 and C6: a won hall battle gives 100 DP for one draw; the leader is offered and wears the accessory; the Character scene's accessory editor ejects it.</summary>
+	[Fact]
+	public void DPDrawEquipsTheLeaderAndCharacterSceneEjects()
+	{
+		string output = Hall(new[] { "tap Size/Button_Enter", "wait 3", "tap Rival_form_01(Clone)/Button_battle", "wait 2", "tap BGM_form_01(Clone)", "tap Trans/Button_Start", "wait 8", "tap", "wait 8.5" }
+			.Concat(Phrase("23.53")).Concat(new[] { "wait 22.37" }).Concat(Phrase("23.5")).Concat(new[] { "wait 100", "tap Button_OK", "wait 2", "tap Panel_Result(Clone)/BG_fade", "wait 3", "tap Button_Next", "wait 8",
+			"tap Panel_DanceHall(Clone)/Buttons/03/Button", "wait 3", "screen", "tap Button_Once", "wait 3", "tap Accessory/Button_OK", "wait 3", "screen", "tap Button_Yes", "wait 3", "tap " + LEADER, "wait 3",
+			"tap Accessory_form_01(Clone)", "wait 3", "tap Button_back", "wait 3", "tap Button_back", "wait 3", "tap 03_Button", "wait 5", "tap Buttons/06/Button", "wait 3", "tap confirm_first/Button_OK", "wait 2",
+			"tap " + LEADER, "wait 3", "screen", "tap Button_eject", "wait 2", "tap Button_back", "wait 3", "tap " + LEADER, "wait 3", "screen" }).ToArray());
+		Assert.Contains("DPgasya/BG/Label \"You have 100 DP.\"", output);
+		Assert.Contains("Label_contents \"Equip the accessory now?\"", output);
+		string[] character = output.Split("scene: Character").Last().Split("Panel_Accessory(Clone)/BG_Info/Buttons/Button_eject");
+		Assert.Equal(new[] { " (button)", " (button, disabled)" }, character.Skip(1).Select(s => s.Split('\n')[0]));
 	}
 }

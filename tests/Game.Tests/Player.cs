@@ -55,5 +55,6 @@ public sealed class Player : IDisposable
 	public void Dispose()
 	{
 		try { Directory.Delete(DataPath, true); } catch (IOException) { }
+		File.Delete(DataPath + ".server.json");
 	}
 }

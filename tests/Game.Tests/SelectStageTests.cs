@@ -1,0 +1,109 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>The home screen, SelectStage (S1-S18), and the shared menu between scenes, played after the tutorial.</summary>
+public class SelectStageTests
+{
+	private static string Home(params string[] commands)
+	{
+		using (Player player = new Player())
+		{
+			return player.Run(Player.ThroughTutorial.Concat(commands).ToArray());
+		}
+	}
+
+	[Fact]
+	public void StageDialogTakesAHelperAndStartsTheBattle()
+	{
+		string output = Home("tap piece@1", "wait 3", "tap Friend/Button_selectFriend", "wait 3", "screen", "tap Grid/0000/Buttons_01/Button", "wait 3", "screen",
+			"tap Start/Button_Start", "wait 5");
+		Assert.Contains("Start/subtitle/logo \"Stage 1\"", output);
+		Assert.Contains("Grid/0000/Username \"Mika\"", output);
+		Assert.Contains("Selected/Username \"Mika\"", output);
+		Assert.Contains("scene: Battle", output.Split("scene: SelectStage").Last());
+	}
+
+	[Fact]
+	public void MenuMovesBetweenScenesButTheClosedDanceHallOnlySaysSo()
+	{
+		string output = Home("tap 06_Button", "wait 2", "screen", "tap Panel_Dialog_Notice(Clone)/BG_fade", "wait 2", "tap 03_Button", "wait 5",
+			"tap Button_menu", "wait 2", "tap 01_Button", "wait 5");
+		Assert.Contains("notice/Label \"The dance hall opens after area 1 is cleared.\"", output);
+		Assert.EndsWith("scene: Character\nscene: SelectStage\n", output);
+	}
+
+	private const string Button = "/Unit_element_BTS(Clone)/Unit/Button_Unit";
+
+	/// <summary>Wins a stage as BattleTests does (a harder rival takes two more phrases), closes the result and the friend requests.</summary>
+	private static string[] Win(int stage, bool more = false)
+	{
+		string[] phrases = { "wait 8.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button, "wait 23.53", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button };
+		return new[] { $"tap pos_Stage0{stage}/BossStage(Clone)/piece", "wait 3", "tap Start/Button_Start", "wait 8", "tap" }.Concat(phrases)
+			.Concat(more ? new[] { "wait 22.37" }.Concat(phrases.Skip(1)) : new string[0]).Concat(new[] { "wait 100", "tap Button_OK", "wait 2", "tap Button_OK", "wait 2", "tap Panel_Result(Clone)/BG_fade", "wait 3" })
+			.Concat(Enumerable.Repeat(new[] { "tap Buttons/Button_Berry", "wait 3" }, 6).SelectMany(c => c)).Concat(new[] { "tap Button_Next", "wait 8", "tap buddy/Button_OK", "wait 8" }).ToArray();
+	}
+
+	[Fact]
+	public void ThreeStagesWonOpenTheNextStagesTheNextAreaAndTheDanceHall()
+	{
+		string output = Home(Win(1).Concat(Win(2)).Concat(Win(3, true)).Concat(new[] { "screen", "tap Panel_Dialog_Notice(Clone)/BG_fade", "wait 5", "screen",
+			"tap Panel_Dialog_Notice(Clone)/BG_fade", "wait 5", "screen", "tap 06_Button", "wait 5" }).ToArray());
+		Assert.Contains("notice/Label \"A new world is open!\"", output);
+		Assert.Contains("notice/Label \"The dance hall is now open!\"", output);
+		Assert.Contains("area02/pos_Stage01/BossStage(Clone)/piece/stage_num \"Stage 4\"", output);
+		Assert.EndsWith("scene: DanceHall\n", output);
+	}
+
+	[Fact]
+	public void HelperOfAGivenUpBattleIsAskedToBeAFriend()
+	{
+		string output = Home("tap piece@1", "wait 3", "tap Friend/Button_selectFriend", "wait 3", "tap Grid/0000/Buttons_01/Button", "wait 3", "tap Start/Button_Start", "wait 8",
+			"tap", "wait 3", "tap Button_pause", "wait 2", "tap Button_main", "wait 2", "tap Button_Yes", "wait 5", "screen", "tap buddy/Button_Apply", "wait 3", "screen");
+		Assert.Contains("buddy/Label \"Send a friend request to Mika?\"", output);
+		Assert.Contains("notice/Label \"The friend request was sent.\"", output);
+	}
+
+	[Fact]
+	public void StaminaDrinkKeptFromTheShopIsUsedFromTheTopBar()
+	{
+		string output = Home("tap piece@1", "wait 3", "tap Start/Button_Start", "wait 8", "tap", "wait 3", "tap Button_pause", "wait 2", "tap Button_main", "wait 2",
+			"tap Button_Yes", "wait 5", "tap buddy/Button_OK", "wait 3", "tap 05_Button", "wait 5", "tap confirm_first/Button_OK", "wait 2", "tap Tab2",
+			"tap Item_form_01(Clone)/Button_Buy@2", "wait 2", "tap Button02/Button_Yes", "wait 3", "tap BG_fade", "wait 2", "tap Button02/Button_No", "wait 2",
+			"tap Button_menu", "wait 2", "tap 01_Button", "wait 5", "tap buddy/Button_OK", "wait 3", "tap Time/Button_plus", "wait 3", "tap Button_Use", "wait 2", "screen",
+			"tap Button02/Button_Yes", "wait 3", "screen");
+		Assert.Contains("Label_contents \"Use Stamina Drink M to recover 15 stamina?\"", output);
+		Assert.Contains("notice/Label \"Stamina recovered.\"", output);
+		Assert.Contains("Item_form_02(Clone)/numbers/Label_value \"2\"", output);
+	}
+
+	[Fact]
+	public void EventMapShowsItsGuideOnceAndGoesBackToTheAreaMap()
+	{
+		string output = Home("tap Button_gotoeventMap", "wait 3", "screen", "tap Button_OK", "wait 3", "tap Button_gotoworldMap", "wait 3", "screen");
+		Assert.Contains("Label_subtitle \"Guide 1\"", output);
+		Assert.Contains("Panel_EventTitle(Clone)/Trans/Group/Label_day \"Day stage\"", output);
+		string back = output.Substring(output.LastIndexOf("Label_contents"));
+		Assert.Contains("Button_gotoeventMap (button)", back);
+		Assert.DoesNotContain("EventStage_01(Clone)/piece", back);
+	}
+
+	[Fact]
+	public void TeamEditedFromTheStageDialogShowsInIt()
+	{
+		string output = Home("tap piece@1", "wait 3", "tap Button_editTeam", "wait 3", "tap Grid/2/03_leader/pos_leader/BG1", "wait 3",
+			"tap table/0001/01_leader/pos_leader/Unit_element_CLL(Clone)/Unit/Button_Unit", "wait 3", "tap Button_decision", "wait 3", "screen");
+		Assert.Contains("Panel_player_teams/Group/2/01_HP/Label_HP_value \"1400\"", output);
+	}
+
+	[Fact]
+	public void CoinsPlusOpensTheCoinShop()
+	{
+		Assert.Contains("Panel_CoinShop(Clone)/shop", Home("tap Coins/Button_plus", "wait 3", "screen"));
+	}
+
+	[Fact]
+	public void EscapeGoesBackToTheTitle()
+	{
+		Assert.Contains("scene: Title", Home("key Escape", "wait 3").Split("scene: SelectStage").Last());
+	}
+}

@@ -1,0 +1,63 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>The System scene (Sy1-Sy8), reached from SelectStage through the common top's System button.</summary>
+public class SystemTests
+{
+	/// <summary>A new player through the tutorial, into the System scene past its first-visit guide, then the commands.</summary>
+	private static string InSystem(params string[] commands)
+	{
+		return ShopTests.Play(new[] { "tap Anchor_TopRight/System/Button_System", "wait 5", "tap confirm_first/Button_OK", "wait 2" }, commands);
+	}
+
+	[Fact]
+	public void SettingsKeepTheButtonTiming()
+	{
+		// The System button away from TOP reloads the scene, whose new settings screen reads the kept options.
+		string output = InSystem("tap 01/Button", "wait 2", "type Timing/Slider 1", "tap Button_OFF", "tap Button_System", "wait 5", "screen", "tap 01/Button", "wait 2", "screen");
+		Assert.Equal(1, ShopTests.Count(output, "window3/Label_value \"+5\""));
+	}
+
+	[Fact]
+	public void NoticesAreShown()
+	{
+		Assert.Contains("Label_title \"Welcome to the local stand-in server.\"", InSystem("tap 02/Button", "wait 3", "screen"));
+	}
+
+	[Fact]
+	public void HelpAndFaqOpenInTheWebView()
+	{
+		string output = InSystem("tap 03/Button", "wait 2", "screen", "tap Panel_webview_top(Clone)/BG/Button_plus", "wait 2", "tap 06/Button", "wait 2", "screen");
+		Assert.Matches("WebViewObject <web \"http://127\\.0\\.0\\.1:\\d+/web/help\\.html\">", output);
+		Assert.Contains("WebViewObject <web \"http://faq.example/contact/faq_list/1606\">", output);
+	}
+
+	[Fact]
+	public void CreditsAreShown()
+	{
+		Assert.Contains("Staffroll/move/Label_01 \"Credits", InSystem("tap 04/Button", "wait 2", "screen"));
+	}
+
+	[Fact]
+	public void TermsOfUseAreShown()
+	{
+		Assert.Contains("Android/Panel_Rules/Label \"Terms of use: play fair and have fun.\"", InSystem("tap 05/Button", "wait 2", "screen"));
+	}
+
+	[Fact]
+	public void PurchaseHistoryIsShown()
+	{
+		string output = InSystem("tap 08/Button", "wait 3", "screen");
+		Assert.Contains("Label_buy_value \"Paid coins: 0\"", output);
+		Assert.Matches("Label_free_value \"Free coins: \\d+\"", output);
+	}
+
+	[Fact]
+	public void TransferCodeIsIssued()
+	{
+		string output = InSystem("tap 07/Button", "wait 2", "tap Button_issue", "wait 2", "screen", "tap Button02/Button_Yes", "wait 3", "screen");
+		Assert.Contains("\"Issue a data-transfer code?\"", output);
+		Assert.Matches("userID/Input/Label \"1\\d{8}\"", output);
+		Assert.Matches("code/Input/Label \"\\d{8}\"", output);
+	}
+}
