@@ -47,7 +47,12 @@ namespace GameServer
 				["week_no"] = ((int)DateTime.Now.DayOfWeek + 6) % 7 + 1, ["event_name"] = "Day stage", ["description"] = "Open today", ["banner_url"] = "",
 				["stage_id_easy"] = 7, ["stage_id_normal"] = 7, ["stage_id_hard"] = 7, ["op_date"] = op, ["ed_date"] = ed,
 			} };
-			r["stage_guerrilla_list"] = new JsonObject();
+			// Today's guerrilla for group 1 (every player's group), all day.
+			string day = DateTime.Now.ToString("yyyy-MM-dd");
+			r["stage_guerrilla_list"] = Row("StageTable", 8) == null ? new JsonObject() : new JsonObject { ["1"] = new JsonObject {
+				["event_name"] = "Guerrilla stage", ["prefab"] = "", ["banner_url"] = "", ["stage_id_easy"] = 8, ["stage_id_normal"] = 8, ["stage_id_hard"] = 8,
+				["group_id_list"] = new JsonObject { ["1"] = new JsonObject { ["1"] = new JsonObject { ["op_date"] = day + " 00:00:00", ["ed_date"] = day + " 23:59:59" } } },
+			} };
 			r["berry_galmetro_list"] = new JsonObject { ["1"] = new JsonObject {
 				["once_berry"] = 1000, ["tentimes_berry"] = 10000, ["normal_list"] = Keys("BerryNormalTable"), ["rare_list"] = Keys("BerryRareTable"), ["op_date"] = op, ["ed_date"] = ed,
 			} };
@@ -57,14 +62,14 @@ namespace GameServer
 				["standout_leader_list"] = Standout("CoinRareTable", true), ["standout_support_list"] = Standout("CoinRareTable", false), ["op_date"] = op, ["ed_date"] = ed,
 			} };
 			r["event_galmetro_list"] = new JsonObject { ["1"] = new JsonObject {
-				["once_coin"] = 5, ["tentimes_coin"] = 50, ["event_name"] = "Event draw", ["banner_url"] = "", ["prefab"] = "", ["leader_introduction"] = "", ["support_introduction"] = "",
+				["once_coin"] = 5, ["tentimes_coin"] = 50, ["event_name"] = "Event draw", ["banner_url"] = WebURL + "banner_event.png", ["prefab"] = "", ["leader_introduction"] = "", ["support_introduction"] = "",
 				["normal_list"] = Keys("EventNormalTable"), ["rare_list"] = Keys("EventRareTable"),
 				["standout_leader_list"] = Standout("EventRareTable", true), ["standout_support_list"] = Standout("EventRareTable", false), ["op_date"] = op, ["ed_date"] = ed,
 			} };
 			r["dpgasha_list"] = new JsonObject { ["1"] = new JsonObject { ["once_dp"] = 100, ["op_date"] = op, ["ed_date"] = ed } };
 			r["invite_list"] = new JsonObject { ["limit_count"] = 10, ["item_id"] = 100, ["item_num"] = 5, ["op_date"] = op, ["ed_date"] = ed };
 			r["invite_input_list"] = new JsonObject { ["item_id"] = 100, ["item_num"] = 5, ["op_date"] = op, ["ed_date"] = ed };
-			r["serial_list"] = new JsonObject { ["1"] = new JsonObject { ["banner_url"] = "", ["item_id"] = 100, ["num"] = 5, ["op_date"] = op, ["ed_date"] = ed } };
+			r["serial_list"] = new JsonObject { ["1"] = new JsonObject { ["banner_url"] = WebURL + "banner_serial.png", ["item_id"] = 100, ["num"] = 5, ["op_date"] = op, ["ed_date"] = ed } };
 			r["ad_list"] = new JsonObject { ["1"] = new JsonObject { ["link_url"] = WebURL + "ad.html", ["banner_url"] = WebURL + "banner.png", ["op_date"] = op, ["ed_date"] = ed } };
 		}
 

@@ -70,4 +70,19 @@ public class BattleTests
 			Assert.Contains("scene: BattleResult", output.Split("Flame Spin").Last());
 		}
 	}
+
+	/// <summary>R1: stage 1 won twice (50 exp each; rank 2 and the leader's level 2 need 100) shows the rank-up, then after OK the level-up.</summary>
+	[Fact]
+	public void SecondWinShowsRankUpAndLevelUp()
+	{
+		using (Player player = new Player())
+		{
+			string[] dance = { "wait 8.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button, "wait 23.53", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button, "wait 100" };
+			string output = Battle(player, dance.Concat(new[] { "tap Panel_Result(Clone)/BG_fade", "wait 3", "tap Buttons/Button_Berry", "wait 3", "tap Buttons/Button_Berry", "wait 3", "tap Buttons/Button_Berry", "wait 3",
+				"tap Button_Next", "wait 8", "tap buddy/Button_OK", "wait 5", "tap piece@1", "wait 3", "tap Start/Button_Start", "wait 8", "tap" }).Concat(dance).Concat(new[] { "screen", "tap Button_OK", "wait 2", "screen" }).ToArray());
+			Assert.Contains("Label_Rank_aftervalue \"2\"", output);
+			Assert.Contains("Label_Stamina_aftervalue \"24\"", output);
+			Assert.Contains("Label_Lv_aftervalue \"Lv 2\"", output);
+		}
+	}
 }

@@ -60,7 +60,7 @@ public class DanceHallTests
 	{
 		string output = Hall("tap NormalDancehall_0001(Clone)/Size/Button_Enter", "wait 3", "tap Button_editTeam", "wait 3", "tap Grid/2/03_leader/pos_leader/BG1", "wait 3",
 			"tap " + LEADER, "wait 3", "tap Button_decision", "wait 3", "screen");
-		Assert.Contains("Panel_SelectRival(Clone)/Panel_team/Grid/2/01_HP/Label_HP_value \"1400\"", output);
+		Assert.Contains("Panel_SelectRival(Clone)/Panel_team/Grid/2/03_leader/pos_leader/Unit_element_CLL(Clone)/Unit/Button_Unit [character_frame_leader_01]", output);
 	}
 
 	/// <summary>D4 and D5: the normal ranking lists the players; the event reward table lists its prize.</summary>
