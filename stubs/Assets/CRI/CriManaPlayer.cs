@@ -10,17 +10,11 @@ public class CriManaPlayer : MonoBehaviour
 
 	Status m_eStatus = Status.Stop;
 	/// <summary>Seconds played.</summary>
-	public float m_fTime = 0f;
-	bool m_bPaused = false;
+	float m_fTime = 0f;
 
 	public Status status { get { return m_eStatus; } }
 
 	public Status GetStatus() { return m_eStatus; }
-
-	/// <summary>Stops the movie; it does not restart.</summary>
-	public void Stop() { m_eStatus = Status.Stop; }
-
-	public void Pause(bool sw) { m_bPaused = sw; }
 
 	void Start()
 	{
@@ -30,7 +24,6 @@ public class CriManaPlayer : MonoBehaviour
 
 	void Update()
 	{
-		if (m_bPaused) return;
 		if (m_eStatus == Status.Prep)
 		{
 			m_eStatus = Status.Playing;
