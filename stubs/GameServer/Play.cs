@@ -296,14 +296,15 @@ namespace GameServer
 			p.m_iGrowPower += Int(row, win ? 37 : 41) + (int)(Int(row, 44) * rate);
 			p.m_iBerry += Int(row, win ? 38 : 42) + (int)(Int(row, 45) * rate);
 			JsonArray got = new JsonArray();
-			if(post["get_chara_list"] is JsonArray list) foreach(JsonNode n in list)
+			List<int> ids = (post["get_chara_list"] as JsonArray ?? new JsonArray()).Select(n => Int(n as JsonObject, "chara_id")).ToList();
+			// The rival leader won by score (StageTable EnemyGetScore, EnemyCharacterID) is not posted: the server grants it, once.
+			if(win && Int(st, "enemy_get_flag") == 0 && Int(row, 25) > 0 && score >= Int(row, 25)) { ids.Insert(0, Int(row, 17)); st["enemy_get_flag"] = 1; }
+			foreach(int chara in ids)
 			{
-				int chara = Int(n as JsonObject, "chara_id");
 				if(Row("CharacterTable", chara) == null) continue;
 				Gift g = new Gift { m_lID = p.m_lNextID++, m_iItemID = 200, m_iNum = chara, m_strDate = Now() };
 				p.m_aPending[g.m_lID] = g;
 				got.Add(new JsonObject { ["chara_id"] = chara, ["present_id"] = g.m_lID });
-				st["enemy_get_flag"] = 1;
 			}
 			JsonObject r = Reply();
 			r["exp"] = p.m_iExp; r["growth_power"] = p.m_iGrowPower; r["berry"] = p.m_iBerry; r["ticket"] = p.m_iTicket;

@@ -22,7 +22,7 @@ namespace UnityEngine
 			("Prefabs/GUI/Panel_main_top/scores/scores", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_Cutin_Center/skillCombo/num", 1, "UISprite spriteName=d_num0"),
 			("Prefabs/GUI/Panel_LoginBonus/loginbonus/Sheet/bonus_sheet", 7, null),
 			("Prefabs/GUI/Panel_menus/menus/Button_menu", 1, "UIButtonMessage target=menus functionName=Toggle"),
-			("Prefabs/GUI/Panel_Guerrilla_Appear/appear/Eff", 1, "TweenPosition"),	// banners: each background's appear and disappear
+			("Prefabs/GUI/Panel_Guerrilla_Appear/appear/Eff", 1, "TweenPosition"),	// then the banners: each background's appear and disappear
 			("Prefabs/GUI/Panel_events_banner/Trans/Button_banner/Background1", 2, "TweenAlpha"), ("Prefabs/GUI/Panel_events_banner/Trans/Button_banner/Background2", 2, "TweenAlpha"),
 			("Prefabs/GUI/Panel_admob_banner/Trans/Button_banner/Background1", 2, "TweenAlpha"), ("Prefabs/GUI/Panel_admob_banner/Trans/Button_banner/Background2", 2, "TweenAlpha") };
 		internal static void Reset() { s_aCache.Clear(); }

@@ -21,12 +21,14 @@ public class BattleTests
 			// buttons 1, 2, 1 (4 is an empty slot), then 1, 2, 3, 2. Then nothing: the turns go on until the rival falls.
 			string output = Battle(player, "wait 8.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button,
 				"wait 23.53", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button, "wait 100",
-				"tap Panel_Result(Clone)/BG_fade", "wait 3", "screen", "tap Buttons/Button_Berry", "wait 3", "tap Buttons/Button_Berry", "wait 3",
+				"tap Panel_Result(Clone)/BG_fade", "wait 3", "screen", "tap Panel_CharacterInformation_new(Clone)/BG/BG_fade", "wait 2", "screen", "tap Buttons/Button_Berry", "wait 3", "tap Buttons/Button_Berry", "wait 3",
 				"tap Buttons/Button_Berry", "wait 3", "tap Button_Next", "wait 5", "tap buddy/Button_OK", "wait 5", "screen");
 			string result = output.Split("scene: BattleResult").Last();
 			Assert.Contains("06_Perfect/Label_Parfect_value \"7\"", result);
 			Assert.Contains("10_Score/Label_Score_value \"3080\"", result);
 			Assert.Contains("02_Chara/Chara_Name \"Pip\"", result);
+			// R2: the rival leader, won by the score (1000 in stage 1), is new: its information window opens first.
+			Assert.Contains("Panel_CharacterInformation_new(Clone)/Information/window01_trans/window01_Leader_Details/01_Chara/Chara_Name \"Marina\"", result);
 			// The server took the win: stage 2 is open on the map.
 			Assert.Contains("pos_Stage02/BossStage(Clone)/piece/stage_num \"Stage 2\"", result.Split("scene: SelectStage").Last());
 		}
@@ -78,7 +80,7 @@ public class BattleTests
 		using (Player player = new Player())
 		{
 			string[] dance = { "wait 8.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button, "wait 23.53", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button, "wait 100" };
-			string output = Battle(player, dance.Concat(new[] { "tap Panel_Result(Clone)/BG_fade", "wait 3", "tap Buttons/Button_Berry", "wait 3", "tap Buttons/Button_Berry", "wait 3", "tap Buttons/Button_Berry", "wait 3",
+			string output = Battle(player, dance.Concat(new[] { "tap Panel_Result(Clone)/BG_fade", "wait 3", "tap Panel_CharacterInformation_new(Clone)/BG/BG_fade", "wait 2", "tap Buttons/Button_Berry", "wait 3", "tap Buttons/Button_Berry", "wait 3", "tap Buttons/Button_Berry", "wait 3",
 				"tap Button_Next", "wait 8", "tap buddy/Button_OK", "wait 5", "tap piece@1", "wait 3", "tap Start/Button_Start", "wait 8", "tap" }).Concat(dance).Concat(new[] { "screen", "tap Button_OK", "wait 2", "screen" }).ToArray());
 			Assert.Contains("Label_Rank_aftervalue \"2\"", output);
 			Assert.Contains("Label_Stamina_aftervalue \"24\"", output);

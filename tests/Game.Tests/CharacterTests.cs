@@ -75,6 +75,25 @@ public class CharacterTests
 		Assert.Contains("\"This character cannot be returned.\"", output);
 	}
 
+	/// <summary>Stages 1 and 2 won by score bring their rival leaders (2 and 3): with leaders 1 and 3 left, leader 2 (out of teams) is returned.</summary>
+	[Fact]
+	public void C5_ALeaderOutOfTeamsIsReturnedWithTwoOtherLeaders()
+	{
+		const string B = "/Unit_element_BTS(Clone)/Unit/Button_Unit";
+		System.Func<int, string[]> win = stage => new[] { $"tap pos_Stage0{stage}/BossStage(Clone)/piece", "wait 3", "tap Start/Button_Start", "wait 8", "tap", "wait 8.5", "tap 1" + B, "wait 1", "tap 2" + B,
+			"wait 1", "tap 1" + B, "wait 23.53", "tap 1" + B, "tap 2" + B, "wait 1", "tap 3" + B, "wait 1", "tap 2" + B, "wait 100", "tap Button_OK", "wait 2", "tap Button_OK", "wait 2",
+			"tap Panel_Result(Clone)/BG_fade", "wait 3", "tap Panel_CharacterInformation_new(Clone)/BG/BG_fade", "wait 2" }
+			.Concat(Enumerable.Repeat(new[] { "tap Buttons/Button_Berry", "wait 3" }, 4).SelectMany(c => c)).Concat(new[] { "tap Button_Next", "wait 8", "tap buddy/Button_OK", "wait 8" }).ToArray();
+		using (Player player = new Player())
+		{
+			string output = player.Run(Player.ThroughTutorial.Concat(win(1)).Concat(win(2)).Concat(new[] { "tap 03_Button", "wait 5" }).Concat(Open(5))
+				.Concat(new[] { "tap table/0002/01_leader/pos_leader/Unit_element_CLL(Clone)/Unit/Button_Unit", "wait 2", "screen", "tap Button_Return", "wait 3", "screen" }).ToArray());
+			Assert.Contains("Panel_Chara_Return(Clone)/Return/window01_Leader_Details/01_Chara/Chara_Name \"Marina\"", output);
+			Assert.Contains("\"The character was returned.\"", output);
+			Assert.Contains("Button_expansion/Label_value \"5/50\"", output.Split("The character was returned.").Last());
+		}
+	}
+
 	[Fact]
 	public void C6_AccessoryEditorOpensForTheLeader()
 	{

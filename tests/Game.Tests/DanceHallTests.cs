@@ -6,7 +6,7 @@ using Xunit;
 public class DanceHallTests
 {
 	private const string B = "/Unit_element_BTS(Clone)/Unit/Button_Unit";
-	private const string LEADER = "table/0001/01_leader/pos_leader/Unit_element_CLL(Clone)/Unit/Button_Unit";
+	private const string LEADER = "table/0003/01_leader/pos_leader/Unit_element_CLL(Clone)/Unit/Button_Unit";
 
 	/// <summary>The player's phrase of bgm001_01: buttons 1, 2, 1, then after the rival's turn 1, 2, 3, 2.</summary>
 	private static string[] Phrase(string wait)
@@ -19,7 +19,7 @@ public class DanceHallTests
 	{
 		IEnumerable<string> dance = stage < 3 ? Phrase("23.53") : Phrase("23.53").Concat(new[] { "wait 22.37" }).Concat(Phrase("23.5"));
 		return new[] { "tap pos_Stage0" + stage + "/BossStage(Clone)/piece", "wait 3", "tap Start/Button_Start", "wait 8", "tap", "wait 8.5" }.Concat(dance)
-			.Concat(new[] { "wait 100", "tap Button_OK", "wait 2", "tap Button_OK", "wait 2", "tap Panel_Result(Clone)/BG_fade", "wait 3" })
+			.Concat(new[] { "wait 100", "tap Button_OK", "wait 2", "tap Button_OK", "wait 2", "tap Panel_Result(Clone)/BG_fade", "wait 3", "tap Panel_CharacterInformation_new(Clone)/BG/BG_fade", "wait 2", "tap Buttons/Button_Growpower", "wait 3" })
 			.Concat(Enumerable.Repeat(new[] { "tap Buttons/Button_Berry", "wait 3" }, 6).SelectMany(c => c)).Concat(new[] { "tap Button_Next", "wait 8", "tap buddy/Button_OK", "wait 8" });
 	}
 

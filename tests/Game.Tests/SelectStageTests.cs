@@ -39,7 +39,7 @@ public class SelectStageTests
 	{
 		string[] phrases = { "wait 8.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button, "wait 23.53", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button };
 		return new[] { $"tap pos_Stage0{stage}/BossStage(Clone)/piece", "wait 3", "tap Start/Button_Start", "wait 8", "tap" }.Concat(phrases)
-			.Concat(more ? new[] { "wait 22.37" }.Concat(phrases.Skip(1)) : new string[0]).Concat(new[] { "wait 100", "tap Button_OK", "wait 2", "tap Button_OK", "wait 2", "tap Panel_Result(Clone)/BG_fade", "wait 3" })
+			.Concat(more ? new[] { "wait 22.37" }.Concat(phrases.Skip(1)) : new string[0]).Concat(new[] { "wait 100", "tap Button_OK", "wait 2", "tap Button_OK", "wait 2", "tap Panel_Result(Clone)/BG_fade", "wait 3", "tap Panel_CharacterInformation_new(Clone)/BG/BG_fade", "wait 2", "tap Buttons/Button_Growpower", "wait 3" })
 			.Concat(Enumerable.Repeat(new[] { "tap Buttons/Button_Berry", "wait 3" }, 6).SelectMany(c => c)).Concat(new[] { "tap Button_Next", "wait 8", "tap buddy/Button_OK", "wait 8" }).ToArray();
 	}
 
@@ -105,5 +105,24 @@ public class SelectStageTests
 	public void EscapeGoesBackToTheTitle()
 	{
 		Assert.Contains("scene: Title", Home("key Escape", "wait 3").Split("scene: SelectStage").Last());
+	}
+
+	/// <summary>S9: today's guerrilla is announced once; announced again, it would send the player back from the event map.</summary>
+	[Fact]
+	public void GuerrillaIsAnnouncedOnceAndWaitsOnTheEventMap()
+	{
+		string output = Home("tap Button_gotoeventMap", "wait 3", "tap Button_OK", "wait 3", "tap 03_Button", "wait 5", "tap Button_menu", "wait 2", "tap 01_Button", "wait 5",
+			"screen");
+		Assert.Contains("GuerrillaStage(Clone)/Label_subtitle \"Guerrilla stage\"", output.Split("scene: SelectStage").Last());
+	}
+
+	/// <summary>S11: the rotating banner opens the serial tab of the present box, and later the event draw.</summary>
+	[Fact]
+	public void EventBannersOpenTheSerialTabAndTheEventDraw()
+	{
+		string output = Home("tap Trans/Button_banner", "wait 5", "screen", "tap Button_menu", "wait 2", "tap 01_Button", "wait 5", "tap buddy/Button_OK", "wait 6",
+			"tap Trans/Button_banner", "wait 5");
+		Assert.Contains("Panel_Presents_new(Clone)/BG_Info/Content3/window1/Input", output);
+		Assert.EndsWith("scene: SelectStage\nscene: GalmetroCard\n", output);
 	}
 }
