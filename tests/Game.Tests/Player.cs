@@ -21,7 +21,7 @@ public sealed class Player : IDisposable
 		"tap Buttons/Button_Berry", "wait 1", "tap Buttons/Button_Berry", "wait 1", "tap Buttons/Button_Berry", "wait 1", "tap Buttons/Button_Berry", "wait 1",
 		"tap Panel_CharacterInformation_new(Clone)/BG/BG_fade", "wait 2", "tap Panel_Tutorials(Clone)/BG_fade", "wait 2", "tap Buttons/Button_Next", "wait 5",
 		"tap Panel_Tutorials(Clone)/BG_fade", "wait 3", "tap Panel_Tutorials(Clone)/BG_fade", "wait 5", "tap", "wait 5",
-		"tap loginbonus/Button_OK", "wait 3", "tap notice/Button_OK", "wait 3", "tap deal/Button_OK", "wait 3", "tap buddy/Button_OK", "wait 3",
+		"tap loginbonus/Button_OK", "wait 3", "tap notice/Button_OK", "wait 3", "tap buddy/Button_OK", "wait 3",
 	};
 
 	public string Run(params string[] commands)

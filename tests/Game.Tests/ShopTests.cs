@@ -67,9 +67,9 @@ public class ShopTests
 	[Fact]
 	public void StaminaDrinkBoughtAfterABattleIsUsedAtOnce()
 	{
-		// A stage started and given up costs stamina; back home the helper rewards and friend requests show again.
+		// A stage started and given up costs stamina; back home the friend requests show again.
 		string output = Play(new[] { "tap piece@1", "wait 3", "tap Start/Button_Start", "wait 8", "tap", "wait 3", "tap Button_pause", "wait 2", "tap Button_main", "wait 2",
-			"tap Button_Yes", "wait 5", "tap deal/Button_OK", "wait 3", "tap buddy/Button_OK", "wait 3", "tap 05_Button", "wait 5", "tap confirm_first/Button_OK", "wait 2" },
+			"tap Button_Yes", "wait 5", "tap buddy/Button_OK", "wait 3", "tap 05_Button", "wait 5", "tap confirm_first/Button_OK", "wait 2" },
 			"tap Tab2", "tap Item_form_01(Clone)/Button_Buy@2", "wait 2", "tap Button02/Button_Yes", "wait 3", "tap BG_fade", "wait 2", "screen", "tap Button02/Button_Yes", "wait 3", "screen");
 		Assert.Contains("\"Use Stamina Drink M to recover 15 stamina?\"", output);
 		Assert.Contains("notice/Label \"Stamina recovered.\"", output);
