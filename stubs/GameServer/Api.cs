@@ -177,6 +177,7 @@ namespace GameServer
 				return SaveData(p, uuid, backup, Str(post, "type"), Str(post, "hash"));
 			case "transfer/issue":
 				p.m_strTransferCode = (p.m_lPublicID * 7919 % 100000000).ToString("D8");
+				p.m_iTransferPlatform = m_strPlatform == "ios" ? 2 : 1;
 				return Set(Reply(), "transfer_code", p.m_strTransferCode);
 			case "transfer/input": return TransferInput(p, post);
 			case "transfer/execute": return TransferExecute(p, post, uuid, backup);
@@ -385,7 +386,7 @@ namespace GameServer
 				return Set(Reply(457), "error_message", "wrong user id or transfer code");
 			}
 			from.m_strTransferToken = "K" + from.m_lPublicID + "-" + from.m_lNextID++;
-			return Set(Set(Reply(), "platform_id", 2), "token", from.m_strTransferToken);
+			return Set(Set(Reply(), "platform_id", from.m_iTransferPlatform), "token", from.m_strTransferToken);
 		}
 
 		/// <summary>Moves the account with that id and token to the requesting UUID; the old device's UUID starts afresh.</summary>

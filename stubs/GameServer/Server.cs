@@ -17,6 +17,8 @@ namespace GameServer
 		private string m_strRoot;
 		private Packs m_Packs;
 		private readonly object m_Lock = new object();
+		/// <summary>The platform the current request comes from (its X-Platform header).</summary>
+		private string m_strPlatform = "";
 
 		public string ApiURL { get { return m_strRoot + "api/"; } }
 		public string ResourceURL { get { return m_strRoot + "res/"; } }
@@ -100,7 +102,7 @@ namespace GameServer
 						try { post = JsonNode.Parse(body) as JsonObject; } catch(Exception) {}
 					}
 					JsonObject json;
-					lock(m_Lock) { json = Api(path.Substring(4), ctx.Request.Headers["X-Uuid"] ?? "", ctx.Request.Headers["X-Backup-id"] ?? "", post ?? new JsonObject()); Save(); }
+					lock(m_Lock) { m_strPlatform = ctx.Request.Headers["X-Platform"] ?? ""; json = Api(path.Substring(4), ctx.Request.Headers["X-Uuid"] ?? "", ctx.Request.Headers["X-Backup-id"] ?? "", post ?? new JsonObject()); Save(); }
 					answer = Encoding.UTF8.GetBytes(json.ToJsonString());
 				}
 				else { status = 404; answer = new byte[0]; }

@@ -1,3 +1,5 @@
+using System.IO;
+using System.Text.RegularExpressions;
 using System.Linq;
 using Xunit;
 
@@ -57,6 +59,25 @@ public class StartTests
 			Assert.Matches("open url: http://127.0.0.1:\\d+/web/ad.html", output);
 			Assert.Contains("\"Quit the game?\"", output);
 			Assert.EndsWith("scene: SelectStage\n", output);
+		}
+	}
+
+	/// <summary>T9: a code issued on one device (Sy8) moves the account to a second device on the same server.</summary>
+	[Fact]
+	public void IssuedTransferCodeMovesTheAccountToAnotherDevice()
+	{
+		using (Player first = new Player())
+		using (Player second = new Player())
+		{
+			string issued = first.Run(Player.ThroughTutorial.Concat(new[] { "tap Anchor_TopRight/System/Button_System", "wait 5", "tap confirm_first/Button_OK",
+				"wait 2", "tap 07/Button", "wait 2", "tap Button_issue", "wait 2", "tap Button02/Button_Yes", "wait 3", "screen" }).ToArray());
+			string id = Regex.Match(issued, "userID/Input/Label \"(\\d+)\"").Groups[1].Value;
+			string code = Regex.Match(issued, "code/Input/Label \"(\\d+)\"").Groups[1].Value;
+			File.Copy(first.DataPath + ".server.json", second.DataPath + ".server.json");
+			string output = second.Run("wait 15", "tap Agreement/Button_OK", "tap Button_Transfer", "type Input/userID/Input " + id,
+				"type Input/code/Input " + code, "tap Button_Send", "wait 3", "screen", "tap Button_Yes", "wait 3", "screen");
+			Assert.Contains("\"Transfer the data to this device? The data on this device will be lost.\"", output);
+			Assert.Contains("\"The data transfer is complete.\"", output);
 		}
 	}
 
