@@ -116,11 +116,11 @@ public class SelectStageTests
 		Assert.Contains("GuerrillaStage(Clone)/Label_subtitle \"Guerrilla stage\"", output.Split("scene: SelectStage").Last());
 	}
 
-	/// <summary>S11: the rotating banner opens the serial tab of the present box, and later the event draw.</summary>
+	/// <summary>S11: the rotating banner opens the serial tab of the present box, and later the event draw (the banners take turns every 5 s of game time).</summary>
 	[Fact]
 	public void EventBannersOpenTheSerialTabAndTheEventDraw()
 	{
-		string output = Home("tap Trans/Button_banner", "wait 5", "screen", "tap Button_menu", "wait 2", "tap 01_Button", "wait 5", "tap buddy/Button_OK", "wait 6",
+		string output = Home("wait 3", "tap Trans/Button_banner", "wait 5", "screen", "tap Button_menu", "wait 2", "tap 01_Button", "wait 5", "tap buddy/Button_OK", "wait 6",
 			"tap Trans/Button_banner", "wait 5");
 		Assert.Contains("Panel_Presents_new(Clone)/BG_Info/Content3/window1/Input", output);
 		Assert.EndsWith("scene: SelectStage\nscene: GalmetroCard\n", output);
