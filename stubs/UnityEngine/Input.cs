@@ -11,12 +11,8 @@ namespace UnityEngine
 
 		/// Host: the key is pressed during the next frame only.
 		public static void SimulateKeyDown(KeyCode key) { s_aKeysNext.Add(key); }
-		/// Host: the mouse button goes down (true) or up (false) at the next frame, at that screen position.
-		public static void SimulateMouseButton(int button, bool down, Vector3 position) { mousePosition = position; (down ? s_aDownNext : s_aUpNext).Add(button); }
 		/// Host: a tap of the mouse button: down at the next frame, up at the one after.
 		public static void SimulateMouseDown(int button = 0) { s_aDownNext.Add(button); s_aTapNext.Add(button); }
-		/// Host: the touches the game sees from the next frame on (null for none).
-		public static void SimulateTouches(Touch[] touches) { s_aTouches = touches ?? new Touch[0]; }
 
 		internal static void BeginFrame()
 		{
@@ -35,7 +31,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; private set; }
 		public static bool multiTouchEnabled { get; set; }
 		public static Touch[] touches { get { return (Touch[])s_aTouches.Clone(); } }
-		public static int touchCount { get { return s_aTouches.Length; } }
 	}
 
 	public struct Touch
