@@ -227,7 +227,7 @@ public class BattleUIBottom : UIBase {
 
 	/// <summary>
 	/// Builds the panel from the prefab and loads every effect in order. The player buttons are
-	/// indexed 0 to BUTTON_NUM-1 and the event wiring below assumes five of them. A missing support
+	/// indexed 0 to ButtonType.Max-1 and the event wiring below assumes five of them. A missing support
 	/// slot gets a dummy element and no SkillInfo, so skill code must skip empty slots.
 	/// </summary>
 	protected override IEnumerator Setup( object[] args = null ) {
@@ -291,7 +291,7 @@ public class BattleUIBottom : UIBase {
 		// ボタン5つ.
 		{
 			GameObject pos_support = this.m_Units_position_Player.transform.Find( "pos_support" ).gameObject;
-			// The child count is only logged; fewer children than BUTTON_NUM would fail in
+			// The child count is only logged; fewer children than ButtonType.Max would fail in
 			// GetChild.
 			if( pos_support.transform.childCount != (int)Phrase.ButtonType.Max ) {
 				Debug.LogError( "pos_support child count = " + pos_support.transform.childCount + "." );

@@ -351,7 +351,7 @@ public class BattleUICenter : UIBase
 
 		// まず初めに発動するスキルが始めから解放されている場合のみ演出読み込み.
 		UserDataStructures.Area firstArea = UserDataManager.GetAreaFromAreaID( 2 );
-		// player_turn is looked up only in the tutorial or while area 2 is in the CANCEL state;
+		// player_turn is looked up only in the tutorial or while area 2 is in the CLOSE state;
 		// otherwise m_player_turn stays null.
 		if ( TutorialManager.IsTutorial() ||
 			( firstArea != null && firstArea.m_eState == Constant.eAreaState.CLOSE ) )

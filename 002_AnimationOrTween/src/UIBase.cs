@@ -1378,8 +1378,8 @@ public abstract class UIBase : Callback
             return;
         }
 
-		// Disabling the trigger stops further presses. A press that is already under way is
-		// still cleared by its release.
+		// Disabling the trigger stops further press and release events. A press that is already
+		// under way keeps its m_bIsPress state.
 		UIEventTrigger trigger = m_aHold[index].m_Button.GetComponent<UIEventTrigger>();
 		if (trigger != null) {
 			trigger.enabled = b;

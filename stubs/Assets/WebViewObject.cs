@@ -4,9 +4,6 @@ using UnityEngine;
 
 public class WebViewObject : MonoBehaviour
 {
-	/// <summary>The URL the last web view was asked to load, for whoever checks what was shown.</summary>
-	public static string m_strLastURL = string.Empty;
-
 	public string m_strURL = string.Empty;
 	public bool m_bVisible = false;
 	/// <summary>Left, top, right, bottom.</summary>
@@ -14,7 +11,7 @@ public class WebViewObject : MonoBehaviour
 	/// <summary>No page runs here, so the callback is never called.</summary>
 	public void Init(Action<string> cb) { }
 
-	public void LoadURL(string url) { m_strURL = url; m_strLastURL = url; }
+	public void LoadURL(string url) { m_strURL = url; }
 
 	public void SetVisibility(bool visible) { m_bVisible = visible; }
 

@@ -196,10 +196,10 @@ namespace GameServer
 				p.m_iCoin -= 1; p.m_iCountChara += 5;
 				return Set(Set(Reply(), "count_chara", p.m_iCountChara), "coin", p.m_iCoin);
 			case "purchase/history":
-				return Set(Set(Set(Reply(), "free", p.m_iCoin), "purchase", 0), "purchase_history_list", new JsonArray(p.m_aPurchase.Select(j => (JsonNode)j.DeepClone()).ToArray()));
+				return Set(Set(Set(Reply(), "free", p.m_iCoin), "purchase", 0), "purchase_history_list", new JsonArray());
 			case "news": return News();
 			case "loginbonus": return LoginBonus(p);
-			case "cheat/send": p.m_iCheat = Int(post, "cheat_status"); return Reply();
+			case "cheat/send": return Reply();
 			}
 			JsonObject more = Play(path, p, post);
 			return more ?? Reply(404);

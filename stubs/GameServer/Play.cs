@@ -98,7 +98,7 @@ namespace GameServer
 		{
 			switch(path)
 			{
-			case "stage/cooperator": return Set(Reply(), "cooperator_list", Others(p, true));
+			case "stage/cooperator": return Set(Reply(), "cooperator_list", Others(p));
 			case "stage/start":
 			case "stage/week/start":
 			case "stage/guerrilla/start":
@@ -117,7 +117,6 @@ namespace GameServer
 				int area = Int(post, "area_id");
 				p.m_aOpenArea.Add(area);
 				return Set(Reply(), "area_list", IdList("area_id", p.m_aOpenArea));
-			case "world/open": p.m_aOpenWorld.Add(Int(post, "world_id")); return Set(Reply(), "world_list", IdList("world_id", p.m_aOpenWorld));
 			case "chara/team":
 				p.m_lTeamNo = Long(post, "team_no");
 				if(post["team_list"] is JsonObject teams) foreach(var t in teams)
@@ -157,7 +156,6 @@ namespace GameServer
 				c.m_iAccessoryID = acc;
 				return Set(Reply(), "accessory_list", AccessoryList(p));
 			}
-			case "chara/accessory/remove": return Reply();
 			case "present/list": return Set(Reply(), "present_list", Presents(p.m_aPresent.Where(g => !g.m_bTaken)));
 			case "present/log": return Set(Reply(), "present_list", Presents(p.m_aPresent.Where(g => g.m_bTaken)));
 			case "present/get":
@@ -372,7 +370,7 @@ namespace GameServer
 		}
 
 		/// <summary>Helpers for a stage: the friends, then up to three other players.</summary>
-		private JsonObject Others(Player p, bool friendsFirst)
+		private JsonObject Others(Player p)
 		{
 			List<long> ids = p.m_aFriend.ToList();
 			ids.AddRange(m_aPlayer.Values.Where(o => o != p && o.m_bRegist && !p.m_aFriend.Contains(o.m_lPublicID)).Select(o => o.m_lPublicID).Take(3));

@@ -52,14 +52,12 @@ namespace GameServer
 		public List<Gift> m_aPresent = new List<Gift>();
 		public Dictionary<long, Gift> m_aPending = new Dictionary<long, Gift>();	// chara/accessory gains (id 200/201)
 		public HashSet<string> m_aSerial = new HashSet<string>();
-		public List<JsonObject> m_aPurchase = new List<JsonObject>();
 		public string m_strLoginDate = "";
 		public bool[] m_abLoginDay = new bool[7];
 		public string m_strTransferCode, m_strTransferToken;
 		/// <summary>The platform the transfer code was issued on (1 Android, 2 iOS).</summary>
 		public int m_iTransferPlatform;
 		public string m_strBackupID = "", m_strHash;	// the backup ID of the device the account was made or kept on; the pending savedata choice
-		public int m_iCheat;
 		public int m_iHelpedFriend, m_iHelpedOther;	// stage starts that took this player's leader as helper, since the last daily login
 		public long m_lNextID = 1;
 	}

@@ -24,8 +24,6 @@ namespace GameServer
 		public string ResourceURL { get { return m_strRoot + "res/"; } }
 		public string WebURL { get { return m_strRoot + "web/"; } }
 		public string LogURL { get { return m_strRoot + "log"; } }
-		/// <summary>Bodies posted to LogURL, in order.</summary>
-		public List<string> m_astrLog = new List<string>();
 
 		/// <summary>Starts the server; with a state file, the players it saved are back and every change is written to it.</summary>
 		public static Server Start(string projectRoot, string stateFile = null)
@@ -91,7 +89,6 @@ namespace GameServer
 				}
 				else if(path == "log")
 				{
-					lock(m_Lock) { m_astrLog.Add(ctx.Request.Headers["URL"] + " " + Encoding.UTF8.GetString(body)); }
 					answer = Encoding.UTF8.GetBytes("{}");
 				}
 				else if(path.StartsWith("api/"))

@@ -51,7 +51,6 @@ namespace UnityEngine
 		public float normalizedTime { get; private set; }
 		public float length { get; private set; }
 		internal AnimatorStateInfo(string name, float t, float len) { m_strName = name; normalizedTime = t; length = len; }
-		public bool IsName(string name) { return name == m_strName || (m_strName != null && name.EndsWith("." + m_strName)); }
 	}
 
 	public struct AnimatorTransitionInfo

@@ -26,8 +26,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_Owner;
-		internal IEnumerator m_Root;
-		internal string m_strMethod;
 		internal bool m_bDone;
 		internal bool m_bEndOfFrame;
 		readonly Stack<IEnumerator> m_aStack = new Stack<IEnumerator>();
@@ -35,7 +33,7 @@ namespace UnityEngine
 		int m_iYieldFrame;
 		float m_fUntil;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator root) { m_Owner = owner; m_Root = root; m_aStack.Push(root); }
+		internal Coroutine(MonoBehaviour owner, IEnumerator root) { m_Owner = owner; m_aStack.Push(root); }
 
 		internal void Stop() { m_bDone = true; m_aStack.Clear(); m_Wait = null; }
 

@@ -42,7 +42,7 @@ namespace UnityEngine
 		internal static readonly List<(string, bool, AsyncOperation)> s_aPendingLevels = new List<(string, bool, AsyncOperation)>();
 		static bool s_bQuitSent;
 
-		internal class Invocation { public MonoBehaviour m_Owner; public string m_strMethod; public float m_fAt, m_fRate; }
+		internal class Invocation { public MonoBehaviour m_Owner; public string m_strMethod; public float m_fAt; }
 
 		internal static void Register(GameObject go) { if (s_aObjectSet.Add(go)) s_aObjects.Add(go); }
 		internal static void Unregister(GameObject go) { if (s_aObjectSet.Remove(go)) s_aObjects.Remove(go); }
@@ -64,7 +64,7 @@ namespace UnityEngine
 			foreach (Invocation i in s_aInvokes.ToArray())
 			{
 				if (!s_aInvokes.Contains(i) || Time.time < i.m_fAt - 1e-5f) continue;
-				if (i.m_fRate > 0f) i.m_fAt += i.m_fRate; else s_aInvokes.Remove(i);
+				s_aInvokes.Remove(i);
 				if (!i.m_Owner.m_bDestroyed && i.m_Owner.gameObject.activeInHierarchy) Call(i.m_Owner, i.m_strMethod);
 			}
 			foreach (Coroutine c in s_aCoroutines.ToArray()) if (c.Ready(false)) c.Resume();
@@ -89,8 +89,8 @@ namespace UnityEngine
 		/// Runs frames until that much game time has passed.
 		public static void Run(float seconds)
 		{
-			float end = Time.realtimeSinceStartup + seconds - 1e-4f;
-			do Step(); while (Time.realtimeSinceStartup < end);
+			float end = Time.time + seconds - 1e-4f;
+			do Step(); while (Time.time < end);
 		}
 
 		/// Sends OnApplicationPause(paused) to every behaviour, as Unity does when the app goes to the background.

@@ -25,20 +25,12 @@ namespace UnityEngine
 		{
 			MethodInfo m = EngineLoop.FindMethod(GetType(), methodName, value == null ? 0 : 1);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			var co = StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
-			if (co != null) co.m_strMethod = methodName;
-			return co;
+			return StartCoroutine((IEnumerator)m.Invoke(this, value == null ? null : new[] { value }));
 		}
-		public void StopCoroutine(string methodName) { foreach (Coroutine c in EngineLoop.s_aCoroutines) if (c.m_Owner == this && c.m_strMethod == methodName) c.Stop(); }
-		public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in EngineLoop.s_aCoroutines) if (c.m_Owner == this && c.m_Root == routine) c.Stop(); }
-		public void StopCoroutine(Coroutine routine) { routine?.Stop(); }
 		public void StopAllCoroutines() { foreach (Coroutine c in EngineLoop.s_aCoroutines) if (c.m_Owner == this) c.Stop(); }
 
-		public void Invoke(string methodName, float time) { EngineLoop.s_aInvokes.Add(new EngineLoop.Invocation { m_Owner = this, m_strMethod = methodName, m_fAt = Time.time + time, m_fRate = -1f }); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.s_aInvokes.Add(new EngineLoop.Invocation { m_Owner = this, m_strMethod = methodName, m_fAt = Time.time + time, m_fRate = repeatRate }); }
+		public void Invoke(string methodName, float time) { EngineLoop.s_aInvokes.Add(new EngineLoop.Invocation { m_Owner = this, m_strMethod = methodName, m_fAt = Time.time + time }); }
 		public void CancelInvoke() { EngineLoop.s_aInvokes.RemoveAll(i => i.m_Owner == this); }
 		public void CancelInvoke(string methodName) { EngineLoop.s_aInvokes.RemoveAll(i => i.m_Owner == this && i.m_strMethod == methodName); }
-		public bool IsInvoking() { return EngineLoop.s_aInvokes.Exists(i => i.m_Owner == this); }
-		public bool IsInvoking(string methodName) { return EngineLoop.s_aInvokes.Exists(i => i.m_Owner == this && i.m_strMethod == methodName); }
 	}
 }

@@ -45,8 +45,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Remove(key); Data.Float[key] = value; Save(); }
 		public static void SetString(string key, string value) { Remove(key); Data.String[key] = value ?? string.Empty; Save(); }
 		public static bool HasKey(string key) { return Data.Int.ContainsKey(key) || Data.Float.ContainsKey(key) || Data.String.ContainsKey(key); }
-		public static void DeleteKey(string key) { Remove(key); Save(); }
-		public static void DeleteAll() { s_Store = new Store(); s_strPath = FilePath; Save(); }
 
 		/// <summary>Writes the file; every Set already does, so a killed process loses nothing.</summary>
 		public static void Save()

@@ -52,7 +52,6 @@ namespace UnityEngine
 		public static T LoadAssetAtPath<T>(string assetPath) where T : Object { return LoadAssetAtPath(assetPath, typeof(T)) as T; }
 
 		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { m_bDone = true }; }
-		public static void UnloadAsset(Object assetToUnload) { }
 
 		/// The file at dir/path as is or with any extension, or null.
 		internal static string FindFile(string dir, string path)

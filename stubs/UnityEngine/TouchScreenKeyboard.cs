@@ -6,7 +6,6 @@ namespace UnityEngine
 		static TouchScreenKeyboard s_Last;
 		public string text;
 		public bool done { get; private set; }
-		public bool wasCanceled { get; private set; }
 		public bool active { get; set; }
 
 		public static TouchScreenKeyboard Open(string text)
@@ -24,7 +23,6 @@ namespace UnityEngine
 			TouchScreenKeyboard k = current;
 			if (k == null) return false;
 			if (!cancel) k.text = text;
-			k.wasCanceled = cancel;
 			k.done = !cancel;
 			k.active = false;
 			return true;

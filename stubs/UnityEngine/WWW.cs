@@ -17,7 +17,6 @@ namespace UnityEngine
 		public string error { get; private set; }
 		public bool isDone { get { return true; } }
 		public float progress { get { return 1f; } }
-		public Dictionary<string, string> responseHeaders { get; private set; } = new Dictionary<string, string>();
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
 		public Texture2D texture { get { Texture2D t = new Texture2D(4, 4); t.LoadImage(bytes); return t; } }
 
@@ -53,9 +52,6 @@ namespace UnityEngine
 						bytes = ms.ToArray();
 					}
 					int code = (int)res.StatusCode;
-					responseHeaders["STATUS"] = "HTTP/" + res.Version.ToString(2) + " " + code + " " + res.ReasonPhrase;
-					foreach (var h in res.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					foreach (var h in res.Content.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
 					if (code < 200 || code >= 300) error = code + " " + res.ReasonPhrase;
 				}
 			}

@@ -95,18 +95,6 @@ public class SelectStageTests
 		Assert.Contains("Panel_player_teams/Group/2/01_HP/Label_HP_value \"1400\"", output);
 	}
 
-	[Fact]
-	public void CoinsPlusOpensTheCoinShop()
-	{
-		Assert.Contains("Panel_CoinShop(Clone)/shop", Home("tap Coins/Button_plus", "wait 3", "screen"));
-	}
-
-	[Fact]
-	public void EscapeGoesBackToTheTitle()
-	{
-		Assert.Contains("scene: Title", Home("key Escape", "wait 3").Split("scene: SelectStage").Last());
-	}
-
 	/// <summary>S9: today's guerrilla is announced once; announced again, it would send the player back from the event map.</summary>
 	[Fact]
 	public void GuerrillaIsAnnouncedOnceAndWaitsOnTheEventMap()

@@ -53,6 +53,7 @@ public class StartTests
 		{
 			string output = player.Run(Player.ThroughTutorial.Concat(new[] { "key Escape", "wait 5", "screen", "tap Trans/Button_banner",
 				"key Escape", "screen", "tap Button_No", "tap", "wait 5" }).ToArray());
+			Assert.Contains("scene: SelectStage\nscene: Title", output);
 			output = output.Substring(output.LastIndexOf("scene: Title"));
 			Assert.Contains("ApplicationVersion \"Version:1.0.0\"", output);
 			Assert.Matches("identification \"ID:1\\d{8}\"", output);
@@ -70,7 +71,8 @@ public class StartTests
 		using (Player second = new Player())
 		{
 			string issued = first.Run(Player.ThroughTutorial.Concat(new[] { "tap Anchor_TopRight/System/Button_System", "wait 5", "tap confirm_first/Button_OK",
-				"wait 2", "tap 07/Button", "wait 2", "tap Button_issue", "wait 2", "tap Button02/Button_Yes", "wait 3", "screen" }).ToArray());
+				"wait 2", "tap 07/Button", "wait 2", "tap Button_issue", "wait 2", "screen", "tap Button02/Button_Yes", "wait 3", "screen" }).ToArray());
+			Assert.Contains("\"Issue a data-transfer code?\"", issued);
 			string id = Regex.Match(issued, "userID/Input/Label \"(\\d+)\"").Groups[1].Value;
 			string code = Regex.Match(issued, "code/Input/Label \"(\\d+)\"").Groups[1].Value;
 			File.Copy(first.DataPath + ".server.json", second.DataPath + ".server.json");

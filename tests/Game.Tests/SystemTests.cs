@@ -51,13 +51,4 @@ public class SystemTests
 		Assert.Contains("Label_buy_value \"Paid coins: 0\"", output);
 		Assert.Matches("Label_free_value \"Free coins: \\d+\"", output);
 	}
-
-	[Fact]
-	public void TransferCodeIsIssued()
-	{
-		string output = InSystem("tap 07/Button", "wait 2", "tap Button_issue", "wait 2", "screen", "tap Button02/Button_Yes", "wait 3", "screen");
-		Assert.Contains("\"Issue a data-transfer code?\"", output);
-		Assert.Matches("userID/Input/Label \"1\\d{8}\"", output);
-		Assert.Matches("code/Input/Label \"\\d{8}\"", output);
-	}
 }

@@ -7,7 +7,6 @@ public class UIButtonMessage : MonoBehaviour
 	public GameObject target;
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
-	public bool includeChildren;
 
 	void OnClick() { if (enabled && trigger == Trigger.OnClick) Send(); }
 
@@ -21,9 +20,6 @@ public class UIButtonMessage : MonoBehaviour
 	{
 		if (string.IsNullOrEmpty(functionName)) return;
 		GameObject go = target != null ? target : gameObject;
-		if (includeChildren) {
-			foreach (Transform t in go.GetComponentsInChildren<Transform>()) UICamera.Notify(t.gameObject, functionName, gameObject);
-		}
-		else UICamera.Notify(go, functionName, gameObject);
+		UICamera.Notify(go, functionName, gameObject);
 	}
 }

@@ -19,8 +19,6 @@ public abstract class UITweener : MonoBehaviour
 	/// <summary>While set, Update leaves the tween where it is.</summary>
 	public bool pause;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
-	public GameObject eventReceiver;
-	public string callWhenFinished;
 
 	bool m_bStarted;
 	float m_fDelayLeft;
@@ -69,16 +67,9 @@ public abstract class UITweener : MonoBehaviour
 	{
 		UITweener prev = current;
 		current = this;
-		try {
-			EventDelegate.Execute(onFinished);
-			if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
-		}
+		try { EventDelegate.Execute(onFinished); }
 		finally { current = prev; }
 	}
-
-	public void SetOnFinished(EventDelegate.Callback del) { EventDelegate.Set(onFinished, del); }
-
-	public void AddOnFinished(EventDelegate.Callback del) { EventDelegate.Add(onFinished, del); }
 
 	/// <summary>Applies the value for the factor, eased by the method.</summary>
 	public void Sample(float factor, bool isFinished)
@@ -131,8 +122,6 @@ public abstract class UITweener : MonoBehaviour
 		comp.m_fFactor = 0f;
 		comp.m_fAmountPerDelta = Mathf.Abs(comp.amountPerDelta);
 		comp.style = Style.Once;
-		comp.eventReceiver = null;
-		comp.callWhenFinished = null;
 		comp.enabled = true;
 		return comp;
 	}
