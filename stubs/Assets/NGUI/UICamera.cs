@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UICamera: delivers the touches the host makes (Press, Release) as NGUI's event system does.
+// Stand-in for NGUI's UICamera: delivers the touches the host makes (Press, Drag, Release) as NGUI's event system does.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -51,6 +51,14 @@ public class UICamera : MonoBehaviour
 			Notify(pressed != null ? pressed : go, "OnPress", false);
 			if (go != null && pressed == go) Notify(go, "OnClick", null);
 		}
+		finally { End(); }
+	}
+
+	/// <summary>The finger moves by delta screen pixels while down: OnDrag(delta) to the pressed object.</summary>
+	public static void Drag(Vector2 delta)
+	{
+		Begin(s_Touch.pressed);
+		try { Notify(s_Touch.pressed, "OnDrag", delta); }
 		finally { End(); }
 	}
 
