@@ -7,7 +7,7 @@ using System.Reflection;
 using System.Text;
 using UnityEngine;
 
-public class GameHost : IDisposable
+public partial class GameHost : IDisposable
 {
 	private readonly TextWriter m_Out;
 	private GameServer.Server m_Server;
@@ -26,14 +26,15 @@ public class GameHost : IDisposable
 
 	public bool Quit { get { return EngineLoop.QuitRequested; } }
 
-	/// <summary>Starts the game server stand-in and loads the first scene, "logo".</summary>
-	public void Start()
+	/// <summary>Starts the game server stand-in and loads the first scene: "logo", or the chart editor or scene test a developer names.</summary>
+	public void Start(string scene = "logo", string level = null)
 	{
 		// The server keeps its players beside the data folder, so they outlive the app and its data.
 		m_Server = GameServer.Server.Start(EngineLoop.ProjectRoot, Path.TrimEndingDirectorySeparator(EngineLoop.PersistentDataPath) + ".server.json");
 		EngineLoop.SceneBuilder = BuildScene;
-		BuildScene("logo");
+		BuildScene(scene);
 		Advance(1f);
+		if (scene == "editor") SetEditLevel(level);
 	}
 
 	public void Dispose()
@@ -83,6 +84,19 @@ public class GameHost : IDisposable
 			case "key":
 				Input.SimulateKeyDown((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
 				break;
+			case "keydown":
+			case "keyup":
+				// A key held down across commands, then let go.
+				Input.SimulateKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words[0] == "keydown");
+				break;
+			case "drag":
+				// A touch on PATH that moves DX screen pixels sideways before it lifts.
+				GameObject dragged = FindByPath(words[1]);
+				if (dragged == null) break;
+				UICamera.Press(dragged);
+				UICamera.Drag(new Vector2(float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture), 0f));
+				UICamera.Release(dragged);
+				break;
 			case "pause":
 				EngineLoop.ApplicationPause(true);
 				break;
@@ -105,7 +119,7 @@ public class GameHost : IDisposable
 		}
 		catch (IndexOutOfRangeException)
 		{
-			m_Out.WriteLine("usage: tap|press|release PATH, type PATH TEXT, key NAME, wait SECONDS, screen, quit");
+			m_Out.WriteLine("usage: tap|press|release PATH, type PATH TEXT, key|keydown|keyup NAME, drag PATH DX, wait SECONDS, screen, quit");
 			return;
 		}
 		Advance(seconds);
@@ -136,6 +150,7 @@ public class GameHost : IDisposable
 			m_strScene = scene;
 			m_Out.WriteLine("scene: " + scene);
 		}
+		ReportDanceButtons();
 	}
 
 	private static string CurrentScene()
@@ -203,6 +218,16 @@ public class GameHost : IDisposable
 				Build(position, battle);
 			}
 			Activate(uiRoot, root2D, root3D, debug, net, game, scenes, battle);
+			break;
+		case "editor":
+			BuildEditorScene();
+			break;
+		case "test":
+			// The scene test build loads its scenes by build index.
+		case "0":
+		case "1":
+		case "2":
+			BuildTestScene(name);
 			break;
 		}
 	}
@@ -348,6 +373,8 @@ public class GameHost : IDisposable
 			if (button != null) sb.Append(button.isEnabled ? " (button)" : " (button, disabled)");
 			sb.AppendLine();
 		}
+		PrintEditor(sb);
+		PrintTestScene(sb);
 		m_Out.Write(sb.ToString());
 	}
 }
