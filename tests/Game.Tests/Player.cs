@@ -24,10 +24,13 @@ public sealed class Player : IDisposable
 		"tap loginbonus/Button_OK", "wait 3", "tap notice/Button_OK", "wait 3", "tap buddy/Button_OK", "wait 3",
 	};
 
+	/// <summary>Host options beside the data folder, such as a developer's scene (`--scene editor`).</summary>
+	public string Options = string.Empty;
+
 	public string Run(params string[] commands)
 	{
 		string host = Path.Combine(AppContext.BaseDirectory, "Host.dll");
-		ProcessStartInfo info = new ProcessStartInfo("dotnet", $"\"{host}\" --data \"{DataPath}\"")
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", $"\"{host}\" --data \"{DataPath}\" {Options}")
 		{
 			RedirectStandardInput = true,
 			RedirectStandardOutput = true,
