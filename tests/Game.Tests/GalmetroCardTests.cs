@@ -56,7 +56,7 @@ public class GalmetroCardTests
 		string output = Card("tap Button_gotoRare", "wait 2", "tap P_GalmetroRare_0001(Clone)/details/Button_list", "wait 2", "screen", "tap Button_back", "wait 2",
 			"tap Button_gotoEvent", "wait 2", "tap P_GalmetroEvent_0001(Clone)/details/Button_list", "wait 2", "screen", "tap Panel_GalmetroCard_List(Clone)/BG_fade", "wait 2", "screen");
 		Assert.Contains("03_chara/Label_chara \"Stella\"", output);
-		Assert.Contains("GalmetroCard_Get_form_04(Clone)/Label_attention \"Event\"", output);
+		Assert.Contains("GalmetroCard_Get_form_04(Clone)/Label_attention \"Characters are drawn at random from this line-up.\"", output);
 		Assert.Contains("[subtitle_vivrecard]", output.Substring(output.LastIndexOf("Label_attention")));
 	}
 

@@ -18,8 +18,8 @@ public class PlayerTests
 	{
 		string output = Play("tap Buttons/01/Button", "wait 2", "tap confirm_first/Button_OK", "screen", "tap moja/Button_exchange", "type keyboard Bartholomew", "wait 2", "screen");
 		Assert.Contains("scene: Player", output);
-		Assert.Contains("Label_value \"ID: 1000000", output);
-		Assert.Contains("Label_value \"Name: Bartholo\"", output);
+		Assert.Contains("Profile_form_01(Clone)/Label_value \"1000000", output);
+		Assert.Contains("Profile_form_01(Clone)/Label_value \"Bartholo\"", output);
 	}
 
 	[Fact]
