@@ -41,7 +41,7 @@ public class StartTests
 			string output = player.Run("wait 15", "tap Button_Continuation", "wait 10", "screen");
 			Assert.Contains("scene: Tutorial", output);
 			Assert.Contains("Chara_Name \"", output);
-			Assert.DoesNotContain("Welcome to the dance battle world!", output);
+			Assert.DoesNotContain("Welcome! Let us show you how to play.", output);
 		}
 	}
 

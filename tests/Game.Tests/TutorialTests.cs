@@ -16,7 +16,7 @@ public class TutorialTests
 		using (Player player = new Player())
 		{
 			string output = player.Run(NewGame.Concat(new[] { "screen", "tap Anchor_Bottom/Button_skip", "wait 2", "screen" }).ToArray());
-			Assert.Contains("Tutorial/Label \"Welcome to the dance battle world!\"", output);
+			Assert.Contains("Tutorial/Label \"Welcome! Let us show you how to play.\"", output);
 			Assert.Contains("Tutorial/Label \"Let us find you a partner. Draw a support dancer!\"", output);
 			Assert.DoesNotContain("stamina drinks", output);
 		}
