@@ -51,7 +51,7 @@ public partial class UserDataStructures
 
 			m_iAttackUp					= (int)( m_Accessory.Lv1_attack_up		+ ( m_Accessory.Lv_plus_attack_up	* ( level - 1 ) ) );
 			m_iHitPointUp				= (int)( m_Accessory.Lv1_hp_up		 	+ ( m_Accessory.Lv_plus_hp_up	* ( level - 1 ) ) );
-			m_fPerfectUp				= 		 ( m_Accessory.Lv1_perfect_up 	+ ( m_Accessory.Lv_plus_hp_up	* ( level - 1 ) ) );
+			m_fPerfectUp				= 		 ( m_Accessory.Lv1_perfect_up 	+ ( m_Accessory.Lv_plus_perfect_up	* ( level - 1 ) ) );
 			m_fSpecialSkillUp			= 		 ( m_Accessory.Lv1_specialskill_up 	+ ( m_Accessory.Lv_plus_specialskill_up	* ( level - 1 ) ) );
 			m_iReturnExperience			= status.Accessory_experience;
 			m_iReturnBerry				= (int)( m_Accessory.AccessoryLv_berry_base + ( m_Accessory.AccessoryLv_berry_LV * ( level - 1 ) ) );
