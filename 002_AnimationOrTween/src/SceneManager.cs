@@ -77,6 +77,8 @@ public class SceneManager : SingletonMonoBehaviour<SceneManager>
 			m_Scene.StopAllCoroutines();
 			Destroy( m_Scene.gameObject );
 			m_Scene = null;
+			// 破棄はフレームの終わり: 古いシーンの OnDestroy が済んでから新しいシーンを作る
+			yield return null;
 		}
 
 		System.Type type = System.Type.GetType( next.ToString() + "Scene" );
