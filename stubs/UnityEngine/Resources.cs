@@ -10,7 +10,7 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Object> s_aCache = new Dictionary<string, Object>();
 		/// What the missing art holds that the code counts, takes by index or is wired to: (prefab path/inner path, count,
-		/// null for numbered children or the component kind with its field values).
+		/// null for numbered children or the component kind with its field values; a path ending in * gives it to each numbered child).
 		static readonly (string, int, string)[] s_aSlots = {
 			("Prefabs/GUI/Panel_main_Bottom/Units_position_Player/pos_support", 5, null), ("Prefabs/GUI/Panel_main_Bottom/Units_position_Enemy/pos_support", 5, null),
 			("Prefabs/GUI/Panel_main_Bottom_damages/pos_support", 5, null), ("Prefabs/GUI/Panel_main_Center/cooperation", 2, "TweenAlpha"),
@@ -21,6 +21,7 @@ namespace UnityEngine
 			("Prefabs/GUI/Trans_Damage_00/Damages", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_main_Center/Combo/num", 1, "UISprite spriteName=d_num0"),
 			("Prefabs/GUI/Panel_main_top/scores/scores", 1, "UISprite spriteName=d_num0"), ("Prefabs/GUI/Panel_Cutin_Center/skillCombo/num", 1, "UISprite spriteName=d_num0"),
 			("Prefabs/GUI/Panel_LoginBonus/loginbonus/Sheet/bonus_sheet", 7, null),
+			("Prefabs/GUI/Panel_CharacterList_new/BG_Info/Buttons/Button_sort1/Label_list/*", 6, "UILabel"), ("Prefabs/GUI/Panel_CharacterList_new/BG_Info/Buttons/Button_sort2/Label_list/*", 7, "UILabel"),
 			("Prefabs/GUI/Panel_menus/menus/Button_menu", 1, "UIButtonMessage target=menus functionName=Toggle"),
 			("Prefabs/GUI/Panel_Guerrilla_Appear/appear/Eff", 1, "TweenPosition"),	// then the banners: each background's appear and disappear
 			("Prefabs/GUI/Panel_events_banner/Trans/Button_banner/Background1", 2, "TweenAlpha"), ("Prefabs/GUI/Panel_events_banner/Trans/Button_banner/Background2", 2, "TweenAlpha"),
@@ -82,7 +83,7 @@ namespace UnityEngine
 						else
 						{
 							string[] k = kind.Split(' ');	// the kind, then field=value pairs
-							Component c = go.transform.Find(at.Substring(path.Length + 1)).gameObject.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(k[0])).First(t => t != null));
+							Component c = go.transform.Find(at.Substring(path.Length + 1).Replace("*", (i + 1).ToString())).gameObject.AddComponent(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(k[0])).First(t => t != null));
 							foreach (string[] kv in k.Skip(1).Select(f => f.Split('=')))	// a GameObject field names a path in the prefab
 							{
 								System.Reflection.FieldInfo f = c.GetType().GetField(kv[0]);

@@ -52,7 +52,12 @@ namespace UnityEngine
 		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
 		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
 		public int childCount { get { return m_aChildren.Count; } }
-		public Transform GetChild(int index) { return m_aChildren[index]; }
+		/// The child at that index; on a placeholder prefab the missing children up to it are created, named by number from 1.
+		public Transform GetChild(int index)
+		{
+			for (int i = m_aChildren.Count; i <= index && m_GameObject.m_bPlaceholder; i++) Find((i + 1).ToString());
+			return m_aChildren[index];
+		}
 		internal bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
 		public IEnumerator GetEnumerator() { return m_aChildren.ToArray().GetEnumerator(); }
 
