@@ -31,6 +31,12 @@ public class UIButton : UIButtonColor
 		}
 	}
 
+	/// <summary>A disabled button takes no press.</summary>
+	protected override void OnPress(bool isPressed)
+	{
+		if (isEnabled) base.OnPress(isPressed);
+	}
+
 	protected virtual void OnClick()
 	{
 		if (current != null || !isEnabled) return;
