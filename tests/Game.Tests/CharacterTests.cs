@@ -44,8 +44,10 @@ public class CharacterTests
 	[Fact]
 	public void C3_CharacterInformationOpensItsSkillCombos()
 	{
-		string output = Play(Open(3).Concat(new[] { "tap " + SUPPORT, "wait 3", "screen", "tap Button_Skillcombo", "wait 3", "screen" }).ToArray());
+		string output = Play(Open(3).Concat(new[] { "screen", "tap " + SUPPORT, "wait 3", "screen", "tap Button_Skillcombo", "wait 3", "screen" }).ToArray());
 		Assert.Contains("window02_Support_Details/04_supportSkill/supportSkill_Name", output);
+		// The list's active sort key (the first, by turn).
+		Assert.Contains("Buttons/Button_sort1/Label_list/1", output);
 		Assert.Contains("logo [subtitle_skillcombo]", output);
 		Assert.Contains("Panel_CharaInfo_SkillcomboList(Clone)/BG_Info/Content/Panel_SkillList_Base", output);
 	}

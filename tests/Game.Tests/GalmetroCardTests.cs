@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -49,6 +50,21 @@ public class GalmetroCardTests
 		Assert.DoesNotContain("Panel_Result_Return", after.Substring(40));
 	}
 
+	/// <summary>G3: with the coins for it (the server's saved player given 50), the event x11 draw shows its eleven cards.</summary>
+	[Fact]
+	public void EventElevenDrawShowsElevenCards()
+	{
+		using (Player player = new Player())
+		{
+			player.Run(Player.ThroughTutorial);
+			string server = player.DataPath + ".server.json";
+			File.WriteAllText(server, File.ReadAllText(server).Replace("\"m_iCoin\":5,", "\"m_iCoin\":50,"));
+			string output = player.Run("wait 15", "tap", "wait 5", "tap loginbonus/Button_OK", "wait 3", "tap notice/Button_OK", "wait 3", "tap buddy/Button_OK", "wait 3",
+				"tap 04_Button", "wait 5", "tap confirm_first/Button_OK", "tap Button_Event", "wait 2", "tap window_Coin/Buttons/Button_Several", "wait 4", "tap Button_skip", "wait 20", "screen");
+			Assert.Contains("CardResult/GetChara_several/pos/pos_GetChara11/Unit_element_CLS(Clone)/Unit/Button_Unit", output);
+		}
+	}
+
 	/// <summary>G4: the rare and event line-ups list their characters and close back to the top.</summary>
 	[Fact]
 	public void LineUpsListTheDrawsCharacters()
@@ -60,12 +76,14 @@ public class GalmetroCardTests
 		Assert.Contains("[subtitle_vivrecard]", output.Substring(output.LastIndexOf("Label_attention")));
 	}
 
-	/// <summary>G6: Coins+ at the top opens the coin shop, which closes back to the card draw.</summary>
+	/// <summary>G6: Coins+ at the top opens the coin shop, which closes back to the card draw; the menu bar, slid out, leaves only its arrow.</summary>
 	[Fact]
 	public void CoinsPlusOpensTheCoinShop()
 	{
 		string output = Card("tap Coins/Button_plus", "wait 3", "screen", "tap Panel_CoinShop(Clone)/shop/Buttons/Button_Close", "wait 3", "tap Button_normal_01", "wait 2", "screen");
 		Assert.Contains("Shop_form_01(Clone)/Label_Coin_value \"60 coins\"", output);
 		Assert.Contains("window_Berry/Buttons/Button_Free (button)", output);
+		Assert.Contains("menus/Button_menu (button)", output);
+		Assert.DoesNotContain("menus/Buttons/01_Button", output);
 	}
 }

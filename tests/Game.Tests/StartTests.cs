@@ -45,19 +45,20 @@ public class StartTests
 		}
 	}
 
-	/// <summary>T7, T11, T12, T13: back at the title the player sees version and ID, opens the banner, declines to quit, and taps to play.</summary>
+	/// <summary>T7, T10, T11, T12, T13: back at the title the player sees version and ID, opens the banner, declines to quit, clears the cache, and taps to play on the reloaded title.</summary>
 	[Fact]
 	public void ReturningPlayerStartsFromTheTitle()
 	{
 		using (Player player = new Player())
 		{
 			string output = player.Run(Player.ThroughTutorial.Concat(new[] { "key Escape", "wait 5", "screen", "tap Trans/Button_banner",
-				"key Escape", "screen", "tap Button_No", "tap", "wait 5" }).ToArray());
+				"key Escape", "screen", "tap Button_No", "tap Button_cache", "screen", "tap Button_Yes", "wait 15", "tap", "wait 5" }).ToArray());
 			output = output.Substring(output.LastIndexOf("scene: Title"));
 			Assert.Contains("ApplicationVersion \"Version:1.0.0\"", output);
 			Assert.Matches("identification \"ID:1\\d{8}\"", output);
 			Assert.Matches("open url: http://127.0.0.1:\\d+/web/ad.html", output);
 			Assert.Contains("\"Quit the game?\"", output);
+			Assert.Contains("\"Clear the downloaded data and download again?\"", output);
 			Assert.EndsWith("scene: SelectStage\n", output);
 		}
 	}
