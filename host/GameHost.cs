@@ -41,7 +41,7 @@ public class GameHost : IDisposable
 		if (m_Server != null) m_Server.Stop();
 	}
 
-	/// <summary>Runs one typed command, then one second of game time.</summary>
+	/// <summary>Runs one typed command, then one second of game time (none after press, release, screen and quit; the given time after wait).</summary>
 	public void Execute(string line)
 	{
 		string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -60,13 +60,14 @@ public class GameHost : IDisposable
 				UICamera.Release(tapped);
 				break;
 			case "press":
+				// The halves of a touch run no game time, so that a wait between them is the hold.
 				GameObject pressed = FindByPath(words[1]);
 				if (pressed != null) UICamera.Press(pressed);
-				break;
+				return;
 			case "release":
 				GameObject released = FindByPath(words[1]);
 				if (released != null) UICamera.Release(released);
-				break;
+				return;
 			case "type":
 				string text = words.Length > 2 ? words[2] : string.Empty;
 				if (words[1] == "keyboard") { TouchScreenKeyboard.SimulateInput(text); break; }
@@ -264,8 +265,15 @@ public class GameHost : IDisposable
 	private IEnumerable<Transform> ActiveObjects()
 	{
 		HashSet<GameObject> hidden = new HashSet<GameObject>(m_aShownScreens.Where(ui => ui != null && !(bool)s_In.GetValue(ui))
-			.SelectMany(ui => (List<GameObject>)s_Prefabs.GetValue(ui)));
+			.SelectMany(ui => ui is UIMenus ? SlidOut(ui) : (List<GameObject>)s_Prefabs.GetValue(ui)));
 		return EngineLoop.RootObjects().Where(o => !hidden.Contains(o)).SelectMany(o => Walk(o.transform, hidden)).Where(t => t.gameObject.activeInHierarchy);
+	}
+
+	/// <summary>The menu bar slides out of view but leaves its arrow (Button_menu) on screen.</summary>
+	private static IEnumerable<GameObject> SlidOut(UIBase menus)
+	{
+		return ((List<GameObject>)s_Prefabs.GetValue(menus)).SelectMany(p => p.transform.Find("menus").Cast<Transform>())
+			.Where(t => t.name != "Button_menu").Select(t => t.gameObject);
 	}
 
 	/// <summary>Notes the screens that have been set in, so that setting them out hides them.</summary>
@@ -273,8 +281,8 @@ public class GameHost : IDisposable
 	{
 		foreach (UIBase ui in UnityEngine.Object.FindObjectsOfType(typeof(UIBase)))
 		{
-			// The menu bar slides out but leaves its arrow (Button_menu) on screen.
-			if ((bool)s_In.GetValue(ui) && !(ui is UIMenus)) m_aShownScreens.Add(ui);
+			// The menu bar is on screen from its start, whether it was ever set in or not.
+			if ((bool)s_In.GetValue(ui) || ui is UIMenus) m_aShownScreens.Add(ui);
 		}
 		m_aShownScreens.RemoveWhere(ui => ui == null);
 	}

@@ -34,6 +34,19 @@ public class BattleTests
 		}
 	}
 
+	/// <summary>B1: a hold of half a second, let go in time, has its release judged Perfect.</summary>
+	[Fact]
+	public void ShortHoldIsReleasedPerfectly()
+	{
+		using (Player player = new Player())
+		{
+			// With nothing tapped before, the fifth player phrase (bgm001_02's third) starts 122.8 s after the VS tap;
+			// its hold on button 1 runs from step 2 to step 3, 1 s to 1.5 s in.
+			string output = Battle(player, "wait 122.8", "press 1" + Button, "wait 0.5", "release 1" + Button, "screen");
+			Assert.Contains("Units_position_Player/pos_support/1/pos_eff/Eff_judgement_new(Clone)/judge [eff_judg_000]", output);
+		}
+	}
+
 	[Fact]
 	public void PauseResumesOrGivesUpToSelectStage()
 	{
