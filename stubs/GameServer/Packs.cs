@@ -17,7 +17,7 @@ namespace GameServer
 		public const string LIST_KEY = "StandInPackList0";
 		public const string PACK_NAME = "pack9000";
 		/// <summary>The art bundles the code loads prefabs from (ResourceManager.Load*): shop, battle camera, stage maps, character models, world and area maps, the guerrilla area.</summary>
-		private static readonly string[] ART = { "Asset_SH0001", "Asset_CB0001", "Asset_ET0001", "Asset_SCm001", "Asset_SCm002", "Asset_SCm003", "Asset_MS0st01", "Asset_MS0st02", "Asset_MCmc001", "Asset_MCmc002", "Asset_MCmc003",
+		private static readonly string[] ART = { "Asset_SH0001", "Asset_CB0001", "Asset_CB0002", "Asset_ET0001", "Asset_SCm001", "Asset_SCm002", "Asset_SCm003", "Asset_MS0st01", "Asset_MS0st02", "Asset_MS0st03", "Asset_MCmc001", "Asset_MCmc002", "Asset_MCmc003",
 			"Asset_MCmc004", "Asset_MCmc005", "Asset_MCmc006", "Asset_MCmc007", "Asset_MCmc008", "Asset_MCmc009",
 			"Asset_WM0001", "Asset_AR0001", "Asset_AR0002", "Asset_GU0001" };
 		private readonly Dictionary<string, byte[]> m_aFile = new Dictionary<string, byte[]>();
