@@ -30,7 +30,7 @@ public class GameHost : IDisposable
 	public void Start()
 	{
 		// The server keeps its players beside the data folder, so they outlive the app and its data.
-		m_Server = GameServer.Server.Start(EngineLoop.ProjectRoot, Path.TrimEndingDirectorySeparator(EngineLoop.PersistentDataPath) + ".server.json");
+		m_Server = GameServer.Server.Start(EngineLoop.ProjectRoot, Path.TrimEndingDirectorySeparator(EngineLoop.PersistentDataPath) + ".server.json", () => Time.realtimeSinceStartup);
 		EngineLoop.SceneBuilder = BuildScene;
 		BuildScene("logo");
 		Advance(1f);

@@ -58,9 +58,18 @@ namespace GameServer
 			return n == null ? "" : n.GetValueKind() == System.Text.Json.JsonValueKind.String ? n.GetValue<string>() : n.ToJsonString();
 		}
 
+		/// <summary>The server's clock: its start time plus the seconds its clock has counted since.</summary>
+		private static DateTime m_dtStart;
+		private static Func<double> m_Clock;
+
+		private static DateTime Clock()
+		{
+			return m_dtStart.AddSeconds(m_Clock());
+		}
+
 		private static string Now()
 		{
-			return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+			return Clock().ToString("yyyy-MM-dd HH:mm:ss");
 		}
 
 		private static JsonObject Reply(int status = 200)
@@ -86,6 +95,8 @@ namespace GameServer
 			}
 			Gift gift = new Gift { m_lID = p.m_lNextID++, m_iItemID = 100, m_iNum = 5, m_strMessage = "3", m_strDetail = "Welcome! Here are some coins to start with.", m_strDate = Now() };
 			p.m_aPresent.Add(gift);
+			Stamina(p);
+			p.m_iStamina = p.m_iStaminaMax;
 			foreach(string name in STAFF) if(m_aPlayer.TryGetValue("staff-" + name, out Player s)) p.m_aReceive.Add(s.m_lPublicID);
 			m_aPlayer[uuid] = p;
 			return p;
@@ -153,11 +164,15 @@ namespace GameServer
 				// The SDK switches: both SDKs on.
 				return Set(Reply(), "appli_sdk_list", new JsonObject { ["1"] = new JsonObject { ["sdk_name"] = "Growth Push", ["enable_flag"] = 1 }, ["2"] = new JsonObject { ["sdk_name"] = "F.O.X", ["enable_flag"] = 1 } });
 			case "master/management": return Conflict(p, backup) ?? Management(p);
-			case "player/info": p.m_iLoginCount = Math.Max(1, p.m_iLoginCount); return Info(p, Reply());
+			case "player/info": p.m_iLoginCount = Math.Max(1, p.m_iLoginCount); Login(p); return Info(p, Reply());
 			case "player/regist":
+				if(Str(post, "invite_code").Trim().Length > 0)
+				{
+					int refused = Invite(p, Str(post, "invite_code"));
+					if(refused > 0) return Reply(refused);
+				}
 				p.m_bRegist = true;
 				p.m_strName = Str(post, "nickname");
-				p.m_strInvited = Str(post, "invite_code");
 				p.m_strBackupID = backup;
 				StarterTeam(p, Int(post, "get_chara_id"));
 				return Set(Reply(), "nickname", p.m_strName);
@@ -258,7 +273,7 @@ namespace GameServer
 			r["env_flag"] = 1;
 			r["cipher_key"] = "StandInCipher000";
 			r["decryption_key"] = Packs.LIST_KEY;
-			r["strength_recovery_time"] = 300;
+			r["strength_recovery_time"] = RECOVERY;
 			r["nickname"] = p.m_strName;
 			r["X-Resource-Date"] = "2015-01-01 00:00:00";
 			r["shop_open"] = new JsonObject { ["enable_flag"] = 1 };
@@ -285,14 +300,14 @@ namespace GameServer
 			r["rate_normal"] = p.m_iRate;
 			r["group_id"] = 1;
 			r["coin"] = p.m_iCoin;
-			r["loginbonus_flag"] = p.m_strLoginDate == DateTime.Now.ToString("yyyy-MM-dd") ? 0 : 1;
+			r["loginbonus_flag"] = p.m_bLoginBonus || p.m_iDealFriend + p.m_iDealOther > 0 ? 1 : 0;
 			r["birthdate"] = p.m_strBirthDate;
 			r["purchase_consent_flag"] = p.m_bConsent ? 1 : 0;
 			r["ticket"] = p.m_iTicket;
 			r["friend_request"] = p.m_aReceive.Count;
+			r["next_recovery_time"] = Stamina(p);
 			r["strength"] = p.m_iStamina;
 			r["strength_max"] = p.m_iStaminaMax;
-			r["next_recovery_time"] = 0;
 			r["hp"] = 100;
 			r["count_battle"] = p.m_iBattleCount;
 			r["max_score"] = p.m_lMaxScore;
@@ -309,7 +324,7 @@ namespace GameServer
 			r["present_count"] = p.m_aPresent.Count(g => !g.m_bTaken);
 			r["sale_flag_coin"] = 0;
 			r["sale_flag_item"] = 0;
-			r["cooperator"] = new JsonObject { ["count_friend"] = p.m_iHelpedFriend, ["count_other"] = p.m_iHelpedOther, ["item_list"] = new JsonObject { ["101"] = new JsonObject { ["friend_num"] = HELP_FRIEND, ["other_num"] = HELP_OTHER } } };
+			r["cooperator"] = new JsonObject { ["count_friend"] = p.m_iDealFriend, ["count_other"] = p.m_iDealOther, ["item_list"] = new JsonObject { ["101"] = new JsonObject { ["friend_num"] = HELP_FRIEND, ["other_num"] = HELP_OTHER } } };
 			r["chara_list"] = CharaList(p, p.m_aChara.Keys);
 			JsonObject teams = new JsonObject();
 			foreach(var t in p.m_aTeam)
@@ -331,18 +346,42 @@ namespace GameServer
 			r["week_stage_list"] = new JsonObject();
 			r["guerrilla_stage_list"] = new JsonObject();
 			r["hall_step_list"] = new JsonObject { ["rate_normal"] = p.m_iRate, ["step_normal"] = p.m_iStep, ["rank_normal"] = Rank(p) };
-			r["hall_event_step_list"] = new JsonObject { ["rate_event"] = p.m_iEventRate, ["step_event"] = p.m_iEventStep, ["rank_event"] = 1 };
+			r["hall_event_step_list"] = new JsonObject { ["rate_event"] = p.m_iEventRate, ["step_event"] = p.m_iEventStep, ["rank_event"] = Rank(p, true) };
 			r["world_list"] = IdList("world_id", p.m_aOpenWorld);
 			r["area_list"] = IdList("area_id", p.m_aOpenArea);
 			r["open_stage_list"] = IdList("stage_id", p.m_aOpenStage);
-			r["hall_result_list"] = new JsonArray();
+			r["hall_result_list"] = HallResults(p);
 			r["mission_list"] = new JsonArray(p.m_aMission.Select(m => (JsonNode)new JsonObject { ["mission_id"] = m.Key, ["in_date"] = m.Value }).ToArray());
 			return r;
 		}
 
-		private int Rank(Player p)
+		private int Rank(Player p, bool ev = false)
 		{
-			return 1 + m_aPlayer.Values.Count(o => o.m_bRegist && o.m_iRate > p.m_iRate);
+			return 1 + m_aPlayer.Values.Count(o => o.m_bRegist && (ev ? o.m_iEventRate > p.m_iEventRate : o.m_iRate > p.m_iRate));
+		}
+
+		/// <summary>A player's rank: the RankTable rows the exp has reached, as the client counts it.</summary>
+		private int UserRank(Player p)
+		{
+			return Rows("RankTable").Count(k => Int(k, 3) <= p.m_iExp);
+		}
+
+		/// <summary>The seconds one stamina point takes to come back (strength_recovery_time).</summary>
+		private const int RECOVERY = 300;
+
+		/// <summary>
+		/// Brings the stamina up to now as the client counts it: the rank's maximum (RankTable Stamina), and below it one
+		/// point every RECOVERY seconds since the count began. Returns the seconds to the next point.
+		/// </summary>
+		private int Stamina(Player p)
+		{
+			DateTime now = Clock();
+			p.m_iStaminaMax = Int(Rows("RankTable").ElementAtOrDefault(UserRank(p) - 1), 1);
+			if(p.m_iStamina >= p.m_iStaminaMax || p.m_dtStamina > now) { p.m_dtStamina = now; return RECOVERY; }
+			int n = (int)((now - p.m_dtStamina).TotalSeconds / RECOVERY);
+			p.m_iStamina = Math.Min(p.m_iStaminaMax, p.m_iStamina + n);
+			p.m_dtStamina = p.m_iStamina >= p.m_iStaminaMax ? now : p.m_dtStamina.AddSeconds(n * RECOVERY);
+			return RECOVERY - (int)(now - p.m_dtStamina).TotalSeconds;
 		}
 
 		private static JsonArray IdList(string key, IEnumerable<int> ids)
@@ -443,13 +482,14 @@ namespace GameServer
 		private JsonObject Recovery(Player p, JsonObject post)
 		{
 			int item = Int(post, "item_id");
+			Stamina(p);
 			if(p.m_iStamina >= p.m_iStaminaMax) return Reply(475);
 			if(item >= 150 && item <= 153)
 			{
 				p.m_aItem.TryGetValue(item, out int n);
 				if(n <= 0) return Reply(463);
 				p.m_aItem[item] = n - 1;
-				p.m_iStamina = Math.Min(p.m_iStaminaMax, p.m_iStamina + p.m_iStaminaMax * (item - 149) / 4);
+				p.m_iStamina = Math.Min(p.m_iStaminaMax, p.m_iStamina + (p.m_iStaminaMax * (item - 149) + 3) / 4);
 			}
 			else
 			{
@@ -458,44 +498,69 @@ namespace GameServer
 				p.m_iStamina = p.m_iStaminaMax;
 			}
 			JsonObject r = Reply();
-			r["strength"] = p.m_iStamina; r["strength_max"] = p.m_iStaminaMax; r["next_recovery_time"] = 0; r["item_list"] = ItemList(p);
+			r["next_recovery_time"] = Stamina(p); r["strength"] = p.m_iStamina; r["strength_max"] = p.m_iStaminaMax; r["item_list"] = ItemList(p);
 			return r;
 		}
 
-		private static JsonObject News()
+		/// <summary>The news after the welcome: title, details and the place its banner jumps to (UINoticeForm.eTransition 1..6).</summary>
+		private static readonly string[,] NEWS = {
+			{ "The event draw is on", "Featured dancers join the event draw. Tap the banner to draw." },
+			{ "New stages", "Win the stages of the map to open new areas." },
+			{ "Dance hall season", "Climb the steps of the dance hall this week. The top ten win coins." },
+			{ "Invite your friends", "When a friend enters your invite code, both of you get 5 coins." },
+			{ "Coins", "Coins buy rare draws, continues and items." },
+			{ "Items", "Stamina drinks and tickets wait in the item shop." },
+		};
+
+		private JsonObject News()
 		{
-			JsonObject r = Reply();
-			r["news_list"] = new JsonObject {
-				["1"] = new JsonObject {
-					["type"] = 1, ["body"] = "Welcome", ["article"] = "Welcome to the local stand-in server.",
-					["transitions_no_1"] = 0, ["transitions_no_2"] = 0, ["transitions_no_3"] = 0, ["transitions_no_4"] = 0,
-					["op_date"] = "2015-01-01 00:00:00", ["banner_url_1"] = "", ["banner_url_2"] = "", ["banner_url_3"] = "", ["banner_url_4"] = "",
-				},
-			};
-			return r;
+			JsonObject list = new JsonObject();
+			for(int i = 0; i <= NEWS.GetLength(0); i++)
+			{
+				// The article is the title, the body its details; a picture entry's banner jumps.
+				list[(i + 1).ToString()] = new JsonObject {
+					["type"] = i == 0 ? 1 : 2, ["article"] = i == 0 ? "Welcome" : NEWS[i - 1, 0], ["body"] = i == 0 ? "Welcome to the local stand-in server." : NEWS[i - 1, 1],
+					["transitions_no_1"] = i, ["transitions_no_2"] = 0, ["transitions_no_3"] = 0, ["transitions_no_4"] = 0,
+					["op_date"] = "2015-01-01 00:00:00", ["banner_url_1"] = i == 0 ? "" : WebURL + "banner_news_" + i + ".png", ["banner_url_2"] = "", ["banner_url_3"] = "", ["banner_url_4"] = "",
+				};
+			}
+			return Set(Reply(), "news_list", list);
 		}
 
 		private static readonly int[,] LOGIN_BONUS = { { 101, 1000 }, { 102, 100 }, { 103, 1 }, { 101, 2000 }, { 102, 200 }, { 103, 2 }, { 100, 1 } };
 
-		/// <summary>Berry for each use of a player's leader as helper, by a friend or by another player; paid at the daily login.</summary>
+		/// <summary>Berry for each use of a player's leader as helper, by a friend or by another player; paid at the next player info.</summary>
 		private const int HELP_FRIEND = 20, HELP_OTHER = 10;
 
-		/// <summary>Today's bonus, once a day: days of the week are Monday 1 .. Sunday 7.</summary>
-		private static JsonObject LoginBonus(Player p)
+		/// <summary>
+		/// The day's first player info pays today's bonus (days of the week are Monday 1 .. Sunday 7), and each one pays
+		/// the helper rewards counted since; both wait for the login bonus request to answer them, once.
+		/// </summary>
+		private static void Login(Player p)
 		{
-			int day = ((int)DateTime.Now.DayOfWeek + 6) % 7;
-			string today = DateTime.Now.ToString("yyyy-MM-dd");
+			int day = ((int)Clock().DayOfWeek + 6) % 7;
+			string today = Clock().ToString("yyyy-MM-dd");
 			if(p.m_strLoginDate != today)
 			{
-				Give(p, 101, p.m_iHelpedFriend * HELP_FRIEND + p.m_iHelpedOther * HELP_OTHER);
-				p.m_iHelpedFriend = p.m_iHelpedOther = 0;
 				p.m_strLoginDate = today;
 				p.m_iLoginCount++;
 				p.m_abLoginDay[day] = true;
 				Give(p, LOGIN_BONUS[day, 0], LOGIN_BONUS[day, 1]);
+				p.m_bLoginBonus = true;
 			}
+			Give(p, 101, p.m_iHelpedFriend * HELP_FRIEND + p.m_iHelpedOther * HELP_OTHER);
+			p.m_iDealFriend += p.m_iHelpedFriend; p.m_iDealOther += p.m_iHelpedOther;
+			p.m_iHelpedFriend = p.m_iHelpedOther = 0;
+		}
+
+		/// <summary>Today's bonus if it is paid and not yet answered, else no item (-1); the helper rewards are answered too.</summary>
+		private static JsonObject LoginBonus(Player p)
+		{
+			int day = ((int)Clock().DayOfWeek + 6) % 7;
 			JsonObject r = Reply();
-			r["item_id"] = LOGIN_BONUS[day, 0]; r["item_num"] = LOGIN_BONUS[day, 1]; r["week_no"] = day + 1;
+			r["item_id"] = p.m_bLoginBonus ? LOGIN_BONUS[day, 0] : -1; r["item_num"] = p.m_bLoginBonus ? LOGIN_BONUS[day, 1] : 0; r["week_no"] = day + 1;
+			p.m_bLoginBonus = false;
+			p.m_iDealFriend = p.m_iDealOther = 0;
 			r["complete"] = new JsonObject { ["item_id"] = 100, ["item_num"] = 5 };
 			JsonObject dates = new JsonObject();
 			for(int i = 0; i < 7; i++) dates[(i + 1).ToString()] = new JsonObject { ["get_flag"] = p.m_abLoginDay[i] ? 1 : 0 };

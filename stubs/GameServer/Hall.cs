@@ -40,14 +40,24 @@ namespace GameServer
 			{
 				bool win = Int(post, "win_flag") == 1;
 				p.m_iHallPlayCount++;
-				p.m_iExp += win ? 10 : 3; p.m_iGrowPower += win ? 10 : 5; p.m_iBerry += win ? 100 : 50; p.m_iDp += win ? 100 : 10;
+				// The song's rewards (win or loss exp, power, berry, DP), the bonus scaled by the share of Good and Perfect, as the client counts them.
+				string[] v = HallSong(Int(post, "hall_id"));
+				int total = Int(post, "total_button_count"), exp = Int(v, win ? 24 : 28);
+				float rate = win && total > 0 ? (float)Int(post, "valid_button_count") / total : 0f;
+				AddExp(p, exp);
+				p.m_iGrowPower += Int(v, win ? 25 : 29) + (int)(Int(v, 32) * rate); p.m_iBerry += Int(v, win ? 26 : 30) + (int)(Int(v, 33) * rate); p.m_iDp += Int(v, win ? 27 : 31);
 				if(ev) { p.m_iEventRate = Math.Max(0, p.m_iEventRate + (win ? 20 : -10)); p.m_iEventStep = Math.Min(3, 1 + p.m_iEventRate / 500 - 1); }
 				else { p.m_iRate = Math.Max(0, p.m_iRate + (win ? 20 : -10)); p.m_iStep = Math.Clamp(p.m_iRate / 500, 1, 3); }
+				// The player takes part in this week's season, with the rate reached.
+				DateTime season = Season(Clock());
+				HallSeason taken = p.m_aHallSeason.FirstOrDefault(h => h.m_bEvent == ev && h.m_dtStart == season);
+				if(taken == null) p.m_aHallSeason.Add(taken = new HallSeason { m_bEvent = ev, m_dtStart = season });
+				taken.m_iRate = ev ? p.m_iEventRate : p.m_iRate;
 				JsonObject r = HallSteps(p, ev, Reply());
 				r["exp"] = p.m_iExp; r["growth_power"] = p.m_iGrowPower; r["berry"] = p.m_iBerry; r["dp"] = p.m_iDp;
 				r["combination_skill_list"] = post["get_combination_skill_list"]?.DeepClone() ?? new JsonArray();
 				int leader = p.m_aTeam.GetValueOrDefault((int)p.m_lTeamNo)?[0] ?? 0;
-				if(p.m_aChara.TryGetValue(leader, out Chara c)) { c.m_iExp += win ? 10 : 2; Chara(p, c, r["leader_chara"] = new JsonObject()); }
+				if(p.m_aChara.TryGetValue(leader, out Chara c)) { c.m_iExp += exp; Chara(p, c, r["leader_chara"] = new JsonObject()); }
 				return r;
 			}
 			case "hall/ranking":
@@ -55,7 +65,7 @@ namespace GameServer
 			{
 				List<Player> all = m_aPlayer.Values.Where(o => o.m_bRegist).OrderByDescending(o => ev ? o.m_iEventRate : o.m_iRate).ThenBy(o => o.m_lPublicID).ToList();
 				JsonArray Ranking(IEnumerable<Player> list) => new JsonArray(list.Select(o => (JsonNode)new JsonObject {
-					["public_id"] = o.m_lPublicID, ["nickname"] = o.m_strName, ["rank"] = 1 + o.m_iExp / 100, ["rate"] = ev ? o.m_iEventRate : o.m_iRate, ["ranking"] = all.IndexOf(o) + 1,
+					["public_id"] = o.m_lPublicID, ["nickname"] = o.m_strName, ["rank"] = UserRank(o), ["rate"] = ev ? o.m_iEventRate : o.m_iRate, ["ranking"] = all.IndexOf(o) + 1,
 					["chara"] = new JsonObject { ["chara_id"] = o.m_aTeam.GetValueOrDefault((int)o.m_lTeamNo)?[0] ?? 0, ["level"] = 1 },
 				}).ToArray());
 				int me = Math.Max(0, all.IndexOf(p));
@@ -86,7 +96,7 @@ namespace GameServer
 				if(berry)
 				{
 					int cost = Int(post, "status") == 1 ? 0 : count > 1 ? 10000 : 1000;
-					if(cost == 0 && p.m_strFreeBerryDate.StartsWith(DateTime.Now.ToString("yyyy-MM-dd"))) return Reply(464);
+					if(cost == 0 && p.m_strFreeBerryDate.StartsWith(Clock().ToString("yyyy-MM-dd"))) return Reply(464);
 					if(p.m_iBerry < cost) return Reply(461);
 					p.m_iBerry -= cost;
 					if(cost == 0) p.m_strFreeBerryDate = Now();
@@ -130,9 +140,31 @@ namespace GameServer
 
 		private JsonObject HallSteps(Player p, bool ev, JsonObject r)
 		{
-			if(ev) { r["rate_event"] = p.m_iEventRate; r["step_event"] = p.m_iEventStep; r["rank_event"] = 1; }
+			if(ev) { r["rate_event"] = p.m_iEventRate; r["step_event"] = p.m_iEventStep; r["rank_event"] = Rank(p, true); }
 			else { r["rate_normal"] = p.m_iRate; r["step_normal"] = p.m_iStep; r["rank_normal"] = Rank(p); }
 			return r;
+		}
+
+		/// <summary>
+		/// The results of the hall seasons the player took part in that have ended, answered once: the ranking among
+		/// that season's players by the rate each reached, its step title, and the ranking reward sent as a present.
+		/// </summary>
+		private JsonArray HallResults(Player p)
+		{
+			JsonArray list = new JsonArray();
+			foreach(HallSeason s in p.m_aHallSeason.Where(h => !h.m_bAnswered && h.m_dtStart.AddDays(7) <= Clock()))
+			{
+				s.m_bAnswered = true;
+				int ranking = 1 + m_aPlayer.Values.Count(o => o.m_aHallSeason.Any(h => h.m_bEvent == s.m_bEvent && h.m_dtStart == s.m_dtStart && h.m_iRate > s.m_iRate));
+				// The step title of the rate (the server's step_list: rate_min 500, 1000, 1500).
+				int title = Math.Clamp(s.m_iRate / 500, 1, 3);
+				if(ranking <= HALL_PAY_RANK) p.m_aPresent.Add(new Gift { m_lID = p.m_lNextID++, m_iItemID = HALL_PAY_ITEM, m_iNum = HALL_PAY_NUM, m_strMessage = "5", m_strDate = Now() });
+				list.Add(new JsonObject {
+					["hall_type"] = s.m_bEvent ? 2 : 1, ["id"] = 1, ["name_text_id"] = HALL_NAME[s.m_bEvent ? 1 : 0, 0], ["ranking"] = ranking, ["rate"] = s.m_iRate, ["title_text_id"] = title,
+					["op_date"] = s.m_dtStart.ToString("yyyy-MM-dd HH:mm:ss"), ["ed_date"] = s.m_dtStart.AddDays(7).AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss"),
+				});
+			}
+			return list;
 		}
 	}
 }

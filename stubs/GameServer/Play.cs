@@ -5,50 +5,43 @@ namespace GameServer
 {
 	public partial class Server
 	{
-		private readonly Random m_Random = new Random(1);
+		/// <summary>Seeded anew at each start, or with GAME_RANDOM_SEED.</summary>
+		private Random m_Random = new Random();
 		private const string SERIAL_CODE = "STANDIN0001";
 
 		/// <summary>The server's campaigns in master/management: halls, gacha, invite and serial rewards.</summary>
 		private void Events(JsonObject r)
 		{
 			const string op = "2015-01-01 00:00:00", ed = "2037-12-31 23:59:59";
-			string[] stage = Rows("StageTable").FirstOrDefault() ?? new string[0];
 			JsonObject rows = new JsonObject();
 			for(int h = 1; h <= 2; h++)
 			{
-				string[] v = new string[35];
-				for(int i = 0; i < 35; i++) v[i] = "";
-				v[0] = h.ToString(); v[8] = h.ToString(); v[9] = "1"; v[10] = "1";
-				for(int i = 0; i < 3; i++) v[11 + i] = "bgm00" + h + "_0" + (i + 1);
-				for(int i = 0; i < 8; i++) v[14 + i] = stage.ElementAtOrDefault(9 + i) ?? "";	// motion, SE
-				v[4] = v[5] = stage.ElementAtOrDefault(18) ?? "";
-				v[22] = stage.ElementAtOrDefault(21) ?? ""; v[23] = stage.ElementAtOrDefault(23) ?? "";
-				v[24] = "10"; v[25] = "10"; v[26] = "100"; v[27] = "10"; v[28] = "5"; v[29] = "5"; v[30] = "50"; v[31] = "5"; v[32] = "10"; v[33] = "100";
-				v[34] = stage.ElementAtOrDefault(3) ?? "";
+				string[] v = HallSong(h);
 				JsonObject row = new JsonObject();
 				for(int i = 1; i < 35; i++) row["c" + i] = v[i];
 				rows[h.ToString()] = row;
 			}
+			DateTime season = Season(Clock());
 			JsonObject steps = new JsonObject();
 			for(int s = 1; s <= 3; s++) steps[s.ToString()] = new JsonObject { ["rate_min"] = (s - 1) * 500 + 500, ["title_text_id"] = s, ["dp"] = 1.0 + s * 0.5, ["enemy_hp"] = 1.0 * s, ["enemy_atk"] = 1.0 * s };
 			r["hall_list"] = new JsonObject { ["1"] = new JsonObject {
-				["name_text_id"] = "1", ["detail_text_id"] = "1", ["op_date"] = op, ["ed_date"] = ed,
-				["ranking_list"] = new JsonObject { ["1"] = new JsonObject { ["start_rank"] = 1, ["end_rank"] = 10, ["item_type_1"] = 100, ["num_1"] = 5 } },
+				["name_text_id"] = HALL_NAME[0, 0], ["detail_text_id"] = HALL_NAME[0, 1], ["op_date"] = season.ToString("yyyy-MM-dd HH:mm:ss"), ["ed_date"] = season.AddDays(7).AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss"),
+				["ranking_list"] = new JsonObject { ["1"] = new JsonObject { ["start_rank"] = 1, ["end_rank"] = HALL_PAY_RANK, ["item_type_1"] = HALL_PAY_ITEM, ["num_1"] = HALL_PAY_NUM } },
 				["list"] = rows, ["step_list"] = steps,
 			} };
 			// The event hall runs the same songs with the "bgm" limit, which every leader meets.
 			JsonObject eventRows = (JsonObject)rows.DeepClone();
 			foreach(var row in eventRows) row.Value["c1"] = "bgm";
 			r["event_hall_list"] = new JsonObject { ["1"] = new JsonObject {
-				["name_text_id"] = "2", ["detail_text_id"] = "2", ["op_date"] = op, ["ed_date"] = ed,
+				["name_text_id"] = HALL_NAME[1, 0], ["detail_text_id"] = HALL_NAME[1, 1], ["op_date"] = r["hall_list"]["1"]["op_date"].DeepClone(), ["ed_date"] = r["hall_list"]["1"]["ed_date"].DeepClone(),
 				["ranking_list"] = r["hall_list"]["1"]["ranking_list"].DeepClone(), ["list"] = eventRows, ["step_list"] = steps.DeepClone(),
 			} };
 			r["stage_week_list"] = Row("StageTable", 7) == null ? new JsonObject() : new JsonObject { ["1"] = new JsonObject {
-				["week_no"] = ((int)DateTime.Now.DayOfWeek + 6) % 7 + 1, ["event_name"] = "Day stage", ["description"] = "Open today", ["banner_url"] = "",
+				["week_no"] = ((int)Clock().DayOfWeek + 6) % 7 + 1, ["event_name"] = "Day stage", ["description"] = "Open today", ["banner_url"] = "",
 				["stage_id_easy"] = 7, ["stage_id_normal"] = 7, ["stage_id_hard"] = 7, ["op_date"] = op, ["ed_date"] = ed,
 			} };
 			// Today's guerrilla for group 1 (every player's group), all day.
-			string day = DateTime.Now.ToString("yyyy-MM-dd");
+			string day = Clock().ToString("yyyy-MM-dd");
 			r["stage_guerrilla_list"] = Row("StageTable", 8) == null ? new JsonObject() : new JsonObject { ["1"] = new JsonObject {
 				["event_name"] = "Guerrilla stage", ["prefab"] = "", ["banner_url"] = "", ["stage_id_easy"] = 8, ["stage_id_normal"] = 8, ["stage_id_hard"] = 8,
 				["group_id_list"] = new JsonObject { ["1"] = new JsonObject { ["1"] = new JsonObject { ["op_date"] = day + " 00:00:00", ["ed_date"] = day + " 23:59:59" } } },
@@ -71,6 +64,37 @@ namespace GameServer
 			r["invite_input_list"] = new JsonObject { ["item_id"] = 100, ["item_num"] = 5, ["op_date"] = op, ["ed_date"] = ed };
 			r["serial_list"] = new JsonObject { ["1"] = new JsonObject { ["banner_url"] = WebURL + "banner_serial.png", ["item_id"] = 100, ["num"] = 5, ["op_date"] = op, ["ed_date"] = ed } };
 			r["ad_list"] = new JsonObject { ["1"] = new JsonObject { ["link_url"] = WebURL + "ad.html", ["banner_url"] = WebURL + "banner.png", ["op_date"] = op, ["ed_date"] = ed } };
+		}
+
+		/// <summary>The normal and the event hall: name and description.</summary>
+		private static readonly string[,] HALL_NAME = { { "Dance Hall", "Win battles to climb the steps. The season ends on Sunday night." }, { "Event Dance Hall", "Dance the event songs with any leader. The season ends on Sunday night." } };
+
+		/// <summary>The season's ranking reward: ranks 1 to HALL_PAY_RANK get HALL_PAY_NUM of item HALL_PAY_ITEM.</summary>
+		private const int HALL_PAY_RANK = 10, HALL_PAY_ITEM = 100, HALL_PAY_NUM = 5;
+
+		/// <summary>A hall season: the week from Monday 00:00 that holds the time.</summary>
+		private static DateTime Season(DateTime time)
+		{
+			return time.Date.AddDays(-(((int)time.DayOfWeek + 6) % 7));
+		}
+
+		/// <summary>
+		/// Hall song h (1, 2) as the client's DanceHall columns: bgm00h on the first stage's map, motion and sounds;
+		/// win exp, power, berry, DP at 24-27, the loss's at 28-31, the power and berry bonus at 32-33.
+		/// </summary>
+		private string[] HallSong(int h)
+		{
+			string[] stage = Rows("StageTable").FirstOrDefault() ?? new string[0];
+			string[] v = new string[35];
+			for(int i = 0; i < 35; i++) v[i] = "";
+			v[0] = h.ToString(); v[8] = h.ToString(); v[9] = "1"; v[10] = stage.ElementAtOrDefault(5) ?? "";
+			for(int i = 0; i < 3; i++) v[11 + i] = "bgm00" + h + "_0" + (i + 1);
+			for(int i = 0; i < 8; i++) v[14 + i] = stage.ElementAtOrDefault(9 + i) ?? "";	// motion, SE
+			v[4] = v[5] = stage.ElementAtOrDefault(18) ?? "";
+			v[22] = stage.ElementAtOrDefault(21) ?? ""; v[23] = stage.ElementAtOrDefault(23) ?? "";
+			v[24] = "10"; v[25] = "10"; v[26] = "100"; v[27] = "100"; v[28] = "5"; v[29] = "5"; v[30] = "50"; v[31] = "5"; v[32] = "10"; v[33] = "100";
+			v[34] = stage.ElementAtOrDefault(3) ?? "";
+			return v;
 		}
 
 		/// <summary>The featured characters of a draw table: leaders with their stats at the top level, or supports.</summary>
@@ -145,8 +169,10 @@ namespace GameServer
 			{
 				int id = Int(post, "chara_id");
 				if(!p.m_aChara.ContainsKey(id) || p.m_aTeam.Values.Any(t => t.Contains(id))) return Reply(400);
+				// A leader gives the grow power, a support the berry, of the level its exp has reached.
+				(int power, int berry, _) = Return(200, id, p.m_aChara[id].m_iExp);
 				p.m_aChara.Remove(id);
-				p.m_iGrowPower += 10; p.m_iBerry += 100;
+				p.m_iGrowPower += power; p.m_iBerry += berry;
 				return Set(Set(Reply(), "growth_power", p.m_iGrowPower), "berry", p.m_iBerry);
 			}
 			case "chara/accessory/set":
@@ -241,17 +267,24 @@ namespace GameServer
 			}
 			case "invite/input":
 			{
-				Player o = m_aPlayer.Values.FirstOrDefault(x => x.m_strInviteCode == Str(post, "invite_code").Trim());
-				if(o == null || o == p) return Reply(466);
-				if(p.m_strInvited.Length > 0 && p.m_strInvited != "-") return Reply(464);
-				p.m_strInvited = o.m_strInviteCode;
-				o.m_iInviteCount++;
-				p.m_aPresent.Add(new Gift { m_lID = p.m_lNextID++, m_iItemID = 100, m_iNum = 5, m_strMessage = "3", m_strDate = Now() });
-				if(o.m_iInviteCount <= 10) o.m_aPresent.Add(new Gift { m_lID = o.m_lNextID++, m_iItemID = 100, m_iNum = 5, m_strMessage = "3", m_strDate = Now() });
-				return Reply();
+				int refused = Invite(p, Str(post, "invite_code"));
+				return refused > 0 ? Reply(refused) : Reply();
 			}
 			}
 			return Play2(path, p, post);
+		}
+
+		/// <summary>Takes an invite code (invite/input, or with player/regist): an unknown or own code is 466, a second one 464; else both get the invite reward.</summary>
+		private int Invite(Player p, string code)
+		{
+			Player o = m_aPlayer.Values.FirstOrDefault(x => x.m_strInviteCode == code.Trim());
+			if(o == null || o == p) return 466;
+			if(p.m_strInvited.Length > 0 && p.m_strInvited != "-") return 464;
+			p.m_strInvited = o.m_strInviteCode;
+			o.m_iInviteCount++;
+			p.m_aPresent.Add(new Gift { m_lID = p.m_lNextID++, m_iItemID = 100, m_iNum = 5, m_strMessage = "3", m_strDate = Now() });
+			if(o.m_iInviteCount <= 10) o.m_aPresent.Add(new Gift { m_lID = o.m_lNextID++, m_iItemID = 100, m_iNum = 5, m_strMessage = "3", m_strDate = Now() });
+			return 0;
 		}
 
 		private JsonObject StageStart(Player p, JsonObject post)
@@ -260,6 +293,7 @@ namespace GameServer
 			bool special = post.ContainsKey("week_id") || post.ContainsKey("guerrilla_id");
 			if(!special && !p.m_aOpenStage.Contains(stage)) return Reply(477);
 			int cost = Int(Row("StageTable", stage), 4);
+			Stamina(p);
 			if(p.m_iStamina < cost) return Reply(459);
 			p.m_iStamina -= cost;
 			p.m_lTeamNo = Long(post, "team_no");
@@ -267,7 +301,7 @@ namespace GameServer
 			if(helper != null && helper.m_aFriend.Contains(p.m_lPublicID)) helper.m_iHelpedFriend++;
 			else if(helper != null && helper != p) helper.m_iHelpedOther++;
 			JsonObject r = Reply();
-			r["strength"] = p.m_iStamina; r["strength_max"] = p.m_iStaminaMax; r["next_recovery_time"] = 0;
+			r["next_recovery_time"] = Stamina(p); r["strength"] = p.m_iStamina; r["strength_max"] = p.m_iStaminaMax;
 			return r;
 		}
 
@@ -289,14 +323,12 @@ namespace GameServer
 			// The stage's rewards (StageTable WinExp.. or LoseExp..), the bonus scaled by the share of Good and Perfect as the client counts it.
 			string[] row = Row("StageTable", id); int total = Int(post, "total_button_count");
 			float rate = win && total > 0 ? (float)Int(post, "valid_button_count") / total : 0f;
-			int rank = Rows("RankTable").Count(k => Int(k, 3) <= p.m_iExp);
-			p.m_iExp += Int(row, win ? 36 : 40);
-			// A rank-up refills stamina (the result screen refills it locally to match).
-			if(Rows("RankTable").Count(k => Int(k, 3) <= p.m_iExp) > rank) p.m_iStamina = Math.Max(p.m_iStamina, p.m_iStaminaMax);
+			AddExp(p, Int(row, win ? 36 : 40));
 			p.m_iGrowPower += Int(row, win ? 37 : 41) + (int)(Int(row, 44) * rate);
 			p.m_iBerry += Int(row, win ? 38 : 42) + (int)(Int(row, 45) * rate);
 			JsonArray got = new JsonArray();
-			List<int> ids = (post["get_chara_list"] as JsonArray ?? new JsonArray()).Select(n => Int(n as JsonObject, "chara_id")).ToList();
+			// Drops come with a win only: a lost or given-up battle posts the previous battle's list again.
+			List<int> ids = win ? (post["get_chara_list"] as JsonArray ?? new JsonArray()).Select(n => Int(n as JsonObject, "chara_id")).ToList() : new List<int>();
 			// The rival leader won by score (StageTable EnemyGetScore, EnemyCharacterID) is not posted: the server grants it, once.
 			if(win && Int(st, "enemy_get_flag") == 0 && Int(row, 25) > 0 && score >= Int(row, 25)) { ids.Insert(0, Int(row, 17)); st["enemy_get_flag"] = 1; }
 			foreach(int chara in ids)
@@ -316,6 +348,15 @@ namespace GameServer
 			return r;
 		}
 
+		/// <summary>Adds player exp; a rank-up refills stamina to the new rank's maximum (the result screen refills it locally to match).</summary>
+		private void AddExp(Player p, int exp)
+		{
+			int rank = UserRank(p);
+			p.m_iExp += exp;
+			Stamina(p);
+			if(UserRank(p) > rank) p.m_iStamina = Math.Max(p.m_iStamina, p.m_iStaminaMax);
+		}
+
 		private JsonObject Chara(Player p, Chara c, JsonNode into)
 		{
 			JsonObject o = (JsonObject)into;
@@ -323,7 +364,24 @@ namespace GameServer
 			return o;
 		}
 
-		/// <summary>Settles gained characters or accessories: NEW/LEVEL_UP keep them, RETURN turns them into growth power.</summary>
+		/// <summary>
+		/// What returning a character (item 200) or an accessory (201) with that exp gives, as the client reads it from the
+		/// tables: grow power (a leader) or berry (a support, an accessory), and the exp that a duplicate of it adds.
+		/// </summary>
+		private (int power, int berry, int exp) Return(int item, int id, int exp)
+		{
+			string[] c = Row("CharacterTable", id);
+			bool leader = item == 200 && IsLeader(id);
+			List<string[]> levels = Rows(item == 201 ? "Accessory_StatusTable" : leader ? "StatusTable" + Int(c, 20).ToString("D2") : "SupportSkill_StatusTable");
+			string[] level = levels.TakeWhile(l => Int(l, 1) <= exp).LastOrDefault() ?? levels.FirstOrDefault();
+			string[] first = levels.FirstOrDefault();
+			if(leader) return (Int(level, 2), 0, Int(first, 4));
+			string[] berry = item == 201 ? Row("AccessoryTable", id) : Row("SupportSkillTable", Int(c, 13));
+			int col = item == 201 ? 15 : 11;
+			return (0, Int(berry, col) + Int(berry, col + 1) * (Int(level, 0) - 1), Int(first, 2));
+		}
+
+		/// <summary>Settles gained characters or accessories: NEW keeps them, LEVEL_UP adds a duplicate's exp, RETURN gives the first level's return.</summary>
 		private JsonObject Take(Player p, JsonObject post, bool chara)
 		{
 			if(post["present_list"] is JsonObject list) foreach(var e in list)
@@ -331,9 +389,10 @@ namespace GameServer
 				if(!long.TryParse(e.Key, out long id) || !p.m_aPending.TryGetValue(id, out Gift g)) continue;
 				p.m_aPending.Remove(id);
 				int type = Int(e.Value as JsonObject, "type");
-				if(type == 3) { p.m_iGrowPower += 10; p.m_iBerry += 100; continue; }
-				if(g.m_iItemID == 200) AddChara(p, g.m_iNum).m_iExp += p.m_aChara.ContainsKey(g.m_iNum) && type == 2 ? 10 : 0;
-				else { p.m_aAccessory.TryGetValue(g.m_iNum, out int exp); p.m_aAccessory[g.m_iNum] = exp + (type == 2 ? 10 : 0); }
+				(int power, int berry, int up) = Return(g.m_iItemID, g.m_iNum, 0);
+				if(type == 3) { p.m_iGrowPower += power; p.m_iBerry += berry; continue; }
+				if(g.m_iItemID == 200) AddChara(p, g.m_iNum).m_iExp += type == 2 ? up : 0;
+				else { p.m_aAccessory.TryGetValue(g.m_iNum, out int exp); p.m_aAccessory[g.m_iNum] = exp + (type == 2 ? up : 0); }
 			}
 			JsonObject r = Set(Set(Reply(), "berry", p.m_iBerry), "growth_power", p.m_iGrowPower);
 			if(chara) r["chara_list"] = CharaList(p, p.m_aChara.Keys);
@@ -363,7 +422,7 @@ namespace GameServer
 				int leader = o.m_aTeam.GetValueOrDefault((int)o.m_lTeamNo)?[0] ?? 0;
 				Chara c = o.m_aChara.GetValueOrDefault(leader) ?? new Chara { m_iID = leader };
 				list[id.ToString()] = new JsonObject {
-					["nickname"] = o.m_strName, ["rank"] = 1 + o.m_iExp / 100,
+					["nickname"] = o.m_strName, ["rank"] = UserRank(o),
 					["chara"] = new JsonObject { ["chara_id"] = c.m_iID, ["level"] = 1 + c.m_iExp / 100, ["attack"] = c.m_iAttack, ["hp"] = c.m_iHp, ["accessory_id"] = c.m_iAccessoryID, ["accessory_level"] = 1 },
 				};
 				if(me.m_aFriend.Contains(id)) list[id.ToString()]["status"] = 1;

@@ -19,6 +19,14 @@ namespace GameServer
 		public bool m_bTaken;
 	}
 
+	/// <summary>A dance-hall season a player took part in: the rate reached in it, and whether its result was answered.</summary>
+	public class HallSeason
+	{
+		public bool m_bEvent, m_bAnswered;
+		public DateTime m_dtStart;
+		public int m_iRate;
+	}
+
 	/// <summary>A player's state on the server.</summary>
 	public class Player
 	{
@@ -32,7 +40,9 @@ namespace GameServer
 		public int m_iExp, m_iBerry = 1000, m_iGrowPower = 100, m_iDp, m_iCoin = 5, m_iTicket = 5, m_iCountChara = 50;
 		public int m_iStamina = 30, m_iStaminaMax = 30, m_iBattleCount, m_iMaxCombo, m_iHallPlayCount, m_iLoginCount = 1;
 		public long m_lMaxScore;
+		public DateTime m_dtStamina;	// when the count to the next stamina point began
 		public int m_iRate = 1000, m_iStep = 1, m_iEventRate = 1000, m_iEventStep = 1;
+		public List<HallSeason> m_aHallSeason = new List<HallSeason>();
 		public int m_iBerryGacha, m_iCoinGacha, m_iEventGacha;
 		public string m_strFreeBerryDate = "";
 		public string m_strBirthDate = "";
@@ -55,12 +65,14 @@ namespace GameServer
 		public List<JsonObject> m_aPurchase = new List<JsonObject>();
 		public string m_strLoginDate = "";
 		public bool[] m_abLoginDay = new bool[7];
+		public bool m_bLoginBonus;	// today's bonus is paid and not yet answered
 		public string m_strTransferCode, m_strTransferToken;
 		/// <summary>The platform the transfer code was issued on (1 Android, 2 iOS).</summary>
 		public int m_iTransferPlatform;
 		public string m_strBackupID = "", m_strHash;	// the backup ID of the device the account was made or kept on; the pending savedata choice
 		public int m_iCheat;
-		public int m_iHelpedFriend, m_iHelpedOther;	// stage starts that took this player's leader as helper, since the last daily login
+		public int m_iHelpedFriend, m_iHelpedOther;	// stage starts that took this player's leader as helper, since the last player info
+		public int m_iDealFriend, m_iDealOther;	// of those, the ones paid and not yet answered
 		public long m_lNextID = 1;
 	}
 }

@@ -27,10 +27,17 @@ namespace GameServer
 		/// <summary>Bodies posted to LogURL, in order.</summary>
 		public List<string> m_astrLog = new List<string>();
 
-		/// <summary>Starts the server; with a state file, the players it saved are back and every change is written to it.</summary>
-		public static Server Start(string projectRoot, string stateFile = null)
+		/// <summary>
+		/// Starts the server; with a state file, the players it saved are back and every change is written to it.
+		/// Its clock starts at the wall clock (or at GAME_SERVER_DATE) and runs on with the seconds that clock counts: the
+		/// game time of the app it serves, so that the app and the server see the same time pass.
+		/// </summary>
+		public static Server Start(string projectRoot, string stateFile, Func<double> clock)
 		{
 			Server server = new Server();
+			if(!DateTime.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_DATE"), out m_dtStart)) m_dtStart = DateTime.Now;
+			m_Clock = clock;
+			if(int.TryParse(Environment.GetEnvironmentVariable("GAME_RANDOM_SEED"), out int seed)) server.m_Random = new Random(seed);
 			server.m_Packs = new Packs(Path.Combine(projectRoot, "Resources_Additions", "Additions"));
 			server.LoadMaster(Path.Combine(projectRoot, "Resources_Additions", "Additions", "Text"));
 			server.m_strStateFile = stateFile;

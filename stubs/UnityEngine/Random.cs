@@ -1,9 +1,9 @@
-// Stand-in for UnityEngine.Random: a seeded generator (fixed seed) so runs repeat.
+// Stand-in for UnityEngine.Random: seeded anew at each start as Unity seeds its own, or with GAME_RANDOM_SEED so that runs repeat.
 namespace UnityEngine
 {
 	public static class Random
 	{
-		static System.Random s_Rand = new System.Random(12345);
+		static System.Random s_Rand = int.TryParse(System.Environment.GetEnvironmentVariable("GAME_RANDOM_SEED"), out int seed) ? new System.Random(seed) : new System.Random();
 		/// <summary>Int range excludes max (returns min when max &lt;= min).</summary>
 		public static int Range(int min, int max) { return max <= min ? min : s_Rand.Next(min, max); }
 		/// <summary>Float range includes both ends.</summary>
