@@ -59,6 +59,19 @@ public class BattleTests
 		}
 	}
 
+	/// <summary>B5: a lost battle posts the tutorial battle's drops again (the client reuses its result); the server grants none, only the loss's berry.</summary>
+	[Fact]
+	public void LostBattleGrantsNoDrops()
+	{
+		using (Player player = new Player())
+		{
+			string output = Battle(player, "wait 440", "tap Button_No", "wait 3", "tap Button_Yes", "wait 8", "tap Panel_Result(Clone)/BG_fade", "wait 3", "tap Button_Next", "wait 8", "screen");
+			string home = output.Split("scene: BattleResult").Last();
+			Assert.DoesNotContain("Panel_Result_Return", home);
+			Assert.Contains("Berry/Label_berry \"2100\"", home.Split("scene: SelectStage").Last());
+		}
+	}
+
 	/// <summary>B2: the tenth Perfect (the third player phrase: 1, 2, 1 again) fills the gauge; the leader's move then ends the rival.</summary>
 	[Fact]
 	public void FullGaugeFiresTheLeadersSpecialMove()

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>Dance hall jobs (D1-D7), played from the start command once stages 1-3 are won and area 2 opens.</summary>
@@ -28,10 +29,22 @@ public class DanceHallTests
 	{
 		using (Player player = new Player())
 		{
-			return player.Run(Player.ThroughTutorial.Concat(Win(1)).Concat(Win(2)).Concat(Win(3))
-				.Concat(new[] { "tap Panel_Dialog_Notice(Clone)/BG_fade", "wait 5", "tap Panel_Dialog_Notice(Clone)/BG_fade", "wait 5", "tap 06_Button", "wait 5", "tap confirm_first/Button_OK" })
-				.Concat(commands).ToArray());
+			return Hall(player, commands);
 		}
+	}
+
+	private static string Hall(Player player, params string[] commands)
+	{
+		return player.Run(Player.ThroughTutorial.Concat(Win(1)).Concat(Win(2)).Concat(Win(3))
+			.Concat(new[] { "tap Panel_Dialog_Notice(Clone)/BG_fade", "wait 5", "tap Panel_Dialog_Notice(Clone)/BG_fade", "wait 5", "tap 06_Button", "wait 5", "tap confirm_first/Button_OK" })
+			.Concat(commands).ToArray());
+	}
+
+	/// <summary>A normal hall battle won against the first rival, its result skipped, back in the hall.</summary>
+	private static string[] HallWin()
+	{
+		return new[] { "tap Size/Button_Enter", "wait 3", "tap Rival_form_01(Clone)/Button_battle", "wait 2", "tap BGM_form_01(Clone)", "tap Trans/Button_Start", "wait 8", "tap", "wait 8.5" }
+			.Concat(Phrase("23.53")).Concat(new[] { "wait 22.37" }).Concat(Phrase("23.5")).Concat(new[] { "wait 100", "tap Button_OK", "wait 2", "tap Panel_Result(Clone)/BG_fade", "wait 3", "screen", "tap Button_Next", "wait 8" }).ToArray();
 	}
 
 	/// <summary>D1: a normal hall battle: rival, song, start; the ticket is spent and the battle begins.</summary>
@@ -49,6 +62,7 @@ public class DanceHallTests
 	{
 		string output = Hall("tap EventDancehall_0001(Clone)/Size/Button_Enter", "wait 3", "screen", "tap Panel_EventDancehall_Dialog(Clone)/BG_fade", "wait 2", "screen",
 			"tap Rival_form_01(Clone)/Button_battle", "wait 2", "tap BGM_form_01(Clone)", "tap Trans/Button_Start", "wait 5");
+		Assert.Contains("Panel_EventDancehall_Dialog(Clone)/setTerm/Label01 \"Event Dance Hall\"", output);
 		Assert.Contains("Panel_EventDancehall_Dialog(Clone)/setTerm/Label02 \"Ranking is being counted.\"", output);
 		Assert.DoesNotContain("Panel_arrow/Term", output);
 		Assert.EndsWith("scene: Battle", output.Split("scene: DanceHall").Last().Trim());
@@ -83,14 +97,34 @@ public class DanceHallTests
 	[Fact]
 	public void DPDrawEquipsTheLeaderAndCharacterSceneEjects()
 	{
-		string output = Hall(new[] { "tap Size/Button_Enter", "wait 3", "tap Rival_form_01(Clone)/Button_battle", "wait 2", "tap BGM_form_01(Clone)", "tap Trans/Button_Start", "wait 8", "tap", "wait 8.5" }
-			.Concat(Phrase("23.53")).Concat(new[] { "wait 22.37" }).Concat(Phrase("23.5")).Concat(new[] { "wait 100", "tap Button_OK", "wait 2", "tap Panel_Result(Clone)/BG_fade", "wait 3", "tap Button_Next", "wait 8",
+		string output = Hall(HallWin().Concat(new[] {
 			"tap Panel_DanceHall(Clone)/Buttons/03/Button", "wait 3", "screen", "tap Button_Once", "wait 3", "tap Accessory/Button_OK", "wait 3", "screen", "tap Button_Yes", "wait 3", "tap " + LEADER, "wait 3",
 			"tap Accessory_form_01(Clone)", "wait 3", "tap Button_back", "wait 3", "tap Button_back", "wait 3", "tap 03_Button", "wait 5", "tap Buttons/06/Button", "wait 3", "tap confirm_first/Button_OK", "wait 2",
 			"tap " + LEADER, "wait 3", "screen", "tap Button_eject", "wait 2", "tap Button_back", "wait 3", "tap " + LEADER, "wait 3", "screen" }).ToArray());
+		// The result shows the song's win DP and exp, which the server books.
+		Assert.Contains("13_GetDP/Label_DP_value \"100\"", output);
+		Assert.Contains("02_Exp/Label_Exp_value \"10\"", output);
 		Assert.Contains("DPgasya/BG/Label \"You have 100 DP.\"", output);
 		Assert.Contains("Label_contents \"Equip the accessory now?\"", output);
 		string[] character = output.Split("scene: Character").Last().Split("Panel_Accessory(Clone)/BG_Info/Buttons/Button_eject");
 		Assert.Equal(new[] { " (button)", " (button, disabled)" }, character.Skip(1).Select(s => s.Split('\n')[0]));
+	}
+
+	/// <summary>S6: back a week later, a player who fought in the hall gets the ended season's result (rate, title, rank) once, its reward in the present box.</summary>
+	[Fact]
+	public void EndedSeasonGivesItsResultOnce()
+	{
+		using (Player player = new Player())
+		{
+			Hall(player, HallWin());
+			player.ServerDate = System.DateTime.Now.AddDays(8).ToString("yyyy-MM-dd HH:mm:ss");
+			string output = player.Run("wait 15", "tap", "wait 5", "tap loginbonus/Button_OK", "wait 3", "tap notice/Button_OK", "wait 3", "tap buddy/Button_OK", "wait 3", "screen",
+				"tap result/Button_OK", "wait 3", "tap 03_Button", "wait 5", "tap Button_menu", "wait 2", "tap 01_Button", "wait 5", "screen",
+				"tap buddy/Button_OK", "wait 3", "tap 02_Button", "wait 5", "tap Buttons/04/Button", "wait 3", "tap confirm_first/Button_OK", "wait 2", "screen");
+			Assert.Contains("result/Label/Label_rate_value \"Final rate: 1020\"", output);
+			Assert.Contains("result/Label/Label_nickname_value \"Final title: Middle Step\"", output);
+			Assert.Equal(1, Regex.Matches(output, "result/Label/Label_ranking \"Final rank: 1\"").Count);
+			Assert.Contains("\"Dance hall ranking reward\"", output);
+		}
 	}
 }

@@ -19,7 +19,7 @@ public class GalmetroCardTests
 	{
 		string output = Card("tap Button_normal_01", "wait 2", "tap window_Berry/Buttons/Button_Free", "wait 3", "tap TimingButton/pos_1st/Unit_element_00/Unit/Button_Unit", "screen",
 			"wait 20", "screen", "tap CardResult/Button_OK", "wait 3", "tap Button_Berry", "wait 2", "screen", "tap Panel_Dialog_Notice(Clone)/BG_fade", "wait 3", "tap Button_normal_01", "wait 2", "screen");
-		Assert.Contains("BG_Normal/Course/Label_Several \"1/1\"", output);
+		Assert.Contains("Course/Label_Several \"1/1\"", output);
 		Assert.Contains("CardResult/GetChara_one/pos/pos_GetChara01", output);
 		string after = output.Substring(output.IndexOf("\"The character was returned.\""));
 		Assert.Contains("window_Berry/Buttons/Button_Once (button)", after);
@@ -37,16 +37,16 @@ public class GalmetroCardTests
 		Assert.Contains("CardResult/GetChara_one/pos/pos_GetChara01", output);
 	}
 
-	/// <summary>G3, G5: the event draw with coins gives an owned character, returned for skill experience; the server takes it and the top returns.</summary>
+	/// <summary>G3, G5: the event draw with coins gives a new character (with the tests' seed): its information opens; closed, OK has the server take it and the top returns.</summary>
 	[Fact]
-	public void EventDrawDuplicateIsReturnedForSkillExperience()
+	public void EventDrawGivesANewCharacter()
 	{
 		string output = Card("tap Button_Event", "wait 2", "tap window_Coin/Buttons/Button_Once", "wait 4", "tap Button_skip", "wait 20", "tap CardResult/Button_OK", "wait 3", "screen",
-			"tap Button_Skilllup", "wait 3", "screen");
-		Assert.Contains("Panel_Result_Return(Clone)/Details/window02_Support_Details/07_Skillup/Exp_Gauge/Label_Up_value", output);
-		string after = output.Substring(output.LastIndexOf("Panel_Result_Return(Clone)/BG_fade"));
+			"tap Panel_CharacterInformation_new(Clone)/BG/BG_fade", "wait 3", "tap CardResult/Button_OK", "wait 3", "screen");
+		Assert.Contains("Panel_CharacterInformation_new(Clone)/Information/window02_trans/window02_Support_Details/01_Chara/Chara_Name \"Shade\"", output);
+		string after = output.Substring(output.LastIndexOf("Panel_CharacterInformation_new(Clone)/BG/BG_fade"));
 		Assert.Contains("P_GalmetroEvent_0001(Clone)/details/Button_Event (button)", after);
-		Assert.DoesNotContain("Panel_Result_Return", after.Substring(40));
+		Assert.DoesNotContain("Panel_GalmetroCardResult", after);
 	}
 
 	/// <summary>G4: the rare and event line-ups list their characters and close back to the top.</summary>

@@ -24,6 +24,9 @@ public sealed class Player : IDisposable
 		"tap loginbonus/Button_OK", "wait 3", "tap notice/Button_OK", "wait 3", "tap buddy/Button_OK", "wait 3",
 	};
 
+	/// <summary>When set, the date the game server's clock starts at in the next runs, as if the player came back then.</summary>
+	public string ServerDate;
+
 	public string Run(params string[] commands)
 	{
 		string host = Path.Combine(AppContext.BaseDirectory, "Host.dll");
@@ -35,6 +38,9 @@ public sealed class Player : IDisposable
 			// The checkout, where the host finds Resources/ when its build output lies outside it.
 			WorkingDirectory = Path.GetFullPath(Path.Combine(SourceDir(), "..", "..")),
 		};
+		// The engine's and the server's draws repeat from one seed, so that the paths that tap through drawn cards hold.
+		info.Environment["GAME_RANDOM_SEED"] = "12345";
+		if (ServerDate != null) info.Environment["GAME_SERVER_DATE"] = ServerDate;
 		using (Process process = Process.Start(info))
 		{
 			process.ErrorDataReceived += (s, e) => { };

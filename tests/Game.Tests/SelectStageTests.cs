@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>The home screen, SelectStage (S1-S18), and the shared menu between scenes, played after the tutorial.</summary>
@@ -71,9 +72,18 @@ public class SelectStageTests
 			"tap Item_form_01(Clone)/Button_Buy@2", "wait 2", "tap Button02/Button_Yes", "wait 3", "tap BG_fade", "wait 2", "tap Button02/Button_No", "wait 2",
 			"tap Button_menu", "wait 2", "tap 01_Button", "wait 5", "tap buddy/Button_OK", "wait 3", "tap Time/Button_plus", "wait 3", "tap Button_Use", "wait 2", "screen",
 			"tap Button02/Button_Yes", "wait 3", "screen");
-		Assert.Contains("Label_contents \"Use Stamina Drink M to recover 15 stamina?\"", output);
+		Assert.Contains("Label_contents \"Use Stamina Drink M to recover 11 stamina?\"", output);
 		Assert.Contains("notice/Label \"Stamina recovered.\"", output);
 		Assert.Contains("Item_form_02(Clone)/numbers/Label_value \"2\"", output);
+	}
+
+	/// <summary>S15: a stage given up costs 5 of rank 1's 22 stamina; one comes back every 300 s, on the top bar and, after a scene change, from the server alike.</summary>
+	[Fact]
+	public void StaminaComesBackOverTimeOnBothSides()
+	{
+		string output = Home("tap piece@1", "wait 3", "tap Start/Button_Start", "wait 8", "tap", "wait 3", "tap Button_pause", "wait 2", "tap Button_main", "wait 2", "tap Button_Yes", "wait 5",
+			"tap buddy/Button_OK", "wait 3", "screen", "wait 1300", "screen", "tap 03_Button", "wait 5", "tap Button_menu", "wait 2", "tap 01_Button", "wait 5", "screen");
+		Assert.Equal(new[] { "17/22", "21/22", "21/22" }, Regex.Matches(output, "Time/Label_value \"(.*)\"").Select(m => m.Groups[1].Value).TakeLast(3));
 	}
 
 	[Fact]

@@ -71,9 +71,9 @@ public class ShopTests
 		string output = Play(new[] { "tap piece@1", "wait 3", "tap Start/Button_Start", "wait 8", "tap", "wait 3", "tap Button_pause", "wait 2", "tap Button_main", "wait 2",
 			"tap Button_Yes", "wait 5", "tap buddy/Button_OK", "wait 3", "tap 05_Button", "wait 5", "tap confirm_first/Button_OK", "wait 2" },
 			"tap Tab2", "tap Item_form_01(Clone)/Button_Buy@2", "wait 2", "tap Button02/Button_Yes", "wait 3", "tap BG_fade", "wait 2", "screen", "tap Button02/Button_Yes", "wait 3", "screen");
-		Assert.Contains("\"Use Stamina Drink M to recover 15 stamina?\"", output);
+		Assert.Contains("\"Use Stamina Drink M to recover 11 stamina?\"", output);
 		Assert.Contains("notice/Label \"Stamina recovered.\"", output);
-		Assert.Contains("Time/Label_value \"30/30\"", output.Substring(output.LastIndexOf("Recover stamina")));
+		Assert.Contains("Time/Label_value \"22/22\"", output.Substring(output.LastIndexOf("Recover stamina")));
 	}
 
 	[Fact]

@@ -18,10 +18,14 @@ public class SystemTests
 		Assert.Equal(1, ShopTests.Count(output, "window3/Label_value \"+5\""));
 	}
 
+	/// <summary>Sy2: the notices list the welcome and the entries whose banners jump; the last one opens the shop's item tab.</summary>
 	[Fact]
-	public void NoticesAreShown()
+	public void NoticesAreShownAndJump()
 	{
-		Assert.Contains("Label_title \"Welcome to the local stand-in server.\"", InSystem("tap 02/Button", "wait 3", "screen"));
+		string output = InSystem("tap 02/Button", "wait 3", "screen", "tap Texture01@6", "wait 5", "screen");
+		Assert.Contains("Label_title \"Welcome\"", output);
+		Assert.Contains("Label_title \"Dance hall season\"", output);
+		Assert.Contains("Item_form_01(Clone)/Label_item \"Stamina Drink XL x1\"", output.Substring(output.IndexOf("scene: Shop")));
 	}
 
 	[Fact]
