@@ -26,6 +26,8 @@ public sealed class Player : IDisposable
 
 	/// <summary>Host options beside the data folder, such as a developer's scene (`--scene editor`).</summary>
 	public string Options = string.Empty;
+	/// <summary>When set, the date the game server's clock starts at in the next runs, as if the player came back then.</summary>
+	public string ServerDate;
 
 	public string Run(params string[] commands)
 	{
@@ -38,6 +40,9 @@ public sealed class Player : IDisposable
 			// The checkout, where the host finds Resources/ when its build output lies outside it.
 			WorkingDirectory = Path.GetFullPath(Path.Combine(SourceDir(), "..", "..")),
 		};
+		// The engine's and the server's draws repeat from one seed, so that the paths that tap through drawn cards hold.
+		info.Environment["GAME_RANDOM_SEED"] = "12345";
+		if (ServerDate != null) info.Environment["GAME_SERVER_DATE"] = ServerDate;
 		using (Process process = Process.Start(info))
 		{
 			process.ErrorDataReceived += (s, e) => { };
