@@ -30,7 +30,7 @@ public partial class GameHost : IDisposable
 	public void Start(string scene = "logo", string level = null)
 	{
 		// The server keeps its players beside the data folder, so they outlive the app and its data.
-		m_Server = GameServer.Server.Start(EngineLoop.ProjectRoot, Path.TrimEndingDirectorySeparator(EngineLoop.PersistentDataPath) + ".server.json", () => Time.realtimeSinceStartup);
+		m_Server = GameServer.Server.Start(EngineLoop.ProjectRoot, Path.TrimEndingDirectorySeparator(EngineLoop.PersistentDataPath) + ".server.json", () => Time.time);
 		EngineLoop.SceneBuilder = BuildScene;
 		BuildScene(scene);
 		Advance(1f);
