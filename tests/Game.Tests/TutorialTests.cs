@@ -44,7 +44,7 @@ public class TutorialTests
 			string output = player.Run(ToName.Concat(new[] { "type username/username/Input Alice", "type username/invitesID/Input NOSUCHCODE", "tap username/Button_OK", "wait 2",
 				"screen", "tap confirm/Button01/Button_OK", "wait 3", "type username/username/Input Alice", "type username/invitesID/Input I100000001", "tap username/Button_OK", "wait 2",
 				"screen", "tap confirm/Button01/Button_OK", "wait 2", "screen", "tap confirm/Button01/Button_OK", "wait 3", "screen" }).ToArray());
-			Assert.Contains("Label_contents \"No such data was found.\"", output);
+			Assert.Contains("Label_contents \"No matching data was found.\"", output);
 			Assert.Contains("Label_contents \"Your name is registered.\"", output);
 			Assert.Contains("Label_contents \"The invite code was accepted.\"", output);
 			Assert.Contains("scene: SelectStage", output);
