@@ -155,7 +155,7 @@ public class BattleParameter
 
     public void AddScore(LevelManager.eJudge judge)
     {
-        if (judge == LevelManager.eJudge.NONE)
+        if (judge == LevelManager.eJudge.MISS)
         {
             return;
         }
@@ -194,7 +194,7 @@ public class BattleParameter
     public void AddCombo(LevelManager.eJudge judge)
     {
         // A miss or no-judge resets the combo to 0.
-        if (judge == LevelManager.eJudge.BAD || judge == LevelManager.eJudge.NONE)
+        if (judge == LevelManager.eJudge.BAD || judge == LevelManager.eJudge.MISS)
         {
             m_iCombo = 0;
         }
@@ -232,13 +232,13 @@ public class BattleParameter
         }
     }
     /// <summary>
-    /// True when nothing but JUDGE_NONE was counted, including an all-zero beat.
+    /// True when nothing but MISS was counted, including an all-zero beat.
     /// </summary>
     public bool IsJudgeAllMiss()
     {
         for (int i = 0; i < m_aiJudgeCount.Length; i++)
         {
-            if (i == (int)LevelManager.eJudge.NONE)
+            if (i == (int)LevelManager.eJudge.MISS)
             {
                 continue;
             }

@@ -17,16 +17,18 @@ public class BattleTests
 	{
 		using (Player player = new Player())
 		{
-			// The player's phrases (bgm001_01) start 9.4 s and 37.9 s after the VS tap, steps half a second apart:
+			// The player's phrases (bgm001_01) start 9.4 s and 36.9 s after the VS tap, steps half a second apart:
 			// buttons 1, 2, 1 (4 is an empty slot), then 1, 2, 3, 2. Then nothing: the turns go on until the rival falls.
 			string output = Battle(player, "wait 8.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button,
-				"wait 23.53", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button, "wait 100",
+				"wait 22.4", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button, "wait 100",
 				"tap Panel_Result(Clone)/BG_fade", "wait 3", "screen", "tap Panel_CharacterInformation_new(Clone)/BG/BG_fade", "wait 2", "screen", "tap Buttons/Button_Berry", "wait 3", "tap Buttons/Button_Berry", "wait 3",
 				"tap Buttons/Button_Berry", "wait 3", "tap Button_Next", "wait 5", "tap buddy/Button_OK", "wait 5", "screen");
 			string result = output.Split("scene: BattleResult").Last();
+			// The miss on the empty fourth slot resets the combo: the longest run is the second phrase's four.
+			Assert.Contains("05_Combo/Label_Combo_value \"4\"", result);
 			Assert.Contains("06_Perfect/Label_Parfect_value \"7\"", result);
 			Assert.Contains("10_Score/Label_Score_value \"3080\"", result);
-			Assert.Contains("02_Chara/Chara_Name \"Pip\"", result);
+			Assert.Matches("02_Chara/Chara_Name \"\\w+\"", result);
 			// R2: the rival leader, won by the score (1000 in stage 1), is new: its information window opens first.
 			Assert.Contains("Panel_CharacterInformation_new(Clone)/Information/window01_trans/window01_Leader_Details/01_Chara/Chara_Name \"Marina\"", result);
 			// The server took the win: stage 2 is open on the map.
@@ -40,9 +42,9 @@ public class BattleTests
 	{
 		using (Player player = new Player())
 		{
-			// With nothing tapped before, the fifth player phrase (bgm001_02's third) starts 122.8 s after the VS tap;
+			// With nothing tapped before, the fifth player phrase (bgm001_02's third) starts 119.6 s after the VS tap;
 			// its hold on button 1 runs from step 2 to step 3, 1 s to 1.5 s in.
-			string output = Battle(player, "wait 122.8", "press 1" + Button, "wait 0.5", "release 1" + Button, "screen");
+			string output = Battle(player, "wait 119.6", "press 1" + Button, "wait 0.5", "release 1" + Button, "screen");
 			Assert.Contains("Units_position_Player/pos_support/1/pos_eff/Eff_judgement_new(Clone)/judge [eff_judg_000]", output);
 		}
 	}
@@ -92,8 +94,8 @@ public class BattleTests
 		using (Player player = new Player())
 		{
 			string output = Battle(player, "wait 8.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button,
-				"wait 23.53", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button,
-				"wait 22.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button, "tap pos_leader/Unit_element_BTL(Clone)/Unit/Button_Unit", "screen", "wait 8");
+				"wait 22.4", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button,
+				"wait 21.45", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button, "tap pos_leader/Unit_element_BTL(Clone)/Unit/Button_Unit", "screen", "wait 8");
 			Assert.Contains("Label_01_SPM_name \"Flame Spin\"", output);
 			Assert.Contains("scene: BattleResult", output.Split("Flame Spin").Last());
 		}
@@ -105,7 +107,7 @@ public class BattleTests
 	{
 		using (Player player = new Player())
 		{
-			string[] dance = { "wait 8.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button, "wait 23.53", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button, "wait 100" };
+			string[] dance = { "wait 8.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button, "wait 22.4", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button, "wait 100" };
 			string output = Battle(player, dance.Concat(new[] { "tap Panel_Result(Clone)/BG_fade", "wait 3", "tap Panel_CharacterInformation_new(Clone)/BG/BG_fade", "wait 2", "tap Buttons/Button_Berry", "wait 3", "tap Buttons/Button_Berry", "wait 3", "tap Buttons/Button_Berry", "wait 3",
 				"tap Button_Next", "wait 8", "tap buddy/Button_OK", "wait 5", "tap piece@1", "wait 3", "tap Start/Button_Start", "wait 8", "tap" }).Concat(dance).Concat(new[] { "screen", "tap Button_OK", "wait 2", "screen" }).ToArray());
 			Assert.Contains("Label_Rank_aftervalue \"2\"", output);

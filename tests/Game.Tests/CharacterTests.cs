@@ -83,7 +83,7 @@ public class CharacterTests
 	{
 		const string B = "/Unit_element_BTS(Clone)/Unit/Button_Unit";
 		System.Func<int, string[]> win = stage => new[] { $"tap pos_Stage0{stage}/BossStage(Clone)/piece", "wait 3", "tap Start/Button_Start", "wait 8", "tap", "wait 8.5", "tap 1" + B, "wait 1", "tap 2" + B,
-			"wait 1", "tap 1" + B, "wait 23.53", "tap 1" + B, "tap 2" + B, "wait 1", "tap 3" + B, "wait 1", "tap 2" + B, "wait 100", "tap Button_OK", "wait 2", "tap Button_OK", "wait 2",
+			"wait 1", "tap 1" + B, "wait 22.4", "tap 1" + B, "tap 2" + B, "wait 1", "tap 3" + B, "wait 1", "tap 2" + B, "wait 100", "tap Button_OK", "wait 2", "tap Button_OK", "wait 2",
 			"tap Panel_Result(Clone)/BG_fade", "wait 3", "tap Panel_CharacterInformation_new(Clone)/BG/BG_fade", "wait 2" }
 			.Concat(Enumerable.Repeat(new[] { "tap Buttons/Button_Berry", "wait 3" }, 4).SelectMany(c => c)).Concat(new[] { "tap Button_Next", "wait 8", "tap buddy/Button_OK", "wait 8" }).ToArray();
 		using (Player player = new Player())

@@ -18,7 +18,7 @@ public class DanceHallTests
 	/// <summary>Stage N won from the map (stage 3 lasts a second round), its drops returned for berry.</summary>
 	private static IEnumerable<string> Win(int stage)
 	{
-		IEnumerable<string> dance = stage < 3 ? Phrase("23.53") : Phrase("23.53").Concat(new[] { "wait 22.37" }).Concat(Phrase("23.5"));
+		IEnumerable<string> dance = stage < 3 ? Phrase("22.4") : Phrase("22.4").Concat(new[] { "wait 21.45" }).Concat(Phrase("22.5"));
 		return new[] { "tap pos_Stage0" + stage + "/BossStage(Clone)/piece", "wait 3", "tap Start/Button_Start", "wait 8", "tap", "wait 8.5" }.Concat(dance)
 			.Concat(new[] { "wait 100", "tap Button_OK", "wait 2", "tap Button_OK", "wait 2", "tap Panel_Result(Clone)/BG_fade", "wait 3", "tap Panel_CharacterInformation_new(Clone)/BG/BG_fade", "wait 2", "tap Buttons/Button_Growpower", "wait 3" })
 			.Concat(Enumerable.Repeat(new[] { "tap Buttons/Button_Berry", "wait 3" }, 6).SelectMany(c => c)).Concat(new[] { "tap Button_Next", "wait 8", "tap buddy/Button_OK", "wait 8" });
@@ -44,7 +44,7 @@ public class DanceHallTests
 	private static string[] HallWin()
 	{
 		return new[] { "tap Size/Button_Enter", "wait 3", "tap Rival_form_01(Clone)/Button_battle", "wait 2", "tap BGM_form_01(Clone)", "tap Trans/Button_Start", "wait 8", "tap", "wait 8.5" }
-			.Concat(Phrase("23.53")).Concat(new[] { "wait 22.37" }).Concat(Phrase("23.5")).Concat(new[] { "wait 100", "tap Button_OK", "wait 2", "tap Panel_Result(Clone)/BG_fade", "wait 3", "screen", "tap Button_Next", "wait 8" }).ToArray();
+			.Concat(Phrase("22.4")).Concat(new[] { "wait 21.45" }).Concat(Phrase("22.5")).Concat(new[] { "wait 100", "tap Button_OK", "wait 2", "tap Panel_Result(Clone)/BG_fade", "wait 3", "screen", "tap Button_Next", "wait 8" }).ToArray();
 	}
 
 	/// <summary>D1: a normal hall battle: rival, song, start; the ticket is spent and the battle begins.</summary>

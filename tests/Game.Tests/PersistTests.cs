@@ -14,7 +14,7 @@ public class PersistTests
 			player.Run(Player.ThroughTutorial.Concat(new[] { "tap piece@1", "wait 3", "tap Start/Button_Start", "wait 8", "tap", "wait 35" }).ToArray());
 			string output = player.Run("wait 15", "tap", "wait 3", "screen", "tap Button_Yes", "screen");
 			Assert.Contains("Label_contents \"An unfinished battle was found. Resume it?\"", output);
-			Assert.Contains("enemy_gauge/Label_value \"[f01c58]９０３[-]/[f01c58]１０００[-]\"", output.Split("scene: Battle").Last());
+			Assert.Contains("enemy_gauge/Label_value \"[f01c58]７０３[-]/[f01c58]８００[-]\"", output.Split("scene: Battle").Last());
 			Assert.Contains("Leader_gauge/Label_value \"[1cdaf1]２５１８[-]/[1cdaf1]２９００[-]\"", output.Split("scene: Battle").Last());
 			Assert.EndsWith("scene: SelectStage\n", player.Run("wait 15", "tap", "wait 3", "tap Button_No", "wait 5"));
 		}

@@ -38,10 +38,10 @@ public class SelectStageTests
 	/// <summary>Wins a stage as BattleTests does (a harder rival takes two more phrases), closes the result and the friend requests.</summary>
 	private static string[] Win(int stage, bool more = false)
 	{
-		string[] phrases = { "wait 8.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button, "wait 23.53", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button };
+		string[] phrases = { "wait 8.5", "tap 1" + Button, "wait 1", "tap 2" + Button, "wait 1", "tap 1" + Button, "wait 22.4", "tap 1" + Button, "tap 2" + Button, "wait 1", "tap 3" + Button, "wait 1", "tap 2" + Button };
 		return new[] { $"tap pos_Stage0{stage}/BossStage(Clone)/piece", "wait 3", "tap Start/Button_Start", "wait 8", "tap" }.Concat(phrases)
-			.Concat(more ? new[] { "wait 22.37" }.Concat(phrases.Skip(1)) : new string[0]).Concat(new[] { "wait 100", "tap Button_OK", "wait 2", "tap Button_OK", "wait 2", "tap Panel_Result(Clone)/BG_fade", "wait 3", "tap Panel_CharacterInformation_new(Clone)/BG/BG_fade", "wait 2", "tap Buttons/Button_Growpower", "wait 3" })
-			.Concat(Enumerable.Repeat(new[] { "tap Buttons/Button_Berry", "wait 3" }, 6).SelectMany(c => c)).Concat(new[] { "tap Button_Next", "wait 8", "tap buddy/Button_OK", "wait 8" }).ToArray();
+			.Concat(more ? new[] { "wait 21.45" }.Concat(phrases.Skip(1)) : new string[0]).Concat(new[] { "wait 100", "tap Button_OK", "wait 2", "tap Button_OK", "wait 2", "tap Panel_Result(Clone)/BG_fade", "wait 3", "tap Panel_CharacterInformation_new(Clone)/BG/BG_fade", "wait 2", "tap Buttons/Button_Growpower", "wait 3" })
+			.Concat(Enumerable.Repeat(new[] { "tap Buttons/Button_Berry", "wait 3" }, 10).SelectMany(c => c)).Concat(new[] { "tap Button_Next", "wait 8", "tap buddy/Button_OK", "wait 8" }).ToArray();
 	}
 
 	[Fact]
@@ -114,11 +114,11 @@ public class SelectStageTests
 		Assert.Contains("GuerrillaStage(Clone)/Label_subtitle \"Guerrilla stage\"", output.Split("scene: SelectStage").Last());
 	}
 
-	/// <summary>S11: the rotating banner opens the serial tab of the present box, and later the event draw (the banners take turns every 5 s of game time).</summary>
+	/// <summary>S11: the rotating banner opens the serial tab of the present box, and later the event draw (the banners take turns every 5 s of game time, each drawn from the tests' fixed seed).</summary>
 	[Fact]
 	public void EventBannersOpenTheSerialTabAndTheEventDraw()
 	{
-		string output = Home("wait 3", "tap Trans/Button_banner", "wait 5", "screen", "tap Button_menu", "wait 2", "tap 01_Button", "wait 5", "tap buddy/Button_OK", "wait 6",
+		string output = Home("wait 8", "tap Trans/Button_banner", "wait 5", "screen", "tap Button_menu", "wait 2", "tap 01_Button", "wait 5", "tap buddy/Button_OK", "wait 11",
 			"tap Trans/Button_banner", "wait 5");
 		Assert.Contains("Panel_Presents_new(Clone)/BG_Info/Content3/window1/Input", output);
 		Assert.EndsWith("scene: SelectStage\nscene: GalmetroCard\n", output);
