@@ -114,7 +114,7 @@ public class SelectStageTests
 		Assert.Contains("GuerrillaStage(Clone)/Label_subtitle \"Guerrilla stage\"", output.Split("scene: SelectStage").Last());
 	}
 
-	/// <summary>S11: the rotating banner opens the serial tab of the present box, and later the event draw (the banners take turns every 5 s of game time, each drawn from the tests' fixed seed).</summary>
+	/// <summary>S11: the rotating banner opens the serial tab of the present box, and later the event draw (the banners take turns every 5 s of game time, from a first one drawn with the tests' fixed seed).</summary>
 	[Fact]
 	public void EventBannersOpenTheSerialTabAndTheEventDraw()
 	{
