@@ -173,6 +173,7 @@ namespace GameServer
 				}
 				p.m_bRegist = true;
 				p.m_strName = Str(post, "nickname");
+				p.m_strRegistDate = Now();
 				p.m_strBackupID = backup;
 				StarterTeam(p, Int(post, "get_chara_id"));
 				return Set(Reply(), "nickname", p.m_strName);
@@ -191,7 +192,7 @@ namespace GameServer
 			case "savedata/change":
 				return SaveData(p, uuid, backup, Str(post, "type"), Str(post, "hash"));
 			case "transfer/issue":
-				p.m_strTransferCode = (p.m_lPublicID * 7919 % 100000000).ToString("D8");
+				p.m_strTransferCode = m_Random.Next(100000000).ToString("D8");
 				p.m_iTransferPlatform = m_strPlatform == "ios" ? 2 : 1;
 				return Set(Reply(), "transfer_code", p.m_strTransferCode);
 			case "transfer/input": return TransferInput(p, post);
@@ -308,7 +309,7 @@ namespace GameServer
 			r["next_recovery_time"] = Stamina(p);
 			r["strength"] = p.m_iStamina;
 			r["strength_max"] = p.m_iStaminaMax;
-			r["hp"] = 100;
+			r["hp"] = Int(Rows("RankTable").ElementAtOrDefault(UserRank(p) - 1), 2);
 			r["count_battle"] = p.m_iBattleCount;
 			r["max_score"] = p.m_lMaxScore;
 			r["max_combo"] = p.m_iMaxCombo;
@@ -345,8 +346,8 @@ namespace GameServer
 			r["stage_list"] = stages;
 			r["week_stage_list"] = new JsonObject();
 			r["guerrilla_stage_list"] = new JsonObject();
-			r["hall_step_list"] = new JsonObject { ["rate_normal"] = p.m_iRate, ["step_normal"] = p.m_iStep, ["rank_normal"] = Rank(p) };
-			r["hall_event_step_list"] = new JsonObject { ["rate_event"] = p.m_iEventRate, ["step_event"] = p.m_iEventStep, ["rank_event"] = Rank(p, true) };
+			r["hall_step_list"] = new JsonObject { ["rate_normal"] = p.m_iRate, ["step_normal"] = Step(p.m_iRate), ["rank_normal"] = Rank(p) };
+			r["hall_event_step_list"] = new JsonObject { ["rate_event"] = p.m_iEventRate, ["step_event"] = Step(p.m_iEventRate), ["rank_event"] = Rank(p, true) };
 			r["world_list"] = IdList("world_id", p.m_aOpenWorld);
 			r["area_list"] = IdList("area_id", p.m_aOpenArea);
 			r["open_stage_list"] = IdList("stage_id", p.m_aOpenStage);
@@ -529,12 +530,16 @@ namespace GameServer
 
 		private static readonly int[,] LOGIN_BONUS = { { 101, 1000 }, { 102, 100 }, { 103, 1 }, { 101, 2000 }, { 102, 200 }, { 103, 2 }, { 100, 1 } };
 
+		/// <summary>The reward for taking every day's bonus of a week.</summary>
+		private const int COMPLETE_ITEM = 100, COMPLETE_NUM = 5;
+
 		/// <summary>Berry for each use of a player's leader as helper, by a friend or by another player; paid at the next player info.</summary>
 		private const int HELP_FRIEND = 20, HELP_OTHER = 10;
 
 		/// <summary>
-		/// The day's first player info pays today's bonus (days of the week are Monday 1 .. Sunday 7), and each one pays
-		/// the helper rewards counted since; both wait for the login bonus request to answer them, once.
+		/// The day's first player info pays today's bonus (days of the week are Monday 1 .. Sunday 7), and the completion
+		/// reward when that takes the week's last day; a new week starts its days afresh. Each one pays the helper rewards
+		/// counted since; both wait for the login bonus request to answer them, once.
 		/// </summary>
 		private static void Login(Player p)
 		{
@@ -542,10 +547,12 @@ namespace GameServer
 			string today = Clock().ToString("yyyy-MM-dd");
 			if(p.m_strLoginDate != today)
 			{
+				if(p.m_strLoginDate == "" || Season(DateTime.Parse(p.m_strLoginDate)) != Season(Clock())) p.m_abLoginDay = new bool[7];
 				p.m_strLoginDate = today;
 				p.m_iLoginCount++;
 				p.m_abLoginDay[day] = true;
 				Give(p, LOGIN_BONUS[day, 0], LOGIN_BONUS[day, 1]);
+				if(p.m_abLoginDay.All(d => d)) Give(p, COMPLETE_ITEM, COMPLETE_NUM);
 				p.m_bLoginBonus = true;
 			}
 			Give(p, 101, p.m_iHelpedFriend * HELP_FRIEND + p.m_iHelpedOther * HELP_OTHER);
@@ -553,20 +560,21 @@ namespace GameServer
 			p.m_iHelpedFriend = p.m_iHelpedOther = 0;
 		}
 
-		/// <summary>Today's bonus if it is paid and not yet answered, else no item (-1); the helper rewards are answered too.</summary>
+		/// <summary>Today's bonus and the completion reward if they are paid and not yet answered, else no item (-1); the helper rewards are answered too.</summary>
 		private static JsonObject LoginBonus(Player p)
 		{
 			int day = ((int)Clock().DayOfWeek + 6) % 7;
 			JsonObject r = Reply();
 			r["item_id"] = p.m_bLoginBonus ? LOGIN_BONUS[day, 0] : -1; r["item_num"] = p.m_bLoginBonus ? LOGIN_BONUS[day, 1] : 0; r["week_no"] = day + 1;
+			bool complete = p.m_bLoginBonus && p.m_abLoginDay.All(d => d);
+			r["complete"] = new JsonObject { ["item_id"] = complete ? COMPLETE_ITEM : -1, ["item_num"] = complete ? COMPLETE_NUM : 0 };
 			p.m_bLoginBonus = false;
 			p.m_iDealFriend = p.m_iDealOther = 0;
-			r["complete"] = new JsonObject { ["item_id"] = 100, ["item_num"] = 5 };
 			JsonObject dates = new JsonObject();
 			for(int i = 0; i < 7; i++) dates[(i + 1).ToString()] = new JsonObject { ["get_flag"] = p.m_abLoginDay[i] ? 1 : 0 };
 			r["login_date_list"] = dates;
 			string[] names = { "mon", "tue", "wed", "thu", "fri", "sat", "sun" };
-			JsonObject list = new JsonObject { ["complete_item_id"] = 100, ["complete_item_num"] = 5 };
+			JsonObject list = new JsonObject { ["complete_item_id"] = COMPLETE_ITEM, ["complete_item_num"] = COMPLETE_NUM };
 			for(int i = 0; i < 7; i++) { list[names[i] + "_item_id"] = LOGIN_BONUS[i, 0]; list[names[i] + "_item_num"] = LOGIN_BONUS[i, 1]; }
 			r["login_bonus_list"] = list;
 			return r;

@@ -46,8 +46,8 @@ namespace GameServer
 				float rate = win && total > 0 ? (float)Int(post, "valid_button_count") / total : 0f;
 				AddExp(p, exp);
 				p.m_iGrowPower += Int(v, win ? 25 : 29) + (int)(Int(v, 32) * rate); p.m_iBerry += Int(v, win ? 26 : 30) + (int)(Int(v, 33) * rate); p.m_iDp += Int(v, win ? 27 : 31);
-				if(ev) { p.m_iEventRate = Math.Max(0, p.m_iEventRate + (win ? 20 : -10)); p.m_iEventStep = Math.Min(3, 1 + p.m_iEventRate / 500 - 1); }
-				else { p.m_iRate = Math.Max(0, p.m_iRate + (win ? 20 : -10)); p.m_iStep = Math.Clamp(p.m_iRate / 500, 1, 3); }
+				if(ev) p.m_iEventRate = Math.Max(0, p.m_iEventRate + (win ? 20 : -10));
+				else p.m_iRate = Math.Max(0, p.m_iRate + (win ? 20 : -10));
 				// The player takes part in this week's season, with the rate reached.
 				DateTime season = Season(Clock());
 				HallSeason taken = p.m_aHallSeason.FirstOrDefault(h => h.m_bEvent == ev && h.m_dtStart == season);
@@ -66,7 +66,7 @@ namespace GameServer
 				List<Player> all = m_aPlayer.Values.Where(o => o.m_bRegist).OrderByDescending(o => ev ? o.m_iEventRate : o.m_iRate).ThenBy(o => o.m_lPublicID).ToList();
 				JsonArray Ranking(IEnumerable<Player> list) => new JsonArray(list.Select(o => (JsonNode)new JsonObject {
 					["public_id"] = o.m_lPublicID, ["nickname"] = o.m_strName, ["rank"] = UserRank(o), ["rate"] = ev ? o.m_iEventRate : o.m_iRate, ["ranking"] = all.IndexOf(o) + 1,
-					["chara"] = new JsonObject { ["chara_id"] = o.m_aTeam.GetValueOrDefault((int)o.m_lTeamNo)?[0] ?? 0, ["level"] = 1 },
+					["chara"] = Leader(o),
 				}).ToArray());
 				int me = Math.Max(0, all.IndexOf(p));
 				return Set(Set(Reply(), "top_list", Ranking(all.Take(10))), "ranking_list", Ranking(all.Skip(Math.Max(0, me - 5)).Take(11)));
@@ -138,10 +138,16 @@ namespace GameServer
 			return null;
 		}
 
+		/// <summary>The step of a rate as the client counts it (DanceHall.GetStep on the step_list's rate_min 500, 1000, 1500): the steps reached, at least 1.</summary>
+		private static int Step(int rate)
+		{
+			return Math.Clamp(rate / 500, 1, 3);
+		}
+
 		private JsonObject HallSteps(Player p, bool ev, JsonObject r)
 		{
-			if(ev) { r["rate_event"] = p.m_iEventRate; r["step_event"] = p.m_iEventStep; r["rank_event"] = Rank(p, true); }
-			else { r["rate_normal"] = p.m_iRate; r["step_normal"] = p.m_iStep; r["rank_normal"] = Rank(p); }
+			if(ev) { r["rate_event"] = p.m_iEventRate; r["step_event"] = Step(p.m_iEventRate); r["rank_event"] = Rank(p, true); }
+			else { r["rate_normal"] = p.m_iRate; r["step_normal"] = Step(p.m_iRate); r["rank_normal"] = Rank(p); }
 			return r;
 		}
 
@@ -156,11 +162,9 @@ namespace GameServer
 			{
 				s.m_bAnswered = true;
 				int ranking = 1 + m_aPlayer.Values.Count(o => o.m_aHallSeason.Any(h => h.m_bEvent == s.m_bEvent && h.m_dtStart == s.m_dtStart && h.m_iRate > s.m_iRate));
-				// The step title of the rate (the server's step_list: rate_min 500, 1000, 1500).
-				int title = Math.Clamp(s.m_iRate / 500, 1, 3);
 				if(ranking <= HALL_PAY_RANK) p.m_aPresent.Add(new Gift { m_lID = p.m_lNextID++, m_iItemID = HALL_PAY_ITEM, m_iNum = HALL_PAY_NUM, m_strMessage = "5", m_strDate = Now() });
 				list.Add(new JsonObject {
-					["hall_type"] = s.m_bEvent ? 2 : 1, ["id"] = 1, ["name_text_id"] = HALL_NAME[s.m_bEvent ? 1 : 0, 0], ["ranking"] = ranking, ["rate"] = s.m_iRate, ["title_text_id"] = title,
+					["hall_type"] = s.m_bEvent ? 2 : 1, ["id"] = 1, ["name_text_id"] = HALL_NAME[s.m_bEvent ? 1 : 0, 0], ["ranking"] = ranking, ["rate"] = s.m_iRate, ["title_text_id"] = Step(s.m_iRate),
 					["op_date"] = s.m_dtStart.ToString("yyyy-MM-dd HH:mm:ss"), ["ed_date"] = s.m_dtStart.AddDays(7).AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss"),
 				});
 			}

@@ -280,8 +280,8 @@ namespace GameServer
 			if(p.m_strInvited.Length > 0 && p.m_strInvited != "-") return 464;
 			p.m_strInvited = o.m_strInviteCode;
 			o.m_iInviteCount++;
-			p.m_aPresent.Add(new Gift { m_lID = p.m_lNextID++, m_iItemID = 100, m_iNum = 5, m_strMessage = "3", m_strDate = Now() });
-			if(o.m_iInviteCount <= 10) o.m_aPresent.Add(new Gift { m_lID = o.m_lNextID++, m_iItemID = 100, m_iNum = 5, m_strMessage = "3", m_strDate = Now() });
+			p.m_aPresent.Add(new Gift { m_lID = p.m_lNextID++, m_iItemID = 100, m_iNum = 5, m_strMessage = "6", m_strDate = Now() });
+			if(o.m_iInviteCount <= 10) o.m_aPresent.Add(new Gift { m_lID = o.m_lNextID++, m_iItemID = 100, m_iNum = 5, m_strMessage = "6", m_strDate = Now() });
 			return 0;
 		}
 
@@ -307,7 +307,7 @@ namespace GameServer
 		private JsonObject StageResult(Player p, JsonObject post)
 		{
 			int id = Int(post, "stage_id");
-			bool win = Int(post, "win_flag") == 1 && Int(post, "give_up_flag") == 0;
+			bool giveUp = Int(post, "give_up_flag") == 1, win = Int(post, "win_flag") == 1 && !giveUp;
 			long score = Long(post, "score");
 			if(!p.m_aStage.TryGetValue(id, out JsonObject st)) p.m_aStage[id] = st = new JsonObject { ["get_trophy"] = 0, ["max_score"] = 0, ["count_play"] = 0, ["clear_flag"] = 0, ["enemy_get_flag"] = 0 };
 			st["count_play"] = Int(st, "count_play") + 1;
@@ -318,8 +318,9 @@ namespace GameServer
 			p.m_iBattleCount++;
 			p.m_lMaxScore = Math.Max(p.m_lMaxScore, score);
 			p.m_iMaxCombo = Math.Max(p.m_iMaxCombo, Int(post, "combo"));
-			// The stage's rewards (StageTable WinExp.. or LoseExp..), the bonus scaled by the share of Good and Perfect as the client counts it.
-			string[] row = Row("StageTable", id); int total = Int(post, "total_button_count");
+			// The stage's rewards (StageTable WinExp.. or LoseExp..), the bonus scaled by the share of Good and Perfect as the client counts it;
+			// a given-up battle is counted as played and books none, as the client shows none.
+			string[] row = giveUp ? null : Row("StageTable", id); int total = Int(post, "total_button_count");
 			float rate = win && total > 0 ? (float)Int(post, "valid_button_count") / total : 0f;
 			AddExp(p, Int(row, win ? 36 : 40));
 			p.m_iGrowPower += Int(row, win ? 37 : 41) + (int)(Int(row, 44) * rate);
@@ -417,15 +418,32 @@ namespace GameServer
 			{
 				Player o = FindPublic(id);
 				if(o == null) continue;
-				int leader = o.m_aTeam.GetValueOrDefault((int)o.m_lTeamNo)?[0] ?? 0;
-				Chara c = o.m_aChara.GetValueOrDefault(leader) ?? new Chara { m_iID = leader };
-				list[id.ToString()] = new JsonObject {
-					["nickname"] = o.m_strName, ["rank"] = UserRank(o),
-					["chara"] = new JsonObject { ["chara_id"] = c.m_iID, ["level"] = 1 + c.m_iExp / 100, ["attack"] = c.m_iAttack, ["hp"] = c.m_iHp, ["accessory_id"] = c.m_iAccessoryID, ["accessory_level"] = 1 },
-				};
+				list[id.ToString()] = new JsonObject { ["nickname"] = o.m_strName, ["rank"] = UserRank(o), ["chara"] = Leader(o) };
 				if(me.m_aFriend.Contains(id)) list[id.ToString()]["status"] = 1;
 			}
 			return list;
+		}
+
+		/// <summary>
+		/// A player's team leader as its owner's client shows it: the level its exp reaches in its StatusTable, HP and ATK
+		/// of that level (CharacterTable) with the worn accessory's rise at the accessory's level.
+		/// </summary>
+		private JsonObject Leader(Player o)
+		{
+			int leader = o.m_aTeam.GetValueOrDefault((int)o.m_lTeamNo)?[0] ?? 0;
+			Chara c = o.m_aChara.GetValueOrDefault(leader) ?? new Chara { m_iID = leader };
+			string[] row = Row("CharacterTable", c.m_iID), acc = Row("AccessoryTable", c.m_iAccessoryID);
+			int lv = Level(Rows("StatusTable" + Int(row, 20).ToString("D2")), c.m_iExp), accLv = Level(Rows("Accessory_StatusTable"), o.m_aAccessory.GetValueOrDefault(c.m_iAccessoryID));
+			return new JsonObject {
+				["chara_id"] = c.m_iID, ["level"] = lv, ["attack"] = Int(row, 11) + Int(row, 12) * (lv - 1) + (acc == null ? 0 : Int(acc, 7) + Int(acc, 8) * (accLv - 1)),
+				["hp"] = Int(row, 9) + Int(row, 10) * (lv - 1) + (acc == null ? 0 : Int(acc, 9) + Int(acc, 10) * (accLv - 1)), ["accessory_id"] = c.m_iAccessoryID, ["accessory_level"] = accLv,
+			};
+		}
+
+		/// <summary>The level an exp reaches in a status table (Level, RequiredExperience), as the client counts it: 1 below the first row.</summary>
+		private static int Level(List<string[]> levels, int exp)
+		{
+			return Math.Max(1, Int(levels.TakeWhile(l => Int(l, 1) <= exp).LastOrDefault(), 0));
 		}
 
 		/// <summary>Helpers for a stage: the friends, then up to three other players.</summary>

@@ -33,7 +33,7 @@ namespace GameServer
 		public string m_strUuid;
 		public long m_lPublicID;
 		public bool m_bRegist;
-		public string m_strName = "";
+		public string m_strName = "", m_strRegistDate = "";
 		public bool m_bTutorialClear;
 		public SortedDictionary<int, int> m_aTutorialStep = new SortedDictionary<int, int>();	// step -> chara id got
 		public JsonObject m_FirstStage;
@@ -41,7 +41,7 @@ namespace GameServer
 		public int m_iStamina = 30, m_iStaminaMax = 30, m_iBattleCount, m_iMaxCombo, m_iHallPlayCount, m_iLoginCount = 1;
 		public long m_lMaxScore;
 		public DateTime m_dtStamina;	// when the count to the next stamina point began
-		public int m_iRate = 1000, m_iStep = 1, m_iEventRate = 1000, m_iEventStep = 1;
+		public int m_iRate = 1000, m_iEventRate = 1000;
 		public List<HallSeason> m_aHallSeason = new List<HallSeason>();
 		public int m_iBerryGacha, m_iCoinGacha, m_iEventGacha;
 		public string m_strFreeBerryDate = "";

@@ -47,12 +47,14 @@ public class DanceHallTests
 			.Concat(Phrase("22.4")).Concat(new[] { "wait 21.45" }).Concat(Phrase("22.5")).Concat(new[] { "wait 100", "tap Button_OK", "wait 2", "tap Panel_Result(Clone)/BG_fade", "wait 3", "screen", "tap Button_Next", "wait 8" }).ToArray();
 	}
 
-	/// <summary>D1: a normal hall battle: rival, song, start; the ticket is spent and the battle begins.</summary>
+	/// <summary>D1: a normal hall battle: rival, song, start; the ticket is spent and the battle begins. The starting rate 1000 is step 2, and rank 3's base HP 300 adds to the team's.</summary>
 	[Fact]
 	public void NormalHallBattleStarts()
 	{
 		string output = Hall("tap Size/Button_Enter", "wait 3", "screen", "tap Rival_form_01(Clone)/Button_battle", "wait 2", "tap BGM_form_01(Clone)", "tap Trans/Button_Start", "wait 5");
 		Assert.Contains("Rival_form_01(Clone)/00_Username \"Ghost Ann\"", output);
+		Assert.Contains("Panel_arrow/Step/Step_value \"2\"", output);
+		Assert.Contains("Panel_team/Grid/1/01_HP/Label_HP_value \"3200\"", output);
 		Assert.EndsWith("scene: Battle", output.Split("scene: DanceHall").Last().Trim());
 	}
 
@@ -77,12 +79,13 @@ public class DanceHallTests
 		Assert.Contains("Panel_SelectRival(Clone)/Panel_team/Grid/2/03_leader/pos_leader/Unit_element_CLL(Clone)/Unit/Button_Unit [character_frame_leader_01]", output);
 	}
 
-	/// <summary>D4 and D5: the normal ranking lists the players; the event reward table lists its prize.</summary>
+	/// <summary>D4 and D5: the normal ranking lists the players with their leaders' levels (the player's, after three stages, Lv 3); the event reward table lists its prize.</summary>
 	[Fact]
 	public void RankingAndRewardTableOpen()
 	{
 		string output = Hall("tap Buttons/01/Buttons/02/Button", "wait 3", "screen", "tap Button_back", "wait 3", "tap Buttons/02/Buttons/03/Button", "wait 3", "screen");
 		Assert.Contains("Panel_Ranking(Clone)/BG_Info/Content2/Panel_RankList/Grid/Rank_form_01(Clone)/00_Username \"Mika\"", output);
+		Assert.Contains("Rank_form_01(Clone)/pos_status01/Unit_status_01(Clone)/Level/Label_value \"Lv 3\"", output);
 		Assert.Contains("Panel_RankingPay_Event(Clone)/RankingPay/Panel_RankingPayList/Grid/Pay_form_00(Clone)/Label_rankingpay \"Ranks 1 to 10\"", output);
 	}
 

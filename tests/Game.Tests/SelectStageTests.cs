@@ -13,6 +13,25 @@ public class SelectStageTests
 		}
 	}
 
+	/// <summary>S1: a log-in on each day of a week, Monday to Sunday: Sunday's bonus comes with the week's completion reward, and the next Monday starts a new week.</summary>
+	[Fact]
+	public void WeekOfLoginsPaysTheCompletionRewardOnItsLastDay()
+	{
+		using (Player player = new Player())
+		{
+			player.ServerDate = "2026-12-14 10:00:00";
+			player.Run(Player.ThroughTutorial);
+			string output = "";
+			for (int day = 15; day <= 21; day++)
+			{
+				player.ServerDate = $"2026-12-{day} 10:00:00";
+				output += player.Run("wait 15", "tap", "wait 5", "screen");
+			}
+			Assert.Equal(new[] { "get_01", "get_01", "get_01", "get_01", "get_01", "get_02", "get_01" }, Regex.Matches(output, "GetItem/(get_0\\d)/label_getitem").Select(m => m.Groups[1].Value));
+			Assert.Contains("Coins/Label_num \"11\"", output.Substring(output.IndexOf("get_02")));
+		}
+	}
+
 	[Fact]
 	public void StageDialogTakesAHelperAndStartsTheBattle()
 	{
@@ -77,13 +96,14 @@ public class SelectStageTests
 		Assert.Contains("Item_form_02(Clone)/numbers/Label_value \"2\"", output);
 	}
 
-	/// <summary>S15: a stage given up costs 5 of rank 1's 22 stamina; one comes back every 300 s, on the top bar and, after a scene change, from the server alike.</summary>
+	/// <summary>S15 and B3: a stage given up costs 5 of rank 1's 22 stamina and books no reward; one comes back every 300 s, on the top bar and, after a scene change, from the server alike.</summary>
 	[Fact]
 	public void StaminaComesBackOverTimeOnBothSides()
 	{
 		string output = Home("tap piece@1", "wait 3", "tap Start/Button_Start", "wait 8", "tap", "wait 3", "tap Button_pause", "wait 2", "tap Button_main", "wait 2", "tap Button_Yes", "wait 5",
 			"tap buddy/Button_OK", "wait 3", "screen", "wait 1300", "screen", "tap 03_Button", "wait 5", "tap Button_menu", "wait 2", "tap 01_Button", "wait 5", "screen");
 		Assert.Equal(new[] { "17/22", "21/22", "21/22" }, Regex.Matches(output, "Time/Label_value \"(.*)\"").Select(m => m.Groups[1].Value).TakeLast(3));
+		Assert.Equal(new[] { "2000", "2000", "2000" }, Regex.Matches(output, "Label_berry \"(.*)\"").Select(m => m.Groups[1].Value).TakeLast(3));
 	}
 
 	[Fact]
