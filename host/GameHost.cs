@@ -34,7 +34,8 @@ public partial class GameHost : IDisposable
 		EngineLoop.SceneBuilder = BuildScene;
 		BuildScene(scene);
 		Advance(1f);
-		if (scene == "editor") SetEditLevel(level);
+		// The editor runs a frame with its chart, which shows the level-play button.
+		if (scene == "editor") { SetEditLevel(level); Step(); }
 	}
 
 	public void Dispose()
@@ -91,11 +92,14 @@ public partial class GameHost : IDisposable
 				Input.SimulateKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true), words[0] == "keydown");
 				break;
 			case "drag":
-				// A touch on PATH that moves DX screen pixels sideways before it lifts.
+				// A touch on PATH that moves DX screen pixels sideways before it lifts; NGUI delivers the three a frame apart.
 				GameObject dragged = FindByPath(words[1]);
 				if (dragged == null) break;
+				Vector2 delta = new Vector2(float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture), 0f);
 				UICamera.Press(dragged);
-				UICamera.Drag(new Vector2(float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture), 0f));
+				Step();
+				UICamera.Drag(delta);
+				Step();
 				UICamera.Release(dragged);
 				break;
 			case "pause":
@@ -118,7 +122,7 @@ public partial class GameHost : IDisposable
 				return;
 			}
 		}
-		catch (IndexOutOfRangeException)
+		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
 		{
 			m_Out.WriteLine("usage: tap|press|release PATH, type PATH TEXT, key|keydown|keyup NAME, drag PATH DX, wait SECONDS, screen, quit");
 			return;
@@ -132,10 +136,16 @@ public partial class GameHost : IDisposable
 		float end = Time.time + seconds;
 		while (Time.time < end && !EngineLoop.QuitRequested)
 		{
-			EngineLoop.Step();
-			Report();
+			Step();
 		}
 		if (EngineLoop.QuitRequested) m_Out.WriteLine("quit");
+	}
+
+	/// <summary>Runs one frame and reports it.</summary>
+	private void Step()
+	{
+		EngineLoop.Step();
+		Report();
 	}
 
 	private void Report()

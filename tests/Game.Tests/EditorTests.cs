@@ -18,6 +18,19 @@ public class EditorTests
 		}
 	}
 
+	/// <summary>The chart editor: a drag with LeftAlt held deletes the marker, so the play-back no longer presses its button.</summary>
+	[Fact]
+	public void AltDragDeletesTheMarker()
+	{
+		using (Player player = new Player { Options = "--scene editor" })
+		{
+			string output = player.Run("key R", "wait 2", "key Keypad7", "key Keypad5", "keydown LeftAlt", "drag Marker01/scale/Button01@2 100", "keyup LeftAlt", "wait 5", "screen", "key L", "key P", "wait 8");
+			Assert.DoesNotContain("marker Button3", output);
+			string playBack = output.Substring(output.IndexOf("marker Button1"));
+			Assert.Equal(new[] { "DanceButton1 down", "DanceButton1 up" }, playBack.Split('\n').Where(l => l.StartsWith("DanceButton")));
+		}
+	}
+
 	/// <summary>The scene test: a click loads the next stage, and the next click removes it for the one after.</summary>
 	[Fact]
 	public void ClickLoadsTheNextStageInPlaceOfTheLast()
