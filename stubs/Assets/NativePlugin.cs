@@ -5,9 +5,6 @@ using UnityEngine;
 
 public static class NativePlugin
 {
-	/// <summary>What CopyClipboard last put on the clipboard.</summary>
-	public static string m_strClipboard = string.Empty;
-
 	/// <summary>An ordinary phone: not rooted, no cheat tools.</summary>
 	public static bool IsInnocentDevice() { return true; }
 
@@ -27,7 +24,8 @@ public static class NativePlugin
 
 	public static string GetBundleIdentifier() { return "com.example.game"; }
 
-	public static void CopyClipboard(string text) { m_strClipboard = text; }
+	/// <summary>There is no clipboard here, so the text goes nowhere.</summary>
+	public static void CopyClipboard(string text) { }
 
 	static string StoredID(string file, Func<string> make)
 	{

@@ -6,8 +6,6 @@ public class WebViewObject : MonoBehaviour
 {
 	public string m_strURL = string.Empty;
 	public bool m_bVisible = false;
-	/// <summary>Left, top, right, bottom.</summary>
-	public int[] m_aMargins = new int[4];
 	/// <summary>No page runs here, so the callback is never called.</summary>
 	public void Init(Action<string> cb) { }
 
@@ -15,7 +13,8 @@ public class WebViewObject : MonoBehaviour
 
 	public void SetVisibility(bool visible) { m_bVisible = visible; }
 
-	public void SetMargins(int left, int top, int right, int bottom) { m_aMargins = new int[] { left, top, right, bottom }; }
+	/// <summary>Nothing is drawn, so the margins have no effect.</summary>
+	public void SetMargins(int left, int top, int right, int bottom) { }
 
 	/// <summary>No page runs here, so the script has no effect.</summary>
 	public void EvaluateJS(string js) { }

@@ -12,7 +12,6 @@ namespace UnityEngine
 		readonly float[] m_afLayerWeight = new float[2];
 		RuntimeAnimatorController m_Controller;
 		string m_strState = "Idle";
-		float m_fStateStart;
 		public float speed = 1f;
 
 		public int layerCount { get { return m_afLayerWeight.Length; } }
@@ -27,16 +26,13 @@ namespace UnityEngine
 		public void SetBool(string name, bool value)
 		{
 			m_Bools[name] = value;
-			if (value) { m_strState = name; m_fStateStart = Time.time; }
+			if (value) m_strState = name;
 		}
 		public float GetFloat(string name) { float f; return m_Floats.TryGetValue(name, out f) ? f : 0f; }
 		public void SetFloat(string name, float value) { m_Floats[name] = value; }
 		public void SetLayerWeight(int layer, float weight) { if (layer >= 0 && layer < m_afLayerWeight.Length) m_afLayerWeight[layer] = weight; }
 
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
-		{
-			return new AnimatorStateInfo(m_strState, (Time.time - m_fStateStart) * speed / STATE_LENGTH, STATE_LENGTH);
-		}
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo(); }
 		public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layer) { return new AnimatorTransitionInfo(); }
 		public AnimationInfo[] GetCurrentAnimationClipState(int layer)
 		{
@@ -45,13 +41,7 @@ namespace UnityEngine
 		public AnimationInfo[] GetNextAnimationClipState(int layer) { return new AnimationInfo[0]; }
 	}
 
-	public struct AnimatorStateInfo
-	{
-		string m_strName;
-		public float normalizedTime { get; private set; }
-		public float length { get; private set; }
-		internal AnimatorStateInfo(string name, float t, float len) { m_strName = name; normalizedTime = t; length = len; }
-	}
+	public struct AnimatorStateInfo { }
 
 	public struct AnimatorTransitionInfo
 	{

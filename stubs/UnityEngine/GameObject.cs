@@ -104,12 +104,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool got = false;
-			foreach (Transform t in m_Transform.Walk(true)) got |= t.m_GameObject.Deliver(methodName, parameter);
-			if (!got && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
 
 		/// Calls methodName (no argument or the one given) on every MonoBehaviour of an active object.
 		bool Deliver(string methodName, object value)

@@ -4,16 +4,7 @@ public class CriAtomExAcb
 	/// <summary>The length every cue has, in milliseconds.</summary>
 	public const long CUE_LENGTH = 2000;
 
-	public string m_strAcbFile;
-	public string m_strAwbFile;
-
-	public static CriAtomExAcb LoadAcbFile(object binder, string acbFile, string awbFile)
-	{
-		CriAtomExAcb acb = new CriAtomExAcb();
-		acb.m_strAcbFile = acbFile;
-		acb.m_strAwbFile = awbFile;
-		return acb;
-	}
+	public static CriAtomExAcb LoadAcbFile(object binder, string acbFile, string awbFile) { return new CriAtomExAcb(); }
 
 	public bool GetCueInfo(string cueName, out CriAtomEx.CueInfo info)
 	{

@@ -7,7 +7,6 @@ public class UICamera : MonoBehaviour
 	/// <summary>The state of the one touch the host drives.</summary>
 	public class MouseOrTouch
 	{
-		public GameObject current;
 		public GameObject pressed;
 	}
 
@@ -17,7 +16,6 @@ public class UICamera : MonoBehaviour
 	/// <summary>Receives the touches that hit no object.</summary>
 	public static GameObject fallThrough;
 	public static UICamera current;
-	public static MouseOrTouch currentTouch;
 
 	void OnEnable() { s_aList.Add(this); }
 	void OnDisable() { s_aList.Remove(this); }
@@ -34,7 +32,7 @@ public class UICamera : MonoBehaviour
 	public static void Press(GameObject go)
 	{
 		if (go == null) go = fallThrough;
-		Begin(go);
+		Begin();
 		s_Touch.pressed = go;
 		try { Notify(go, "OnPress", true); }
 		finally { End(); }
@@ -44,7 +42,7 @@ public class UICamera : MonoBehaviour
 	public static void Release(GameObject go)
 	{
 		if (go == null) go = fallThrough;
-		Begin(go);
+		Begin();
 		GameObject pressed = s_Touch.pressed;
 		s_Touch.pressed = null;
 		try {
@@ -57,21 +55,18 @@ public class UICamera : MonoBehaviour
 	/// <summary>The finger moves by delta screen pixels while down: OnDrag(delta) to the pressed object.</summary>
 	public static void Drag(Vector2 delta)
 	{
-		Begin(s_Touch.pressed);
+		Begin();
 		try { Notify(s_Touch.pressed, "OnDrag", delta); }
 		finally { End(); }
 	}
 
-	static void Begin(GameObject go)
+	static void Begin()
 	{
 		current = s_aList.Count > 0 ? s_aList[0] : null;
-		s_Touch.current = go;
-		currentTouch = s_Touch;
 	}
 
 	static void End()
 	{
 		current = null;
-		currentTouch = null;
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for NGUI's UITweener: the base of the tweens; moves its factor over game time and fires onFinished at the end.
 using System.Collections.Generic;
 using UnityEngine;
-using AnimationOrTween;
 
 public abstract class UITweener : MonoBehaviour
 {
@@ -35,8 +34,6 @@ public abstract class UITweener : MonoBehaviour
 	}
 
 	public float tweenFactor { get { return m_fFactor; } set { m_fFactor = Mathf.Clamp01(value); } }
-
-	public Direction direction { get { return amountPerDelta < 0f ? Direction.Reverse : Direction.Forward; } }
 
 	protected void Update()
 	{

@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIWidget: keeps the colour, alpha, size and depth that the code sets and reads; draws nothing.
+// Stand-in for NGUI's UIWidget: keeps the colour, alpha and size that the code sets and reads; draws nothing.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -6,7 +6,6 @@ public class UIWidget : MonoBehaviour
 	public Color color = Color.white;
 	public int width = 100;
 	public int height = 100;
-	public int depth;
 
 	public float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
 
