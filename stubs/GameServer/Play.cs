@@ -372,7 +372,7 @@ namespace GameServer
 			string[] c = Row("CharacterTable", id);
 			bool leader = item == 200 && IsLeader(id);
 			List<string[]> levels = Rows(item == 201 ? "Accessory_StatusTable" : leader ? "StatusTable" + Int(c, 20).ToString("D2") : "SupportSkill_StatusTable");
-			string[] level = levels.TakeWhile(l => Int(l, 1) <= exp).LastOrDefault() ?? levels.FirstOrDefault();
+			string[] level = LevelRow(levels, exp);
 			string[] first = levels.FirstOrDefault();
 			if(leader) return (Int(level, 2), 0, Int(first, 4));
 			string[] berry = item == 201 ? Row("AccessoryTable", id) : Row("SupportSkillTable", Int(c, 13));
@@ -433,17 +433,17 @@ namespace GameServer
 			int leader = o.m_aTeam.GetValueOrDefault((int)o.m_lTeamNo)?[0] ?? 0;
 			Chara c = o.m_aChara.GetValueOrDefault(leader) ?? new Chara { m_iID = leader };
 			string[] row = Row("CharacterTable", c.m_iID), acc = Row("AccessoryTable", c.m_iAccessoryID);
-			int lv = Level(Rows("StatusTable" + Int(row, 20).ToString("D2")), c.m_iExp), accLv = Level(Rows("Accessory_StatusTable"), o.m_aAccessory.GetValueOrDefault(c.m_iAccessoryID));
+			int lv = Int(LevelRow(Rows("StatusTable" + Int(row, 20).ToString("D2")), c.m_iExp), 0), accLv = Int(LevelRow(Rows("Accessory_StatusTable"), o.m_aAccessory.GetValueOrDefault(c.m_iAccessoryID)), 0);
 			return new JsonObject {
 				["chara_id"] = c.m_iID, ["level"] = lv, ["attack"] = Int(row, 11) + Int(row, 12) * (lv - 1) + (acc == null ? 0 : Int(acc, 7) + Int(acc, 8) * (accLv - 1)),
 				["hp"] = Int(row, 9) + Int(row, 10) * (lv - 1) + (acc == null ? 0 : Int(acc, 9) + Int(acc, 10) * (accLv - 1)), ["accessory_id"] = c.m_iAccessoryID, ["accessory_level"] = accLv,
 			};
 		}
 
-		/// <summary>The level an exp reaches in a status table (Level, RequiredExperience), as the client counts it: 1 below the first row.</summary>
-		private static int Level(List<string[]> levels, int exp)
+		/// <summary>The row of a status table (Level, RequiredExperience, ...) that an exp reaches, as the client counts it: the first row below it.</summary>
+		private static string[] LevelRow(List<string[]> levels, int exp)
 		{
-			return Math.Max(1, Int(levels.TakeWhile(l => Int(l, 1) <= exp).LastOrDefault(), 0));
+			return levels.TakeWhile(l => Int(l, 1) <= exp).LastOrDefault() ?? levels.FirstOrDefault();
 		}
 
 		/// <summary>Helpers for a stage: the friends, then up to three other players.</summary>

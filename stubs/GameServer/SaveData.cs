@@ -23,7 +23,7 @@ namespace GameServer
 
 		private JsonObject Account(Player p)
 		{
-			return new JsonObject { ["nickname"] = p.m_strName, ["rank"] = Rows("RankTable").Count(r => Int(r, 3) <= p.m_iExp), ["last_login"] = p.m_strLoginDate != "" ? p.m_strLoginDate : p.m_strRegistDate };
+			return new JsonObject { ["nickname"] = p.m_strName, ["rank"] = UserRank(p), ["last_login"] = p.m_strLoginDate != "" ? p.m_strLoginDate : p.m_strRegistDate };
 		}
 
 		/// <summary>
