@@ -124,7 +124,7 @@ public partial class GameHost : IDisposable
 		}
 		catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
 		{
-			m_Out.WriteLine("usage: tap|press|release PATH, type PATH TEXT, key|keydown|keyup NAME, drag PATH DX, wait SECONDS, screen, quit");
+			m_Out.WriteLine("usage: tap|press|release PATH, type PATH TEXT, key|keydown|keyup NAME, drag PATH DX, pause, resume, wait SECONDS, screen, quit");
 			return;
 		}
 		Advance(seconds);

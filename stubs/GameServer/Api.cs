@@ -137,20 +137,23 @@ namespace GameServer
 			return Row("CharacterTable", id)?.ElementAtOrDefault(2) == "●";
 		}
 
-		/// <summary>Adds an amount of an item id: currencies go to their counters, others to the item list.</summary>
+		/// <summary>
+		/// Adds an amount of an item id: currencies go to their counters, others to the item list; each total stops at the
+		/// client's maximum for it (Constant's coin, berry, growth power, ticket, box, DP and item maxima).
+		/// </summary>
 		private static void Give(Player p, int item, int num)
 		{
 			switch(item)
 			{
-			case 100: p.m_iCoin += num; break;
-			case 101: p.m_iBerry += num; break;
-			case 102: p.m_iGrowPower += num; break;
-			case 103: p.m_iTicket += num; break;
-			case 104: p.m_iCountChara += num; break;
-			case 105: p.m_iDp += num; break;
+			case 100: p.m_iCoin = Math.Min(p.m_iCoin + num, 9999); break;
+			case 101: p.m_iBerry = Math.Min(p.m_iBerry + num, 999999999); break;
+			case 102: p.m_iGrowPower = Math.Min(p.m_iGrowPower + num, 999999999); break;
+			case 103: p.m_iTicket = Math.Min(p.m_iTicket + num, 9999); break;
+			case 104: p.m_iCountChara = Math.Min(p.m_iCountChara + num, 400); break;
+			case 105: p.m_iDp = Math.Min(p.m_iDp + num, 9999); break;
 			default:
 				p.m_aItem.TryGetValue(item, out int n);
-				p.m_aItem[item] = Math.Max(0, n + num);
+				p.m_aItem[item] = Math.Clamp(n + num, 0, 99);
 				break;
 			}
 		}
@@ -544,11 +547,11 @@ namespace GameServer
 		private static void Login(Player p)
 		{
 			int day = ((int)Clock().DayOfWeek + 6) % 7;
-			string today = Clock().ToString("yyyy-MM-dd");
-			if(p.m_strLoginDate != today)
+			string last = p.m_strLoginDate;
+			p.m_strLoginDate = Now();
+			if(last == "" || DateTime.Parse(last).Date != Clock().Date)
 			{
-				if(p.m_strLoginDate == "" || Season(DateTime.Parse(p.m_strLoginDate)) != Season(Clock())) p.m_abLoginDay = new bool[7];
-				p.m_strLoginDate = today;
+				if(last == "" || Season(DateTime.Parse(last)) != Season(Clock())) p.m_abLoginDay = new bool[7];
 				p.m_iLoginCount++;
 				p.m_abLoginDay[day] = true;
 				Give(p, LOGIN_BONUS[day, 0], LOGIN_BONUS[day, 1]);

@@ -43,10 +43,7 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo { }
 
-	public struct AnimatorTransitionInfo
-	{
-		public float normalizedTime { get { return 0f; } }
-	}
+	public struct AnimatorTransitionInfo { }
 
 	public struct AnimationInfo
 	{

@@ -87,6 +87,20 @@ public class BattleTests
 		}
 	}
 
+	/// <summary>R: a second loss in a row on the same stage is followed by advice; with more Bad and Miss than Perfect and Good, on the timing.</summary>
+	[Fact]
+	public void SecondLossOnAStageGivesAdvice()
+	{
+		using (Player player = new Player())
+		{
+			string[] lose = { "wait 440", "tap Button_No", "wait 3", "tap Button_Yes", "wait 8", "tap Panel_Result(Clone)/BG_fade", "wait 3" };
+			string output = Battle(player, lose.Concat(new[] { "tap Button_Next", "wait 8", "tap buddy/Button_OK", "wait 3", "tap piece@1", "wait 3", "tap Start/Button_Start", "wait 8", "tap" })
+				.Concat(lose).Concat(new[] { "screen" }).ToArray());
+			Assert.Contains("Label_subtitle \"Advice\"", output);
+			Assert.Contains("Label_contents \"More notes were Bad or Miss than Perfect or Good. Tap in time with the notes to deal more damage.\"", output);
+		}
+	}
+
 	/// <summary>B2: the tenth Perfect (the third player phrase: 1, 2, 1 again) fills the gauge; the leader's move then ends the rival.</summary>
 	[Fact]
 	public void FullGaugeFiresTheLeadersSpecialMove()

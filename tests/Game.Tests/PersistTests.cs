@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 /// <summary>Jobs that span an app restart: the server keeps the account, the device its saves.</summary>
@@ -17,6 +18,23 @@ public class PersistTests
 			Assert.Contains("enemy_gauge/Label_value \"[f01c58]７０３[-]/[f01c58]８００[-]\"", output.Split("scene: Battle").Last());
 			Assert.Contains("Leader_gauge/Label_value \"[1cdaf1]２５１８[-]/[1cdaf1]２９００[-]\"", output.Split("scene: Battle").Last());
 			Assert.EndsWith("scene: SelectStage\n", player.Run("wait 15", "tap", "wait 3", "tap Button_No", "wait 5"));
+		}
+	}
+
+	/// <summary>T8: a registered device given another account's backup ID chooses between the two accounts, each with its last log-in.</summary>
+	[Fact]
+	public void BackupIDOfAnotherAccountOffersAChoice()
+	{
+		using (Player player = new Player { ServerDate = "2026-12-14" })
+		{
+			player.Run(Player.ThroughTutorial);
+			string server = player.DataPath + ".server.json";
+			File.WriteAllText(server, new Regex("\"m_strBackupID\":\"\"").Replace(File.ReadAllText(server), "\"m_strBackupID\":\"other-device\"", 1));
+			File.WriteAllText(Path.Combine(player.DataPath, "native_backup_id"), "other-device");
+			string output = player.Run("wait 15", "screen", "tap Button_B", "wait 10", "tap", "wait 20", "screen");
+			Assert.Contains("Button_A/Label \"Mika Rank 1 Last login 0001/1/01 0:00\"", output);
+			Assert.Contains("Button_B/Label \"Player Rank 1 Last login 2026/12/14 0:09\"", output);
+			Assert.Contains("Username/Label_Username \"Player\"", output.Split("scene: SelectStage").Last());
 		}
 	}
 

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -99,6 +100,23 @@ public class PlayerTests
 		string output = Play("tap Buttons/04/Button", "wait 3", "tap confirm_first/Button_OK", "tap Button_allreceive", "wait 3", "screen");
 		Assert.Contains("notice/Label \"You received all presents.\"", output);
 		Assert.Contains("Content2/Panel_PresentsHistory/Grid/Present_form_01(Clone)/Pay/Label \"Coin x5\"", output);
+	}
+
+	/// <summary>P: a present taken over an item's limit fills the item to the limit (99), as the server caps it.</summary>
+	[Fact]
+	public void PresentOverAnItemsLimitStopsAtTheLimit()
+	{
+		using (Player player = new Player())
+		{
+			player.Run(Player.ThroughTutorial);
+			string server = player.DataPath + ".server.json";
+			File.WriteAllText(server, File.ReadAllText(server).Replace("\"m_aItem\":{}", "\"m_aItem\":{\"151\":97}").Replace("\"m_iStamina\":22,", "\"m_iStamina\":1,")
+				.Replace("\"m_aPresent\":[", "\"m_aPresent\":[{\"m_lID\":50,\"m_iItemID\":151,\"m_iNum\":5,\"m_strMessage\":\"3\",\"m_strDetail\":\"\",\"m_strDate\":\"2026-12-14 00:00:00\",\"m_bTaken\":false},"));
+			string output = player.Run("wait 15", "tap", "wait 5", "tap notice/Button_OK", "wait 3", "tap buddy/Button_OK", "wait 3", "tap Buttons/02_Button", "wait 3", "tap Buttons/04/Button", "wait 3",
+				"tap confirm_first/Button_OK", "tap Button_allreceive", "wait 3", "tap Button_Yes", "wait 3", "tap BG_fade", "wait 2", "tap Button_menu", "wait 2", "tap 01_Button", "wait 5",
+				"tap buddy/Button_OK", "wait 3", "tap Time/Button_plus", "wait 3", "screen");
+			Assert.Contains("Item_form_02(Clone)/numbers/Label_value \"99\"", output);
+		}
 	}
 
 	[Fact]
