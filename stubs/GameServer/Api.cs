@@ -212,7 +212,7 @@ namespace GameServer
 			case "shop/recovery": return Recovery(p, post);
 			case "shop/extension":
 				if(p.m_iCoin < 1) return Reply(462);
-				p.m_iCoin -= 1; p.m_iCountChara += 5;
+				p.m_iCoin -= 1; Give(p, 104, 5);
 				return Set(Set(Reply(), "count_chara", p.m_iCountChara), "coin", p.m_iCoin);
 			case "purchase/history":
 				return Set(Set(Set(Reply(), "free", p.m_iCoin), "purchase", 0), "purchase_history_list", new JsonArray());

@@ -45,7 +45,7 @@ namespace GameServer
 				int total = Int(post, "total_button_count"), exp = Int(v, win ? 24 : 28);
 				float rate = win && total > 0 ? (float)Int(post, "valid_button_count") / total : 0f;
 				AddExp(p, exp);
-				p.m_iGrowPower += Int(v, win ? 25 : 29) + (int)(Int(v, 32) * rate); p.m_iBerry += Int(v, win ? 26 : 30) + (int)(Int(v, 33) * rate); p.m_iDp += Int(v, win ? 27 : 31);
+				Give(p, 102, Int(v, win ? 25 : 29) + (int)(Int(v, 32) * rate)); Give(p, 101, Int(v, win ? 26 : 30) + (int)(Int(v, 33) * rate)); Give(p, 105, Int(v, win ? 27 : 31));
 				if(ev) p.m_iEventRate = Math.Max(0, p.m_iEventRate + (win ? 20 : -10));
 				else p.m_iRate = Math.Max(0, p.m_iRate + (win ? 20 : -10));
 				// The player takes part in this week's season, with the rate reached.

@@ -171,7 +171,7 @@ namespace GameServer
 				// A leader gives the grow power, a support the berry, of the level its exp has reached.
 				(int power, int berry, _) = Return(200, id, p.m_aChara[id].m_iExp);
 				p.m_aChara.Remove(id);
-				p.m_iGrowPower += power; p.m_iBerry += berry;
+				Give(p, 102, power); Give(p, 101, berry);
 				return Set(Set(Reply(), "growth_power", p.m_iGrowPower), "berry", p.m_iBerry);
 			}
 			case "chara/accessory/set":
@@ -323,8 +323,8 @@ namespace GameServer
 			string[] row = giveUp ? null : Row("StageTable", id); int total = Int(post, "total_button_count");
 			float rate = win && total > 0 ? (float)Int(post, "valid_button_count") / total : 0f;
 			AddExp(p, Int(row, win ? 36 : 40));
-			p.m_iGrowPower += Int(row, win ? 37 : 41) + (int)(Int(row, 44) * rate);
-			p.m_iBerry += Int(row, win ? 38 : 42) + (int)(Int(row, 45) * rate);
+			Give(p, 102, Int(row, win ? 37 : 41) + (int)(Int(row, 44) * rate));
+			Give(p, 101, Int(row, win ? 38 : 42) + (int)(Int(row, 45) * rate));
 			JsonArray got = new JsonArray();
 			// Drops come with a win only: a lost or given-up battle posts the previous battle's list again.
 			List<int> ids = win ? (post["get_chara_list"] as JsonArray ?? new JsonArray()).Select(n => Int(n as JsonObject, "chara_id")).ToList() : new List<int>();
@@ -389,7 +389,7 @@ namespace GameServer
 				p.m_aPending.Remove(id);
 				int type = Int(e.Value as JsonObject, "type");
 				(int power, int berry, int up) = Return(g.m_iItemID, g.m_iNum, 0);
-				if(type == 3) { p.m_iGrowPower += power; p.m_iBerry += berry; continue; }
+				if(type == 3) { Give(p, 102, power); Give(p, 101, berry); continue; }
 				if(g.m_iItemID == 200) AddChara(p, g.m_iNum).m_iExp += type == 2 ? up : 0;
 				else { p.m_aAccessory.TryGetValue(g.m_iNum, out int exp); p.m_aAccessory[g.m_iNum] = exp + (type == 2 ? up : 0); }
 			}
