@@ -547,11 +547,11 @@ namespace GameServer
 		private static void Login(Player p)
 		{
 			int day = ((int)Clock().DayOfWeek + 6) % 7;
-			string last = p.m_strLoginDate;
+			DateTime last = p.m_strLoginDate == "" ? DateTime.MinValue : DateTime.Parse(p.m_strLoginDate);
 			p.m_strLoginDate = Now();
-			if(last == "" || DateTime.Parse(last).Date != Clock().Date)
+			if(last.Date != Clock().Date)
 			{
-				if(last == "" || Season(DateTime.Parse(last)) != Season(Clock())) p.m_abLoginDay = new bool[7];
+				if(Season(last) != Season(Clock())) p.m_abLoginDay = new bool[7];
 				p.m_iLoginCount++;
 				p.m_abLoginDay[day] = true;
 				Give(p, LOGIN_BONUS[day, 0], LOGIN_BONUS[day, 1]);

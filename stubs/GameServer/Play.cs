@@ -106,7 +106,7 @@ namespace GameServer
 				string[] c = Row("CharacterTable", Int(row, 0));
 				if(c == null || IsLeader(Int(row, 0)) != leader) continue;
 				int lv = Int(c, 8);
-				a.Add(new JsonObject { ["chara_id"] = Int(c, 0), ["max_level"] = lv, ["max_hp"] = Int(c, 9) + Int(c, 10) * (lv - 1), ["max_attack"] = Int(c, 11) + Int(c, 12) * (lv - 1) });
+				a.Add(new JsonObject { ["chara_id"] = Int(c, 0), ["max_level"] = lv, ["max_hp"] = Grown(c, 9, lv), ["max_attack"] = Grown(c, 11, lv) });
 			}
 			return a;
 		}
@@ -435,9 +435,15 @@ namespace GameServer
 			string[] row = Row("CharacterTable", c.m_iID), acc = Row("AccessoryTable", c.m_iAccessoryID);
 			int lv = Int(LevelRow(Rows("StatusTable" + Int(row, 20).ToString("D2")), c.m_iExp), 0), accLv = Int(LevelRow(Rows("Accessory_StatusTable"), o.m_aAccessory.GetValueOrDefault(c.m_iAccessoryID)), 0);
 			return new JsonObject {
-				["chara_id"] = c.m_iID, ["level"] = lv, ["attack"] = Int(row, 11) + Int(row, 12) * (lv - 1) + (acc == null ? 0 : Int(acc, 7) + Int(acc, 8) * (accLv - 1)),
-				["hp"] = Int(row, 9) + Int(row, 10) * (lv - 1) + (acc == null ? 0 : Int(acc, 9) + Int(acc, 10) * (accLv - 1)), ["accessory_id"] = c.m_iAccessoryID, ["accessory_level"] = accLv,
+				["chara_id"] = c.m_iID, ["level"] = lv, ["attack"] = Grown(row, 11, lv) + (acc == null ? 0 : Grown(acc, 7, accLv)),
+				["hp"] = Grown(row, 9, lv) + (acc == null ? 0 : Grown(acc, 9, accLv)), ["accessory_id"] = c.m_iAccessoryID, ["accessory_level"] = accLv,
 			};
+		}
+
+		/// <summary>A status at a level: its level 1 value in a table's column, and the next column's rise for each level above.</summary>
+		private static int Grown(string[] row, int column, int level)
+		{
+			return Int(row, column) + Int(row, column + 1) * (level - 1);
 		}
 
 		/// <summary>The row of a status table (Level, RequiredExperience, ...) that an exp reaches, as the client counts it: the first row below it.</summary>
