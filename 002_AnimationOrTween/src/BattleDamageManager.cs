@@ -532,12 +532,13 @@ public class BattleDamageManager : DamageManager
 		// in that case.
 		for (int i=0; i<info.m_aList.Count; i++) {
 			// サポートキャラ合計攻撃力
+			float fSkillRecover = 0f;
 			foreach (BattleSupportCharacter character in info.m_aList[i].m_aSupportCharacterList)
 			{
-				fRecover += character.GetAttackPower();
+				fSkillRecover += character.GetAttackPower();
 			}
 			// 攻撃係数
-			fRecover *= (info.m_aList[i].m_CombinationSkill.recover_num / 100f);
+			fRecover += fSkillRecover * (info.m_aList[i].m_CombinationSkill.recover_num / 100f);
 		}
 		
 		// コンボ補正
@@ -672,7 +673,7 @@ public class BattleDamageManager : DamageManager
 			return 1f;
 		}
 		
-		float fRatio = CalcElementRatio(owner, target, false);
+		float fRatio = CalcElementRatio(owner, target, bSupport);
 		
 		if(BattleDamageManager.CalcWeakPoint(owner, target, false) == DamageManager.eWeakPoint.STRONG)
 		{
@@ -690,7 +691,7 @@ public class BattleDamageManager : DamageManager
 			return 1f;
 		}
 		
-		float fRatio = CalcElementRatio(owner.GetCharacterParameter().element, target, false);
+		float fRatio = CalcElementRatio(owner.GetCharacterParameter().element, target, bSupport);
 		
 		if(BattleDamageManager.CalcWeakPoint(owner, target) == DamageManager.eWeakPoint.STRONG)
 		{
@@ -706,7 +707,7 @@ public class BattleDamageManager : DamageManager
 			return 1f;
 		}
 		
-		return CalcElementRatio(owner, target.GetCharacterParameter().element, false);
+		return CalcElementRatio(owner, target.GetCharacterParameter().element, bSupport);
 	}
 	public static float CalcElementRatio(Constant.eElement owner, Constant.eElement target, bool bSupport = false)
 	{
