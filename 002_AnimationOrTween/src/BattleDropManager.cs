@@ -64,6 +64,9 @@ public class BattleDropManager : BaseMonoBehaviour
 		if (BattleGlobalInterface.Parameter.GetScore() < BattleGlobalInterface.Parameter.GetStageParameter().enemy_get_score) {
 			return;
 		}
+		if (m_Character.m_aiCharacterIDListReserve.Count > 0) {
+			DrawingCharacterEnd();
+		}
 		BattleGlobalInterface.UITop.DrawEffAchieve();
 		m_Character.m_iLeaderCharacterID = BattleGlobalInterface.Parameter.GetStageParameter().enemy_characterID;
 		m_Character.m_bScoreDrop = true;
@@ -122,7 +125,7 @@ public class BattleDropManager : BaseMonoBehaviour
 
 		if (aDropList.Count > 0) {
 			// 既に演出中のものがあるなら、強制終了
-			if (m_Character.m_aiCharacterIDListReserve.Count > 0) {
+			if (m_Character.m_bScoreDrop || m_Character.m_aiCharacterIDListReserve.Count > 0) {
 				DrawingCharacterEnd();
 			}
 
