@@ -79,6 +79,8 @@ public class BattleSkillManager : Callback
     private int m_iCombinationSkillState;
     /// <summary> コンビネーション配列番号 </summary>
     private int m_iCombinationSkillIndex;
+    /// <summary> コンビネーション数 </summary>
+    private int m_iCombinationSkillCombo;
     /// <summary>
     /// SPスキル（プレイヤー）
     /// </summary>
@@ -162,7 +164,7 @@ public class BattleSkillManager : Callback
             {
                 m_aList = m_aCombinationSkillListCache[Constant.Battle.COMBINATION_SKILL_SORT_RECOVER],
                 m_Target = BattleGlobalInterface.Player,
-                m_iCombo = m_aCombinationSkillList.Count,
+                m_iCombo = m_iCombinationSkillCombo,
             });
 
             m_aCombinationSkillListCache[Constant.Battle.COMBINATION_SKILL_SORT_RECOVER].Clear();
@@ -195,7 +197,7 @@ public class BattleSkillManager : Callback
                 m_CombinationSkill = m_aCombinationSkillListCache[Constant.Battle.COMBINATION_SKILL_SORT_ATTACK][m_iCombinationSkillIndex],
                 m_Master = BattleGlobalInterface.Player,
                 m_Target = BattleGlobalInterface.Enemy,
-                m_iCombo = m_aCombinationSkillList.Count,
+                m_iCombo = m_iCombinationSkillCombo,
             });
             ++m_iCombinationSkillState;
 
@@ -625,7 +627,7 @@ public class BattleSkillManager : Callback
         {
             return false;
         }
-        if(!BattleGlobalInterface.Player.GetSupportCharacter(buttonIndex).IsSkillGaugeMax())
+        if(BattleGlobalInterface.Player.GetSupportCharacter(buttonIndex) == null || !BattleGlobalInterface.Player.GetSupportCharacter(buttonIndex).IsSkillGaugeMax())
         {
             return false;
         }
@@ -747,7 +749,8 @@ public class BattleSkillManager : Callback
         }
         m_iCombinationSkillIndex = 0;
         m_iCombinationSkillState = 1;
-        // The list is cleared here, but Run still reads its Count as the combo value; the cached
+        m_iCombinationSkillCombo = m_aCombinationSkillList.Count;
+        // The list is cleared here, and Run uses the count saved above as the combo value; the cached
         // per-sort lists keep the skills to apply.
         m_aCombinationSkillList.Clear();
     }
