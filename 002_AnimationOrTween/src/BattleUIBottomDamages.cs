@@ -88,6 +88,7 @@ public class BattleUIBottomDamages : UIBase {
 			// NONE.
 			if (0.0f >= m_fTime)
 			{
+				SetValue(m_fDestinationValue);
 				return true;
 			}
 
@@ -122,7 +123,7 @@ public class BattleUIBottomDamages : UIBase {
 			int digit = Utility.GetNumberDigit(iValue);
 			// Shifts the number right by DAMAGE_OFFSET_X per extra digit, so a 3-digit value sits
 			// two offsets further than a 1-digit one.
-			m_Trans_Damage_00.transform.localPosition = new Vector3(
+			m_Damages.transform.localPosition = new Vector3(
 					BattleDamageManager.DAMAGE_OFFSET_X*(digit-1),
 					m_Damages.transform.localPosition.y,
 					m_Damages.transform.localPosition.z);
@@ -448,6 +449,9 @@ public class BattleUIBottomDamages : UIBase {
 			return;
 		}
 
+		bool bComboDone = (eState.STATE_COMBO <= m_eState);
+		bool bFullPerfectDone = (eState.STATE_FULL_PERFECT <= m_eState);
+
 		// すでにあるダメージ表示をコンボ考慮で再設定して描画.
 		for (int i=0 ; i<m_aDamageInfo.Length ; i++)
 		{
@@ -456,16 +460,17 @@ public class BattleUIBottomDamages : UIBase {
 				continue;
 			}
 
-			float value = m_aDamageInfo[i].m_fValue;
-			value *= m_Combo.m_fComboRatio;
-			// Matches the two animated steps: the combo ratio, then the full-perfect ratio only
-			// when that flag is set.
-			value *= m_Combo.m_bFullPerfect ? m_Combo.m_fFullPerfectRatio : 1.0f;
+			float value = (DamageInfo.eState.POP_UP == m_aDamageInfo[i].m_eState) ? m_aDamageInfo[i].m_fDestinationValue : m_aDamageInfo[i].m_fValue;
+			value *= bComboDone ? 1.0f : m_Combo.m_fComboRatio;
+			// Matches the two animated steps not yet applied: the combo ratio, then the
+			// full-perfect ratio only when that flag is set.
+			value *= (m_Combo.m_bFullPerfect && !bFullPerfectDone) ? m_Combo.m_fFullPerfectRatio : 1.0f;
+			m_aDamageInfo[i].m_eState = DamageInfo.eState.NONE;
 			m_aDamageInfo[i].SetValue(value);
 		}
 
-		// Jumps straight to idle, leaving m_Combo set and any running count-up to continue toward
-		// its old target.
+		// Jumps straight to idle, clearing m_Combo and stopping any running count-up.
+		m_Combo = null;
 		m_eState = eState.STATE_NONE;
 	}
 
