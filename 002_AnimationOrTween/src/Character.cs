@@ -30,6 +30,7 @@ public class Character : Callback
 	protected GameObject[] m_aFace = new GameObject[(int)eFace.NUM];
 	protected eFace m_eFace;
 	protected bool m_bForceFace;
+	private int m_nForceFaceCount;
 
 	// 情報
 	protected UserDataStructures.Character m_Character;
@@ -309,6 +310,7 @@ public class Character : Callback
 		}
 
 		m_bForceFace = force;
+		if (force) { ++m_nForceFaceCount; }
 		m_eFace = face;
 
 		// A negative resetTime means no automatic return to NORMAL.
@@ -319,11 +321,12 @@ public class Character : Callback
 
 	private IEnumerator AutoResetFace(eFace face, float resetTime)
 	{
+		int forceCount = m_nForceFaceCount;
 		yield return new WaitForSeconds(resetTime);
 
 		// A forced face set since the timer started blocks the reset; the timer does not check
-		// which face is shown.
-		if (!m_bForceFace) {
+		// which face is shown. A forced face set by the same call that started the timer does not block it.
+		if (!m_bForceFace || m_nForceFaceCount == forceCount) {
 			SetFace(eFace.NORMAL);
 		}
 	}
