@@ -98,7 +98,9 @@ public class DanceHallDPgasyaConfirm : UIBase
             GameObject label02= m_Panel_DPgasya_Confirm.transform.FindChild("DPgasya/Buttons/Button_Several/Label2").gameObject;
             // This is the number of affordable draws, capped at the several-draw maximum. For
             // example, 250 points at a cost of 100 gives 2.
-            int num = Mathf.Min(user.m_iDancePoint / Dpgasya.m_iConsumeDancePoint, Constant.DP_GASYA_SEVERAL_MAX);
+            int num = Dpgasya.m_iConsumeDancePoint > 0
+                ? Mathf.Min(user.m_iDancePoint / Dpgasya.m_iConsumeDancePoint, Constant.DP_GASYA_SEVERAL_MAX)
+                : 0;
 
             // The labels show at least one draw, even when num is 0 and the button is disabled.
             label01.GetComponent<UILabel>().text = UIManager.GetDialogMessage(eDialogCommonMessage.D_GASHAPON_COMMIT_MESSAGE_04, Mathf.Max(num, 1));
