@@ -636,6 +636,7 @@ public class GalmetroCardScene : UISceneBase
 							ResourceCSV csv = m_CommandList.GetGalmetroCardDrawing().m_DrawingCSV;
 							int row = csv.GetRowNumber();
 							float[] probs = new float[row];
+							int[] rows = new int[row];
 							// Only the judge of the first tap is read, because the tutorial draw
 							// always produces exactly one character regardless of how many taps
 							// were played.
@@ -671,16 +672,17 @@ public class GalmetroCardScene : UISceneBase
 
 								if (probability == "S")
 								{
-									probs[i] = 10.0f;
+									probs[num] = 10.0f;
 								}
 								else if (probability == "R")
 								{
-									probs[i] = 30.0f;
+									probs[num] = 30.0f;
 								}
 								else if (probability == "N")
 								{
-									probs[i] = 60.0f;
+									probs[num] = 60.0f;
 								}
+								rows[num] = i;
 								// num counts the rows that passed the filter, including a row
 								// whose letter is not S, R or N and therefore keeps a weight of
 								// zero.
@@ -692,6 +694,10 @@ public class GalmetroCardScene : UISceneBase
 
 							// 抽選.
 							int index = Utility.RandomChoose(probs);
+							if (index >= 0)
+							{
+								index = rows[index];
+							}
 							// A negative index means no pick was made, for example when every
 							// weight is zero. The fallback then picks uniformly across all rows of
 							// the table, not only the filtered rows.
