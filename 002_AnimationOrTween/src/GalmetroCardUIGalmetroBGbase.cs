@@ -668,6 +668,19 @@ public class GalmetroCardUIGalmetroBGbase : UIBase
         m_aPhrase.Clear();
         m_aTapResult.Clear();
 
+        for (int i = 0; i < m_aButtonJudgeInfo.Length; i++)
+        {
+            m_aButtonJudgeInfo[i].m_aTapCheck.Clear();
+        }
+
+        for (int i = 0; i < m_aButtonInfo_Active.Length; i++)
+        {
+            for (int j = 0; j < m_aButtonInfo_Active[i].m_aNaviLight000.Length; j++)
+            {
+                m_aButtonInfo_Active[i].m_aNaviLight000[j].m_TapCheck = null;
+            }
+        }
+
         if (list == null)
         {
             return;
