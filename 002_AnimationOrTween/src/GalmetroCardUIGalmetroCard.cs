@@ -473,7 +473,7 @@ public class GalmetroCardUIGalmetroCard : UIBase
 
             case eScreen.EVENT:
                 {
-                    if (m_GalmetroCardEvent == null)
+                    if (m_P_GalmetroEvent == null)
                     {
                         // イベント開催中ではない.
                         return;
