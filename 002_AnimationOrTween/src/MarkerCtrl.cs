@@ -91,9 +91,10 @@ public class MarkerCtrl : MonoBehaviour
 
 	public void ChangeButtonType( Phrase.ButtonType buttonTypeNew )
 	{
-		// Retyping is refused if the new type already sits on this step, which keeps one button
-		// per type per step.
-		if( EditerManager.Instance.editPhrase.GetRegisteredStepCount( stepNum, buttonTypeNew ) > 0 ) {
+		// Retyping is refused if the new type already sits on any step this marker covers, which
+		// keeps one button per type per step.
+		if( (EditerManager.Instance.editPhrase.GetRegisteredStepCount( stepNum, buttonTypeNew ) > 0)
+				|| ((isRepeat == true) && (EditerManager.Instance.editPhrase.ButtonContains( buttonTypeNew, stepNum, stepNumEnd ) == true)) ) {
 			return;
 		}
 		UISprite		spriteButton=	transform.FindChild( "Marker01/scale/Button01" ).GetComponent<UISprite>();
@@ -242,7 +243,7 @@ public class MarkerCtrl : MonoBehaviour
 				Transform	anchor		=	EditerManager.Instance.markerAnchor[Mathf.Max( vacancyNumA, vacancyNumB )];
 				Utility.BindTransform( anchor, transform );
 
-				anchorIndex				=	vacancyNumA;
+				anchorIndex				=	Mathf.Max( vacancyNumA, vacancyNumB );
 
 				phezeData.RemoveButtonRepeat( buttonType, stepNum );
 				phezeData.AddButtonRepeat( buttonType, num, stepEnd );
