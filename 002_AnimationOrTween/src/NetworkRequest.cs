@@ -416,6 +416,12 @@ public class NetworkRequest : Callback
 					m_eResult	= NetworkRequest.eResult.SUCCESS;
 					m_eState	= NetworkRequest.eState.REQUEST_END ;
 				}
+				else
+				{
+					m_iMessageID	= 20000;
+					m_eResult	= NetworkRequest.eResult.WARNING_PREV ;
+					m_eState	= NetworkRequest.eState.CONFIRM_WARNING_START ;
+				}
 
 				break ;
 
