@@ -799,14 +799,14 @@ public class ParameterStructures
 
 		/// <summary>
 		/// Returns the digit at a 1-based position counted from the left. For charaID 12345, digit
-		/// 2 gives 2. A negative digit, or a digit not less than the ID's length, returns 0.
+		/// 2 gives 2. A negative digit, or a digit greater than the ID's length, returns 0.
 		/// </summary>
 		public int GetCharacterID_DigitNumber( int digit )
 		{
 			if( digit < 0 ){ return 0; }
 
 			string str = charaID.ToString();
-			if( str.Length <= digit ){ return 0; }
+			if( str.Length < digit ){ return 0; }
 
 			// digit - 1 converts the 1-based position into the 0-based Substring index.
 			str = str.Substring( digit-1, 1 );
