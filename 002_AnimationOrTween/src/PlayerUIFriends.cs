@@ -407,6 +407,7 @@ public class PlayerUIFriends : UIListBase
 			if (friend == null)
 			{
 				formlist[i].SetParent(newParent);
+				formlist[i].SetVisible(true);
 				continue;
 			}
 			
