@@ -103,6 +103,7 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
 	{
 		// *** サーバーからパックリストをダウンロード ***
 		var listURL = NetworkManager.Instance.GetResourceURL() + "Common/common_list.fe";
+		bool bListError = false;
 		
 		// データダウンロード
 		{
@@ -113,6 +114,7 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
 				var decode = ResourceFileElement.Decode( www.bytes, UserDataManager.GetManagement().m_strPackListKey, string.Empty );
 				ResourceManager.Instance.SetPackList(ResourcePackList.eType.COMMON, Encoding.UTF8.GetString(decode));
 			} else {
+				bListError = true;
 				Debug.LogError(listURL);
 				Debug.LogError(www.error);
 			}
@@ -131,6 +133,7 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
 				var decode = ResourceFileElement.Decode( www.bytes, UserDataManager.GetManagement().m_strPackListKey, string.Empty );
 				ResourceManager.Instance.SetPackList(ResourcePackList.eType.PLATFORM, Encoding.UTF8.GetString(decode));
 			} else {
+				bListError = true;
 				Debug.LogError(andoridListURL);
 				Debug.LogError(www.error);
 			}
@@ -145,6 +148,7 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
 			infoList.AddRange( m_aPackList[i].GetPackList() );
 		}
 
+		if(!bListError)
 		{
 			string[] files = Directory.GetFiles(RESOURCE_PATH, "*.fe");
 			foreach(string file in files)
@@ -206,7 +210,7 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
 			{
 				string filename_fe = info.GetFileName()+".fe";
 				m_FileList.Add(info.m_astrValue[6], filename_fe);
-				m_DecodeKeyList.Add(filename_fe, info.m_astrValue[2]);
+				m_DecodeKeyList[filename_fe] = info.m_astrValue[2];
 			}
 		}
 		
