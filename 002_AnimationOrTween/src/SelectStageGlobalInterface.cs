@@ -575,6 +575,8 @@ public class SelectStageGlobalInterface : BaseMonoBehaviour
         break;
       case Constant.ePlace.AREA_MAP_STAGE:
         m_GotoEventMap.SetIn(true);
+        m_Start = scene.gameObject.AddComponent<SelectStageUIStart>();
+        yield return StartCoroutine(m_Start.Initialize(null));
         {
           SelectStageUIStart.StageInfo stage = new SelectStageUIStart.StageInfo();
           stage.m_Stage = UserDataManager.GetUser().m_Stage;
@@ -592,6 +594,8 @@ public class SelectStageGlobalInterface : BaseMonoBehaviour
         break;
       case Constant.ePlace.EVENT_MAP_STAGE:
         m_EventArea.SetIn(true);
+        m_Start = scene.gameObject.AddComponent<SelectStageUIStart>();
+        yield return StartCoroutine(m_Start.Initialize(null));
         m_GotoWorldMap.SetIn(true);
         {
           SelectStageUIStart.StageInfo stage = new SelectStageUIStart.StageInfo();
