@@ -180,7 +180,7 @@ public class SelectStageUIEventArea : UIBase
 	{
 		UserDataStructures.StageGuerrilla stage_guerrilla = SelectStageGlobalInterface.StageGuerrilla;
 		if( stage_guerrilla != null ){
-			if( stage_guerrilla.m_Group != null ){
+			if( stage_guerrilla.m_Group != null && m_Guerrilla.m_GuerrillaStage != null ){
 				System.TimeSpan div;
 				if( stage_guerrilla.m_Group.m_dtEnd >= UserDataManager.GetEtc().GetTime()){
 					div = stage_guerrilla.m_Group.m_dtEnd - UserDataManager.GetEtc().GetTime();
