@@ -273,16 +273,19 @@ public class SelectStageUILoginBonus : UIBase
 			case eState.COMPLETE_START:
 			{				
 
-				GameObject anim = m_bonus_complete.transform.FindChild("get_anim").gameObject;
-				GameObject eff = m_bonus_complete.transform.FindChild("eff_comp").gameObject;
+				if (m_bonus_complete != null)
+				{
+					GameObject anim = m_bonus_complete.transform.FindChild("get_anim").gameObject;
+					GameObject eff = m_bonus_complete.transform.FindChild("eff_comp").gameObject;
 
-				NGUITools.SetActive(anim, true);
-				// Turning the effect off and then on again restarts it even if it was already
-				// active.
-				NGUITools.SetActive(eff, false);
-				NGUITools.SetActive(eff, true);
+					NGUITools.SetActive(anim, true);
+					// Turning the effect off and then on again restarts it even if it was already
+					// active.
+					NGUITools.SetActive(eff, false);
+					NGUITools.SetActive(eff, true);
 
-				Utility.PlayTween(anim, false, true);
+					Utility.PlayTween(anim, false, true);
+				}
 
 				m_eState = eState.COMPLETE;
 
