@@ -335,8 +335,7 @@ public class TutorialScene : SceneBase {
 
 
 				// Registration takes priority over a message, and a message over a draw. If none
-				// are present the state stays SCRIPT_CHECK and the same command is checked again
-				// each frame.
+				// are present the next command is checked.
 				if (m_CommandList.IsCommandUserRegist()) {
 					m_eState = eState.USER_REGIST_START;
 				} else {
@@ -347,6 +346,8 @@ public class TutorialScene : SceneBase {
 						m_CommandSupportDrawing = m_CommandList.GetSupportDrawing();
 						if (m_CommandSupportDrawing != null) {
 							m_eState = eState.SUPPORT_DRAWING_START;
+						} else {
+							m_eState = eState.SCRIPT_CHECK_START;
 						}
 					}
 				}
