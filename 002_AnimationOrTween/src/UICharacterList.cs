@@ -1140,7 +1140,8 @@ public class UICharacterList : UIListBase
 
 					// RemoveAt(j) uses this layout's index j. The loop then breaks, so the index
 					// is not reused afterwards.
-					if (m_aAllCharacterInfo.Count < m_aLayout[i].m_aCharacterFormList.Count)
+					if (m_aAllCharacterInfo.Count < m_aLayout[i].m_aCharacterFormList.Count ||
+						(!m_aLayout[i].m_aLeaderCharacterFormList.Contains(form) && !m_aLayout[i].m_aSupportCharacterFormList.Contains(form)))
 					{
 						m_aLayout[i].m_aCharacterFormList.RemoveAt(j);
 					}
