@@ -110,6 +110,7 @@ public abstract class UIListBase : UIBase
 
 		// The sound plays only when the tab changes. The index is stored before the callback, so a
 		// rejected switch still counts as selected.
+		int prevTab = m_iSelectedTab;
 		if( m_iSelectedTab != index ) {
 			// タブの音
 			if( m_aTab[ index ].m_strSE != string.Empty ) {
@@ -126,6 +127,7 @@ public abstract class UIListBase : UIBase
 		
 		// A false return leaves the content as it is but keeps the new selection index.
 		if( Callback_OnTabClick( index ) ) {
+			m_iSelectedTab = prevTab;
 			SwitchTab( index );
 		}
 	}
