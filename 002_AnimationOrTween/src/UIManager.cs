@@ -191,24 +191,23 @@ public class UIManager : SingletonMonoBehaviour<UIManager>
 			return;
 		}
 
-		// Brightness is clamped to 0..1 before use. The frame and icon RGB values are multiplied
-		// by it while alpha resets to 1, and the selection box uses it as alpha.
+		// Brightness is clamped to 0..1 before use. The frame and icon RGB values are set to it
+		// while alpha resets to 1, and the selection box uses it as alpha.
 		brightness = Mathf.Clamp01(brightness);
 
 		GameObject ButtonUnit = obj.transform.FindChild("Unit/Button_Unit").gameObject;
 
 		// フレームの色情報
 		var UnitFrame      = ButtonUnit.GetComponent<UISprite>();
-		// This multiplies the sprite's current colour, not a stored base colour, so repeated calls
-		// compound. For example, calling twice with 0.5 leaves a quarter of the original
-		// brightness.
-		UnitFrame.color    = new Color(UnitFrame.color.r    * brightness, UnitFrame.color.g    * brightness, UnitFrame.color.b    * brightness);
+		// This scales a white base colour rather than the sprite's current colour, so repeated
+		// calls do not compound.
+		UnitFrame.color    = new Color(brightness, brightness, brightness);
 
 		// 属性アイコンの色情報
 		GameObject element = ButtonUnit.transform.FindChild("element").gameObject;
 		var elementIcon    = element.GetComponent<UISprite>();
-		// The element icon darkens the same compounding way as the frame.
-		elementIcon.color  = new Color(elementIcon.color.r  * brightness, elementIcon.color.g  * brightness, elementIcon.color.b  * brightness);
+		// The element icon darkens the same way as the frame.
+		elementIcon.color  = new Color(brightness, brightness, brightness);
 
 		// 選択範囲
 		GameObject selected = ButtonUnit.transform.FindChild("selected").gameObject;
@@ -235,7 +234,7 @@ public class UIManager : SingletonMonoBehaviour<UIManager>
 		// フレームの色情報
 		var UnitFrame      = ButtonUnit.GetComponent<UISprite>();
 		// The SC variant has no element icon, so only the frame and selection box change.
-		UnitFrame.color    = new Color(UnitFrame.color.r    * brightness, UnitFrame.color.g    * brightness, UnitFrame.color.b    * brightness);
+		UnitFrame.color    = new Color(brightness, brightness, brightness);
 
 		// 選択範囲
 		GameObject selected = ButtonUnit.transform.FindChild("selected").gameObject;
@@ -259,9 +258,8 @@ public class UIManager : SingletonMonoBehaviour<UIManager>
 
 		// フレームの色情報
 		var UnitFrame      = ButtonUnit.GetComponent<UISprite>();
-		// The CL variant touches only the frame. Its colour compounds on every call in the same
-		// way.
-		UnitFrame.color    = new Color(UnitFrame.color.r    * brightness, UnitFrame.color.g    * brightness, UnitFrame.color.b    * brightness);
+		// The CL variant touches only the frame, in the same way.
+		UnitFrame.color    = new Color(brightness, brightness, brightness);
 	}
 
 
