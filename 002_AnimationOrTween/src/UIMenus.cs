@@ -180,10 +180,10 @@ public class UIMenus : UIBase
 
 		bool bDanceHallEvent = (danceHall.GetEventDanceHall() != null)? true:false;
 		GameObject popup_Event = m_menus.transform.FindChild("Buttons/06_Button/popup_Event").gameObject;
-		// The event tag is activated when the event state changes.
+		// The event tag is shown or hidden when the event state changes.
 		if( m_bDanceHallEvent != bDanceHallEvent )
 		{
-			NGUITools.SetActive(popup_Event, true);
+			NGUITools.SetActive(popup_Event, bDanceHallEvent);
 
 			m_bDanceHallEvent = bDanceHallEvent;
 		}
