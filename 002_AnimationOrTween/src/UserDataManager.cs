@@ -694,7 +694,7 @@ public class UserDataManager : SingletonMonoBehaviour<UserDataManager>
 						}
 					}
 
-					if( appearmission.m_eMissionState != Constant.eMissionState.CLEAR ){ continue; }
+					if( appearmission == null || appearmission.m_eMissionState != Constant.eMissionState.CLEAR ){ continue; }
 				}
 
 				//指定ステージクリアが精査
@@ -1047,13 +1047,14 @@ public class UserDataManager : SingletonMonoBehaviour<UserDataManager>
 			if( mission.m_Mission.FormationClearStageID == 0 )
 			{
 				bool isMissionHit = false;
+				isMission = false;
 
 				foreach( UserDataStructures.Team team in UserDataManager.GetTeamList() )
 				{
 					bool leader = false;
 
 					// 操作キャラが指定なし
-					if( mission.m_Mission.FormationLeaderID == 0 )
+					if( mission.m_Mission.FormationLeaderTypeID == 0 )
 					{
 						leader = true;
 					}
@@ -1063,7 +1064,7 @@ public class UserDataManager : SingletonMonoBehaviour<UserDataManager>
 						isMission = true;
 
 						//操作キャラの指定あり
-						if( mission.m_Mission.FormationLeaderID == ( team.m_iLeaderCharacterID % 10000 ) )
+						if( mission.m_Mission.FormationLeaderTypeID == ( team.m_iLeaderCharacterID % 10000 ) )
 						{
 							leader = true;
 						}
@@ -1073,7 +1074,7 @@ public class UserDataManager : SingletonMonoBehaviour<UserDataManager>
 					bool support = true;
 					List<int> checkIndex = new List<int>();
 
-					foreach( int supportID in mission.m_Mission.FormationSupportID )
+					foreach( int supportID in mission.m_Mission.FormationSupportTypeID )
 					{
 						bool find = true;
 
@@ -1091,7 +1092,7 @@ public class UserDataManager : SingletonMonoBehaviour<UserDataManager>
 								// duplicate requirements need distinct members.
 								if( checkIndex.Contains( i ) ){ continue; }
 
-								if( supportID == team.m_aiSupportCharacterID[i] )
+								if( supportID == team.m_aiSupportCharacterID[i] % 10000 )
 								{
 									find = true;
 									checkIndex.Add( i );
