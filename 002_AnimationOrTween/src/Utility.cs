@@ -377,7 +377,7 @@ public class Utility
 			for (int idx = 0; idx < obj.transform.childCount; ++idx)
 			{
 				GameObject childObj = obj.transform.GetChild(idx).gameObject;
-				PlayTween(childObj, bReverse, bRecursive);
+				PlayTween(childObj, bReverse, bRecursive, bSkip);
 			}
 		}
 	}
@@ -403,7 +403,7 @@ public class Utility
 			return;
 
 		// 再生対象のTweenが存在したら再生
-		PlayTween(obj.GetComponents<UITweener>(), bReverse);
+		PlayTween(obj, bReverse, false, true);
 
 		if (bRecursive == true)
 		{
@@ -411,7 +411,7 @@ public class Utility
 			for (int idx = 0; idx < obj.transform.childCount; ++idx)
 			{
 				GameObject childObj = obj.transform.GetChild(idx).gameObject;
-				PlayTween(childObj, bReverse, bRecursive);
+				PlayTween(childObj, bReverse, bRecursive, true);
 			}
 		}
 	}
