@@ -20,7 +20,7 @@ public partial class UserDataStructures
 		public List<Present.GetCharacterInfo>	m_aGetList		= new List<Present.GetCharacterInfo>();		// 取得全般
 		public User						m_User			= new User();			// 変化後ユーザーデータ
 		public Character				m_Character		= new Character();		// 変化後キャラデータ
-		public int[]					m_aiJudge		= new int[ 4 ];			// 判定数(Perfect, Great, Good, Bad)
+		public int[]					m_aiJudge		= new int[ 4 ];			// 判定数(Miss, Bad, Good, Perfect)
 		public List<CombinationSkill>	m_aCombinationSkill	= new List<CombinationSkill>();		// 連携スキル情報
 
 
@@ -39,8 +39,8 @@ public partial class UserDataStructures
 
 				switch( i )
 				{
-				case 2:
-				case 3:
+				case (int)Constant.eJudge.GOOD:
+				case (int)Constant.eJudge.PERFECT:
 					valid_button_count += count;
 					break;
 				default:

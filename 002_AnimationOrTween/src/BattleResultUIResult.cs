@@ -88,10 +88,10 @@ public class BattleResultUIResult : UIBase {
 		}
 
 		//判定数
-		int iPerfectNum = m_result.m_aiJudge[3];
-		int iGoodNum    = m_result.m_aiJudge[2];
-		int iBadNum     = m_result.m_aiJudge[1];
-		int iMissNum    = m_result.m_aiJudge[0];
+		int iPerfectNum = m_result.m_aiJudge[(int)Constant.eJudge.PERFECT];
+		int iGoodNum    = m_result.m_aiJudge[(int)Constant.eJudge.GOOD];
+		int iBadNum     = m_result.m_aiJudge[(int)Constant.eJudge.BAD];
+		int iMissNum    = m_result.m_aiJudge[(int)Constant.eJudge.MISS];
 
 		//相性のよさ
 		bool bEnableWeak = false;
@@ -1485,7 +1485,7 @@ public class BattleResultUIResult : UIBase {
 		///<summary>
 		///目的値を設定する。その間の値を増減する。
 		///</summary>
-		public void SetDestinationValue(long lDestinationValue , float fTime = (float)0.5f )
+		public void SetDestinationValue(long lDestinationValue , float fTime = 0.5f )
 		{
 			SetValue( 0.0 );
 
