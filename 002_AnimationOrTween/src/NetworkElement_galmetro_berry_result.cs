@@ -34,15 +34,15 @@ public class NetworkElement_galmetro_berry_result : NetworkElement_galmetro
 		switch(card.m_eGalmetroCardLeaves)
 		{
 		case Constant.eGalmetroCardLeaves.BERRY_FREE:
-			post.Add("status", (int)1);
+			post.Add("status", 1);
 			post.Add("count", 1);
 			break;
 		case Constant.eGalmetroCardLeaves.BERRY_ONCE:
-			post.Add("status", (int)2);
+			post.Add("status", 2);
 			post.Add("count", 1);
 			break;
 		case Constant.eGalmetroCardLeaves.BERRY_SEVERAL:
-			post.Add("status", (int)2);
+			post.Add("status", 2);
 			post.Add("count", Constant.GALMETRO_CARD_SEVERAL_NUM);
 			break;
 		default:

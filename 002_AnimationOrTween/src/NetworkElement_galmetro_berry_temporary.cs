@@ -37,15 +37,15 @@ public class NetworkElement_galmetro_berry_temporary : NetworkElement_galmetro
 		case Constant.eGalmetroCardLeaves.BERRY_FREE:
 			// Status 1 marks the free draw and status 2 a paid one, and both single draws send a
 			// count of 1.
-			post.Add("status", (int)1);
+			post.Add("status", 1);
 			post.Add("count", 1);
 			break;
 		case Constant.eGalmetroCardLeaves.BERRY_ONCE:
-			post.Add("status", (int)2);
+			post.Add("status", 2);
 			post.Add("count", 1);
 			break;
 		case Constant.eGalmetroCardLeaves.BERRY_SEVERAL:
-			post.Add("status", (int)2);
+			post.Add("status", 2);
 			post.Add("count", Constant.GALMETRO_CARD_SEVERAL_NUM);
 			break;
 		default:

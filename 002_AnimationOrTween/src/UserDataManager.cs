@@ -2026,7 +2026,7 @@ public class UserDataManager : SingletonMonoBehaviour<UserDataManager>
 
 		// Each first-time flag gets its own key, formed from the base key with the enum value
 		// appended, stored as 1 or 0.
-		PlayerPrefs.SetInt( PREFERENCE_KEY_FIRST_DIALOG + ( (int)first ), save.m_abFirst[(int)first] ? (int)1 : (int)0 );
+		PlayerPrefs.SetInt( PREFERENCE_KEY_FIRST_DIALOG + ( (int)first ), save.m_abFirst[(int)first] ? 1 : 0 );
 	}
 	/// <summary>
 	/// 初回説明時表示.
