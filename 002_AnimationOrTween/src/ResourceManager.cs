@@ -122,11 +122,11 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
 			www.Dispose();		
 		}
 		
-		var andoridListURL = NetworkManager.Instance.GetResourceURL() + "Android/android_list.fe";	// for Android
+		var androidListURL = NetworkManager.Instance.GetResourceURL() + "Android/android_list.fe";	// for Android
 		
 		// データダウンロード
 		{
-			WWW www = new WWW(andoridListURL);
+			WWW www = new WWW(androidListURL);
 			yield return www;
 			
 			if (www.error == null){
@@ -134,7 +134,7 @@ public class ResourceManager : SingletonMonoBehaviour<ResourceManager>
 				ResourceManager.Instance.SetPackList(ResourcePackList.eType.PLATFORM, Encoding.UTF8.GetString(decode));
 			} else {
 				bListError = true;
-				Debug.LogError(andoridListURL);
+				Debug.LogError(androidListURL);
 				Debug.LogError(www.error);
 			}
 			
