@@ -52,6 +52,18 @@ public class SelectStageTests
 		Assert.EndsWith("scene: Character\nscene: SelectStage\n", output);
 	}
 
+	/// <summary>The menu's dance-hall event tag goes when the event hall's week ends (Sunday 23:59:59) while the player stays home.</summary>
+	[Fact]
+	public void MenuHidesTheHallEventTagWhenTheEventEnds()
+	{
+		using (Player player = new Player { ServerDate = "2026-12-20 23:50:00" })
+		{
+			string[] screens = player.Run(Player.ThroughTutorial.Concat(new[] { "screen", "wait 120", "screen" }).ToArray()).Split("menus/Buttons/06_Button (button)");
+			Assert.Contains("06_Button/popup_Event/Label", screens[1]);
+			Assert.DoesNotContain("06_Button/popup_Event/Label", screens[2]);
+		}
+	}
+
 	private const string Button = "/Unit_element_BTS(Clone)/Unit/Button_Unit";
 
 	/// <summary>Wins a stage as BattleTests does (a harder rival takes two more phrases), closes the result and the friend requests.</summary>
