@@ -78,7 +78,7 @@ public class NetworkElement_tutorial_regist : NetworkElement_tutorial
 			for( int i = 0; i < a_BattleResult.m_aCombinationSkill.Count; i++ )
 			{
 				Dictionary<string,object> a_CombinationSkillData = new Dictionary<string, object>();
-				a_CombinationSkillData.Add( "chara_id", a_BattleResult.m_aCombinationSkill[i].m_CombinationSkill.combinationSkillID );
+				a_CombinationSkillData.Add( "combination_skill_id", a_BattleResult.m_aCombinationSkill[i].m_CombinationSkill.combinationSkillID );
 				a_CombinationSkillList.Add( a_CombinationSkillData );
 			}
 			
