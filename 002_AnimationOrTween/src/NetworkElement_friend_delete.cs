@@ -31,9 +31,7 @@ public class NetworkElement_friend_delete : NetworkElement_friend
 	protected override bool Callback_OnSuccess()
 	{
 		JsonDic json = GetJson();
-		// Registered friends are refreshed in the search list, not the friend list used by list,
-		// agree and reject.
-		List<UserDataStructures.Friend> friend_list = UserDataManager.GetFriendSearchList(false);
+		List<UserDataStructures.Friend> friend_list = UserDataManager.GetFriendList(false);
 
 		// フレンド一覧の再取得
 		friend_list.RemoveAll( friend => friend.m_eFriendState == Constant.eFriendState.REGIST );
