@@ -75,9 +75,7 @@ public class DanceHallUISelectRival : UIBase
 		
 		// 使用編成にセット
 		{
-			// Shows team ID 0 as selected at startup. SetSelectedTeam returns early if GetTeam
-			// gives null, and that leaves the indicators unchanged.
-			UserDataStructures.Team team = UserDataManager.GetTeam(0L);
+			UserDataStructures.Team team = UserDataManager.GetSelectedTeam();
 			SetSelectedTeam(team);
 		}
 		UserDataStructures.DanceHall dancehall = UserDataManager.GetDanceHall();
