@@ -288,8 +288,8 @@ public class PlayerUIFriends : UIListBase
 		for (int i = 0;i < m_aFriendFormList.Count;++i)
 		{
 			m_aFriendFormList[i].SetVisible(false);
-			// Only the UIFriendForm component is destroyed here. The objects it created are not
-			// touched by this call.
+			// Destroying the UIFriendForm component runs its OnDestroy, which destroys the
+			// objects it created.
 			Object.Destroy(m_aFriendFormList[i]);
 		}
 		m_aFriendFormList.Clear();
