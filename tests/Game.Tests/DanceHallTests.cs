@@ -120,7 +120,7 @@ public class DanceHallTests
 		using (Player player = new Player())
 		{
 			Hall(player, HallWin());
-			player.ServerDate = System.DateTime.Now.AddDays(8).ToString("yyyy-MM-dd HH:mm:ss");
+			player.ServerDate = "2026-12-22 10:00:00";
 			string output = player.Run("wait 15", "tap", "wait 5", "tap loginbonus/Button_OK", "wait 3", "tap notice/Button_OK", "wait 3", "tap buddy/Button_OK", "wait 3", "screen",
 				"tap result/Button_OK", "wait 3", "tap 03_Button", "wait 5", "tap Button_menu", "wait 2", "tap 01_Button", "wait 5", "screen",
 				"tap buddy/Button_OK", "wait 3", "tap 02_Button", "wait 5", "tap Buttons/04/Button", "wait 3", "tap confirm_first/Button_OK", "wait 2", "screen");

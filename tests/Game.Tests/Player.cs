@@ -26,8 +26,9 @@ public sealed class Player : IDisposable
 
 	/// <summary>Host options beside the data folder, such as a developer's scene (`--scene editor`).</summary>
 	public string Options = string.Empty;
-	/// <summary>When set, the date the game server's clock starts at in the next runs, as if the player came back then.</summary>
-	public string ServerDate;
+	/// <summary>The date the game server's clock starts at in the next runs; set a later one as if the player came back then. A Monday by default, so that
+	/// the day's login bonus (and with it the berry, coins and items the tests read) is the same whatever day they run.</summary>
+	public string ServerDate = "2026-12-14 10:00:00";
 
 	public string Run(params string[] commands)
 	{
@@ -42,7 +43,7 @@ public sealed class Player : IDisposable
 		};
 		// The engine's and the server's draws repeat from one seed, so that the paths that tap through drawn cards hold.
 		info.Environment["GAME_RANDOM_SEED"] = "12345";
-		if (ServerDate != null) info.Environment["GAME_SERVER_DATE"] = ServerDate;
+		info.Environment["GAME_SERVER_DATE"] = ServerDate;
 		using (Process process = Process.Start(info))
 		{
 			process.ErrorDataReceived += (s, e) => { };
